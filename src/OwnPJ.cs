@@ -1,0 +1,7 @@
+/// <summary>
+/// Holds only a part id.
+/// </summary>
+public class OwnPJ
+{
+    public int id;
+}

@@ -1,0 +1,83 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class PJChildProperty
+{
+    public int pID;
+    public float[] values;
+
+    /// <summary>
+    /// Adds the other property's values element by element only when the property ids match; the
+    /// other array must be at least as long. The rule argument is unused.
+    /// </summary>
+    public void DieJia(PJChildProperty p, params int[] rule)
+    {
+        if (pID != p.pID)
+        {
+            return;
+        }
+        for (int i=0;i< values.Length;i++)
+        {
+            values[i] += p.values[i];
+        }
+    }
+}
+
+public class PjPropertyAnalysis
+{
+    Dictionary<int, PJChildProperty[]> propertySearch;
+
+    public static readonly PjPropertyAnalysis instance = new PjPropertyAnalysis();
+
+    PjPropertyAnalysis()
+    {
+        propertySearch = new Dictionary<int, PJChildProperty[]>(10);    
+    }
+
+    /// <summary>
+    /// Parses Promote entries "pid&lt;Seq&gt;v1Xv2…" into properties and caches them. Malformed
+    /// entries are logged and leave a null slot that later readers hit. Unparsable numbers become
+    /// 0.
+    /// </summary>
+    public void Analysis(int id)
+    {
+        var p = CsvTable<PeiJian>.GetRow(id);
+        string[] ps = p.Promote;
+
+        int n = ps.Length;
+        PJChildProperty[] arrs = new PJChildProperty[ps.Length];
+
+        for (int i =0;i< ps.Length;i++)
+        {
+            string[] oneProperty = ps[i].Split(UpgradeFieldBase.Seq);
+            if (oneProperty.Length != 2)
+            {
+                Debug.LogError("加载配件（属性）提升有错误: " + oneProperty);
+            }
+            else
+            {
+                arrs[i] = new PJChildProperty();
+                arrs[i].pID = int.Parse(oneProperty[0]);
+                string[] vs = oneProperty[1].Split('X');
+                float[] ss = new float[vs.Length];
+
+                for (int j = 0; j < ss.Length; j++)
+                {
+                    float.TryParse(vs[j], out ss[j]);
+                }
+                arrs[i].values = ss;
+            }
+        }
+        // Add throws if the id is already cached; Get checks first.
+        propertySearch.Add(id, arrs);
+    }
+
+    public static PJChildProperty[] Get(int PJID)
+    {
+        if (!instance.propertySearch.ContainsKey(PJID))
+        {
+            instance.Analysis(PJID);
+        }
+        return instance.propertySearch[PJID];
+    }
+}

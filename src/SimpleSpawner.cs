@@ -1,0 +1,57 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Reuses despawned components before instantiating new ones. Both events are invoked without null
+/// checks, so subscribers must be attached first.
+/// </summary>
+public class SimpleSpawner<T> where T : Component {
+	private GameObject prefab;
+    public event Action<T> onSpawned = null;
+    public event Action<T> OnDispawned = null;
+	
+	private GameObject parent;
+	private Queue<T> unuses;
+	public List<T> instances;
+	
+	public SimpleSpawner(GameObject parent, GameObject prefab)
+    {
+		this.parent = parent;
+		this.prefab = prefab;
+		
+		instances = new List<T>();
+		unuses = new Queue<T>();
+	}
+
+    public void Need(int count)
+    {
+        for (int i = 0; i < count; i ++ )
+        {
+            T dot = Generate();
+            // onSpawned fires here and again inside Generate for fresh objects, so handlers can
+            // run twice for one object.
+            onSpawned(dot);
+        }
+    }
+	
+	public T Generate() {
+		T dot = null;
+		// Reused objects are dequeued as they are, with no spawn callback and no reactivation.
+		if (unuses.Count > 0){
+			dot = unuses.Dequeue();
+		} else {
+			GameObject go = NGUITools.AddChild(prefab, parent);
+			dot = go.GetComponent<T>();
+			onSpawned(dot);
+		}
+		instances.Add(dot);
+		return dot;
+	}
+	
+	public void Despawn(T script){
+		instances.Remove(script);
+		unuses.Enqueue(script);
+		OnDispawned(script);
+	}
+}

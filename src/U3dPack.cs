@@ -1,0 +1,16 @@
+using System.Net;
+using UnityEngine;
+
+public class U3dPack 
+{
+
+
+    /// <summary>
+    /// e.Result throws if the upload ended in error or was cancelled.
+    /// </summary>
+    public static void Post_callBack(object sender, UploadStringCompletedEventArgs e) 
+    {
+        Debug.Log("static ccccccccccc" + e.Result);
+    }
+
+}
