@@ -101,7 +101,7 @@ public class CarLights
         {
             m_BrakeLights[1].SetActive(true);
         }
-        TimeManager.AddTimeBack(new TimeBackHandle(TurnOffBrakeLights), 0, 1, 1);
+        TimeManager.AddTimeBack(new TimeBackHandle(TurnOffBrakeLights), 0, time, 1);
     }
     public void TurnOffBrakeLights(object args)
     {

@@ -679,13 +679,13 @@ public class NetDataSave : SaveBase
                     string NoticeImgName = "NoticeImg" + noticeList[i].id + ".png";
                     string strfileDataPath = UINotice.GetPathOfLocalFileForRealPath() + NoticeImgName;
                     File.Delete(strfileDataPath);
-                    if (Main.Instance.NoticeImgDic.ContainsKey(strfileDataPath))
+                    if (Main.Instance.NoticeImgDic.ContainsKey(NoticeImgName))
                     {
                         // The reference is cleared before UnloadUnusedAssets so the texture can be
                         // released.
-                        Main.Instance.NoticeImgDic[strfileDataPath] = null;
+                        Main.Instance.NoticeImgDic[NoticeImgName] = null;
                         Resources.UnloadUnusedAssets();
-                        Main.Instance.NoticeImgDic.Remove(strfileDataPath);
+                        Main.Instance.NoticeImgDic.Remove(NoticeImgName);
                     }
                 }
                 noticeList.Remove(noticeList[i]);
@@ -784,17 +784,21 @@ public class NetDataSave : SaveBase
 /// </summary>
 public class WebClient_ : WebClient
 {
+    private int m_TimeOut = 100000;
+
     protected override WebRequest GetWebRequest(Uri address)
     {
-        return base.GetWebRequest(address);
+        WebRequest q = base.GetWebRequest(address);
+        q.Timeout = m_TimeOut;
+        return q;
     }
 
     /// <summary>
-    /// time is in milliseconds as used by WebRequest.Timeout, so the default is 4 s.
+    /// time is in milliseconds as used by WebRequest.Timeout, so the default is 4 s. It applies to
+    /// the requests this client makes from now on.
     /// </summary>
     public void SetTimeOut(Uri uri, int time = 4000)
     {
-        WebRequest q = this.GetWebRequest(uri);
-        q.Timeout = time;
+        m_TimeOut = time;
     }
 }

@@ -36,6 +36,7 @@ public class Manager
         CsvManager.Instance.Init();
         WeaponManager.Instance.Init();
         Save.Instance.Init();
+        PeiJianDispose.instance.Init();     // 配件属性, OverTake读取
         SectionMgr.Instance.Init();
         SceneLoad.Instance.Init();
         ChannelMgr.Instance.Init();

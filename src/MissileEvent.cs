@@ -56,7 +56,7 @@ public class MissileEvent : MonoBehaviour
                     FxLoder tFxLoder1 = new FxLoder();
                     tFxLoder1.LoadFx(1032, npcObject.MeshModel.transform, 1f,true);
                     FxLoder tFxLoder2 = new FxLoder();
-                    tFxLoder1.LoadFx(1033, npcObject.MeshModel.transform, 1f,true);
+                    tFxLoder2.LoadFx(1033, npcObject.MeshModel.transform, 1f,true);
                  
                     if (BuffManager.Instnace.NpcShield != null)
                     {
@@ -98,7 +98,7 @@ public class MissileEvent : MonoBehaviour
             FxLoder tFxLoder1 = new FxLoder();
             tFxLoder1.LoadFx(1032, player1.MeshModel.transform, 1f,true);
             FxLoder tFxLoder2 = new FxLoder();
-            tFxLoder1.LoadFx(1033, player1.MeshModel.transform, 1f,true);
+            tFxLoder2.LoadFx(1033, player1.MeshModel.transform, 1f,true);
 
             if (BuffManager.Instnace.RaceShield != null)
             {

@@ -23,9 +23,9 @@ public class MonsterEvent : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-		// These are bit masks, not layer indices.
-		m_DefultLayout = LayerMask.GetMask("Default");
-		m_MonsterLayout = LayerMask.GetMask("Monster");
+		// Layer indices, as GameObject.layer holds them.
+		m_DefultLayout = LayerMask.NameToLayer("Default");
+		m_MonsterLayout = LayerMask.NameToLayer("Monster");
 		Init();
 	}
 
@@ -55,8 +55,7 @@ public class MonsterEvent : MonoBehaviour
 	{
 		Init();
 		
-		// layer is an index but m_MonsterLayout is a mask, so the two values do not match for the
-		// same layer.
+		// Both sides are layer indices, so a monster's layer matches.
 		if(pCollision.gameObject.layer != m_MonsterLayout) //碰撞对象不是怪物
 		{
 

@@ -52,8 +52,11 @@ public class MonsterHp : MonoBehaviour
 			// Float division, e.g. 30/120 gives 0.25.
 			float progress = (monsterObject.HP / (float)monsterObject.MaxHP);
 			uiProgressBar.value = progress;
-			// Nothing here resets m_isHurt, so the bar stays visible once shown.
+			// DoHideHpProgessBar clears m_isHurt a second after the last hit, and the check then
+			// hides the bar.
 			m_isHurt = true;
+			StopCoroutine("DoHideHpProgessBar");
+			StartCoroutine("DoHideHpProgessBar");
 		}
 	}
 

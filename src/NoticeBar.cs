@@ -72,8 +72,8 @@ public class NoticeBar : MonoBehaviour
 
     public void MaunalTrigger(GameObject go)
     {
-        // Manual triggers pass isAuto false, so they don't mark the notice read.
-        On_touch_notice_event(go, true, false);
+        // The automatic first selection passes isAuto true, so it doesn't mark the notice read.
+        On_touch_notice_event(go, true, true);
     }
 
     private void On_touch_notice_event(GameObject go, bool isPress, bool isAuto = false)
@@ -104,7 +104,7 @@ public class NoticeBar : MonoBehaviour
         }
 
         UIManager.GetUI<UINotice>(true).curNGR = notice_data;
-        if (isAuto)
+        if (!isAuto)
         {
             Save.GetNetData().Change_notice_status(notice_data.id);
             notice_data.status = 1;

@@ -158,7 +158,7 @@ public class RacePickProp : RaceAIBase
     {
         Debug.Log("拾取道具:飞弹.");
         npcRace.AddMissile(1);
-        npcRace.ReduceShield(-1);
+        npcRace.ReduceShield(1);
     }
         
 }

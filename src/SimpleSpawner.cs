@@ -41,7 +41,7 @@ public class SimpleSpawner<T> where T : Component {
 		if (unuses.Count > 0){
 			dot = unuses.Dequeue();
 		} else {
-			GameObject go = NGUITools.AddChild(prefab, parent);
+			GameObject go = NGUITools.AddChild(parent, prefab);
 			dot = go.GetComponent<T>();
 			onSpawned(dot);
 		}

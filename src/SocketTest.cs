@@ -41,8 +41,9 @@ public class U3dSocket
     {
         // The constructor connects right away and blocks the calling thread for up to 5000 ms.
         clientSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-        ipAddress = IPAddress.Parse("192.168.1.1");
-        ipEndpoint = new IPEndPoint(ipAddress, 10060);
+        // U3D_SOCKET_HOST / U3D_SOCKET_PORT point it elsewhere, e.g. at 127.0.0.1.
+        ipAddress = IPAddress.Parse(Environment.GetEnvironmentVariable("U3D_SOCKET_HOST") ?? "192.168.1.1");
+        ipEndpoint = new IPEndPoint(ipAddress, int.Parse(Environment.GetEnvironmentVariable("U3D_SOCKET_PORT") ?? "10060"));
         IAsyncResult result = clientSocket.BeginConnect(ipEndpoint, new AsyncCallback(connectCallback), clientSocket);
         bool seccess = result.AsyncWaitHandle.WaitOne(5000, true);
         if (!seccess)
@@ -108,8 +109,8 @@ public class U3dSocket
             }
             try
             {
-                // Each read uses a fresh 4096-byte buffer. DecomposePack receives the whole
-                // buffer.
+                // Each read uses a fresh 4096-byte buffer. DecomposePack receives only the bytes
+                // read.
                 byte[] data = new byte[1024 * 4];
                 int length = clientSocket.Receive(data);
                 // Receive returning 0 means the peer closed the connection.
@@ -121,7 +122,7 @@ public class U3dSocket
                 // length.
                 if (length > 4)
                 {
-                    DecomposePack(data);
+                    DecomposePack(data.Take(length).ToArray());
                 }
                 else
                 {
@@ -155,8 +156,13 @@ public class U3dSocket
         // length 5.
         int position = 0;
         List<byte> allData = new List<byte>(msg);
-        while (true)
+        while (position < allData.Count)
         {
+            if (allData.Count - position < 4)
+            {
+                Debug.LogError("数据长度不足");
+                break;
+            }
             List<byte> header = allData.GetRange(position, 2);
             position += 2;
             List<byte> length = allData.GetRange(position, 2);
@@ -165,13 +171,17 @@ public class U3dSocket
             short bodyLength = BitConverter.ToInt16(length.ToArray(), 0);
             short headValue = BitConverter.ToInt16(header.ToArray(), 0);
 
-            // The loop ends on the first unregistered header or on a body longer than the bytes
-            // left.
+            // Each registered frame goes to its handler as a U3dPack. The loop ends after the last
+            // frame, on the first unregistered header or on a body longer than the bytes left.
             if ((allData.Count - position) >= bodyLength)
             {
                 if (socketEventDic.ContainsKey(headValue))
                 {
+                    U3dPack pack = new U3dPack();
+                    pack.header = headValue;
+                    pack.body = allData.GetRange(position, bodyLength).ToArray();
                     position += bodyLength;
+                    socketEventDic[headValue](pack);
                 }
                 else
                 {

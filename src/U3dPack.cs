@@ -3,6 +3,9 @@ using UnityEngine;
 
 public class U3dPack 
 {
+    // A frame of U3dSocket: its 2-byte header id and its body.
+    public short header;
+    public byte[] body;
 
 
     /// <summary>

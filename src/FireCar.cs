@@ -1,0 +1,8 @@
+/// <summary>
+/// 发射飞弹的车
+/// </summary>
+public enum FireCar
+{
+    Player,
+    NPC
+}

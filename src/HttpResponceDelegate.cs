@@ -1,0 +1,1 @@
+public delegate void HttpResponceDelegate(httpReponceCode code, string obj);

@@ -1,0 +1,1 @@
+public delegate void LoadBatchCallBack(float pProgress, params object[] pArgs);

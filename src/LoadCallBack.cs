@@ -1,0 +1,1 @@
+public delegate void LoadCallBack(AssetResOut pAssetResOut, params object[] pArgs);

@@ -1,0 +1,5 @@
+public class MailPostRequest
+{
+    public int mid;
+    public int status;
+}

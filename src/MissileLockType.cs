@@ -1,0 +1,9 @@
+/// <summary>
+/// 飞弹锁定的目标
+/// </summary>
+public enum MissileLockType
+{
+    none,
+    player,
+    npc
+}

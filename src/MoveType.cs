@@ -1,0 +1,8 @@
+/// <summary>
+/// 横向移动方向
+/// </summary>
+public enum MoveType
+{
+    Left,
+    Right
+}

@@ -1,0 +1,1 @@
+public delegate void MyEventHandler(object sender, EventArgsData e);

@@ -1,0 +1,5 @@
+public class NoticePostRequest
+{
+    public int mid;
+    public int status;
+}

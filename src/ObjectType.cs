@@ -1,0 +1,8 @@
+/// <summary>
+/// 场景中带ObjectData的对象类型
+/// </summary>
+public enum ObjectType
+{
+    Npc,
+    Monster
+}

@@ -1,0 +1,1 @@
+public delegate void PayHandle(bool pSucceed, object[] pArgs);

@@ -1,0 +1,5 @@
+public class PeiJianPromote
+{
+    //是否显示关卡掉落
+    public static bool isShowDrop;
+}

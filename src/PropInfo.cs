@@ -1,0 +1,5 @@
+public class PropInfo
+{
+    public int id;
+    public int count;
+}

@@ -1,0 +1,7 @@
+public enum PropType
+{
+    Coin = 1,
+    Diamond = 2,
+    Parts = 3,
+    Common = 4
+}

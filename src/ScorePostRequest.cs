@@ -1,0 +1,6 @@
+public class ScorePostRequest
+{
+    //玩家状态 Json
+    public string info;
+    public int score;
+}

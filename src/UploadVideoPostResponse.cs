@@ -1,0 +1,6 @@
+public class UploadVideoPostResponse
+{
+    public int gkId;
+    public string title;
+    public float value;
+}

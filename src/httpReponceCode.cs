@@ -1,0 +1,5 @@
+public enum httpReponceCode
+{
+    success,
+    error
+}

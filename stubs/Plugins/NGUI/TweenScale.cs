@@ -1,0 +1,35 @@
+// Stand-in for NGUI (third-party Unity UI kit): TweenScale, tweens the local scale of its object from one value to another.
+using UnityEngine;
+
+public class TweenScale : UITweener
+{
+    public Vector3 from = Vector3.one;
+    public Vector3 to = Vector3.one;
+
+    public Vector3 value
+    {
+        get { return transform.localScale; }
+        set { transform.localScale = value; }
+    }
+
+    protected override void OnUpdate(float factor, bool isFinished)
+    {
+        value = from * (1f - factor) + to * factor;
+    }
+
+    /// <summary>
+    /// Tweens go's scale from its current scale to scale over duration (at once when duration is 0).
+    /// </summary>
+    public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
+    {
+        TweenScale comp = UITweener.Begin<TweenScale>(go, duration);
+        comp.from = comp.value;
+        comp.to = scale;
+        if (duration <= 0f)
+        {
+            comp.Sample(1f, true);
+            comp.enabled = false;
+        }
+        return comp;
+    }
+}

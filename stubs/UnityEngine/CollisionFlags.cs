@@ -1,0 +1,12 @@
+// Part of the stand-in for the Unity engine: which sides a CharacterController.Move touched.
+namespace UnityEngine
+{
+    [System.Flags]
+    public enum CollisionFlags
+    {
+        None = 0,
+        Sides = 1,
+        Above = 2,
+        Below = 4
+    }
+}

@@ -1,0 +1,10 @@
+// Part of the stand-in for the Unity engine: marks a script that also runs in the editor (no editor here).
+using System;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ExecuteInEditMode : Attribute
+    {
+    }
+}

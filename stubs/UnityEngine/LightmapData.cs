@@ -1,0 +1,9 @@
+// Part of the stand-in for the Unity engine: the textures of one lightmap slot.
+namespace UnityEngine
+{
+    public class LightmapData
+    {
+        public Texture2D lightmapFar;
+        public Texture2D lightmapNear;
+    }
+}

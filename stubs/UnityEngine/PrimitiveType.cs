@@ -1,0 +1,13 @@
+// Part of the stand-in for the Unity engine: the built-in shapes of GameObject.CreatePrimitive.
+namespace UnityEngine
+{
+    public enum PrimitiveType
+    {
+        Sphere = 0,
+        Capsule = 1,
+        Cylinder = 2,
+        Cube = 3,
+        Plane = 4,
+        Quad = 5
+    }
+}

@@ -1,0 +1,9 @@
+// Part of the stand-in for the Unity engine: values of Screen.sleepTimeout.
+namespace UnityEngine
+{
+    public sealed class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+        public const int SystemSetting = -2;
+    }
+}
