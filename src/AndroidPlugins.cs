@@ -73,6 +73,8 @@ public class AndroidPlugins : MonoSingleton<AndroidPlugins>
 
     void Awake()
     {
+        // PayData's billing answers come to the object named PayObject.
+        gameObject.name = "PayObject";
         var unityPlayerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         m_JarOj = unityPlayerClass.GetStatic<AndroidJavaObject>("currentActivity");
     }

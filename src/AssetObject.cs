@@ -16,6 +16,7 @@ public class AssetObject
     private Object mObject;
     private string mText;
     private bool mHasLoaded;
+    private bool mReleased;
 
     public AssetObject(string pAssetPath)
     {
@@ -97,6 +98,11 @@ public class AssetObject
 
     public void FinishLoadAsync()
     {
+        // Removed from the waiting list while downloading: nothing is cached.
+        if (mReleased)
+        {
+            return;
+        }
         if (mRequest != null)
         {
             mObject = mRequest.asset;
@@ -139,6 +145,7 @@ public class AssetObject
 
     public void Release()
     {
+        mReleased = true;
         foreach (AssetUser user in mAssetUserList)
         {
             user.UnEnable();

@@ -6,7 +6,7 @@ public class ChatParticipant : MonoBehaviour
 	void Start ()
 	{
 		// Without a HUDRoot this component removes itself at startup.
-		if (HUDRoot.Instance == null)
+		if (FindObjectOfType<HUDRoot>() == null)
         {
             Destroy(this);
             return;

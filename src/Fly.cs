@@ -198,8 +198,8 @@ public class Fly : BuffEffect
     private void EndToBottom()
     {
 
-        // The descent starts from the root car's current local y and drops by hUp.
-        moveUpDownCarbody.from = m_PlayerCar.transform.localPosition.y;
+        // The descent starts from the car body's current local y and drops by hUp.
+        moveUpDownCarbody.from = m_PlayerCarBody.transform.localPosition.y;
         moveUpDownCarbody.to = moveUpDownCarbody.from - hUp;
         moveUpDownCarbody.duration = timeUp;
         moveUpDownCarbody.isBegin = true;

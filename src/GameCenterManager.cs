@@ -5,11 +5,12 @@ public class GameCenterManager : ManagerBase
 {
 	public static GameCenterManager Instance = new GameCenterManager();
 	/// <summary>
-	/// Init only logs; no authentication request is made here.
+	/// Asks the local user to sign in; the answer goes to ProcessAuthentication.
 	/// </summary>
 	public override void Init()
 	{
 		UnityEngine.Debug.Log("Authentication.");
+		Social.localUser.Authenticate(ProcessAuthentication);
 	}
 
 	/// <summary>

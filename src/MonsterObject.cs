@@ -86,6 +86,11 @@ public class MonsterObject
 		// The skills lock and unlock sideways moves, so the move comes first.
 		m_SkillCtl = m_Model.AddComponent<SkillCtl>();
 		m_SkillCtl.Init(this);
+
+		// MonsterAI's attack loop runs for the monster's life.
+		MonsterAI ai = m_Model.AddComponent<MonsterAI>();
+		ai.SetMonsterAI(this);
+		ai.StartCoroutine("TryAttack");
 	}
 
 	public float GetMoveSpeed()

@@ -57,6 +57,21 @@ public class PJBag : MonoBehaviour
         {
             pool = PoolManager.Pools["Pool"];
         }
+
+        PeiJianSave save = Save.GetPeiJianData();
+        save.reloadBag += Reload;
+        save.updateCell += UpdateCell;
+        Reload();
+    }
+
+    void Reload()
+    {
+        Clear();
+        var pjs = Save.GetPeiJianData().pjs;
+        for (int i = 0; i < pjs.Count && i < layout.Column * layout.Row; i++)
+        {
+            Add(i % layout.Column, i / layout.Column, pjs[i]);
+        }
     }
 
     /// <summary>

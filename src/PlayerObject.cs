@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// 玩家的车: 沿直道(z)前进, 带横向偏移; 速度受buff, 临时倍率和擦路边影响.
-/// 模型: 根节点(RoleMove, PlayerEvent) / CarBody(PlayerKinematics, PlayerAnimator) / Mesh.
+/// 模型: 根节点(RoleMove, PlayerEvent, AmmunitionEvent) / CarBody(PlayerKinematics, PlayerAnimator) / Mesh.
 /// </summary>
 public class PlayerObject : Character
 {
@@ -83,6 +83,7 @@ public class PlayerObject : Character
         m_RoleMove = CarModel.AddComponent<RoleMove>();
         m_RoleMove.Init(BaseMaxSpeed, BaseAcc, BaseTurnSpeed, null);
         CarModel.AddComponent<PlayerEvent>();
+        CarModel.AddComponent<AmmunitionEvent>();
         if (CarBody.GetComponent<Rigidbody>() == null)
         {
             CarBody.AddComponent<Rigidbody>();

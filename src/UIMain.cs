@@ -6,13 +6,16 @@ using UnityEngine;
 public class UIMain : UIBase
 {
     /// <summary>
-    /// Opens the notice board over the main screen.
+    /// Opens the notice board over the main screen; a board loaded here registers for the notice refreshes.
     /// </summary>
     public void NaviToNotice()
     {
+        bool isNew = UIManager.GetUI<UINotice>() == null;
         UINotice notice = UIManager.GetUI<UINotice>(true);
         if (notice == null)
             return;
+        if (isNew)
+            notice.RegristerNoticeEvent();
         notice.Show();
         notice.RefreshNoticeBoard();
     }

@@ -371,6 +371,7 @@ public class UIMap : UIBase
         Level level = cp.Get(chapterSeq, levelSeq);
 
         curChapter = chapterSeq;
+        UpdateArrows();
         // Set when GoTo is used; not read anywhere else in this class.
         isShowDropNow = true;
         // GoTo can be called before OnLoad has created the focus, so it is built here from the

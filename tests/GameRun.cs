@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Reflection;
+using System.Threading;
 using UnityEngine;
 
 // Test helper: a clean engine, a fresh persistent folder, and the game started behind the licence check.
@@ -8,6 +10,11 @@ public static class GameRun
     public static string NewPersistentFolder()
     {
         EngineLoop.Reset();
+        // As in a new process: the asset loader of an earlier test ran on an object Reset destroyed,
+        // a warm cache would end the batches at once, and the sounds it kept are gone.
+        typeof(AssetManager).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(AssetCache).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        AudioManager.Instance.AudioList.Clear();
         string dir = Path.Combine(Path.GetTempPath(), "RaceGameTests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
         Application.SetPersistentDataPath(dir);
@@ -38,7 +45,9 @@ public static class GameRun
         LoadProgress.RestartProgress();
         MainAsset.LoadMainAsset();
         MainAsset.CheckNoticeNetData();
-        EngineLoop.RunUntil(() => LoadProgress.Progress >= 1f, 600);
+        // File reads and the refused notice request come in real time.
+        EngineLoop.RunUntil(() => { Thread.Sleep(2); return main.GetComponent<MainHead>() != null; }, 900);
+        EngineLoop.RunUntil(() => { Thread.Sleep(2); return LoadProgress.Progress >= 1f; }, 300);
         return main;
     }
 }

@@ -17,7 +17,7 @@ namespace UnityEngine
         // Only a test sets this, to have Pay answered as paid.
         public static bool PayAnswersPaid;
 
-        const string PluginObject = "AndroidPlugins";
+        const string PluginObject = "PayObject";
 
         readonly string m_ClassName;
 

@@ -1,0 +1,324 @@
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class MapStoryTests
+{
+    // As a new process: the old asset loader lived on an object EngineLoop.Reset destroyed.
+    static void StartGame()
+    {
+        foreach (System.Type t in new[] { typeof(AssetManager), typeof(AssetCache) })
+            t.GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        GameRun.StartGame();
+    }
+
+    static UIMap OpenMap(int pReached)
+    {
+        StartGame();
+        // As a save reached that far when the game starts.
+        GKManager.SetGKActive(pReached);
+        ChapterManager.Instance.Init();
+        return ChangeToMap();
+    }
+
+    static UIMap ChangeToMap()
+    {
+        UIChange.instance.ChangeTo("Chapters");
+        EngineLoop.RunFrames(3);
+        return UIManager.GetUI<UIMap>();
+    }
+
+    static void Tap(GameObject go)
+    {
+        go.SendMessage("OnClick");
+        EngineLoop.RunFrames(3);
+    }
+
+    static string Arrows(UIMap map)
+    {
+        return (map.btnLeft.activeSelf ? "<" : "") + map.CurChapter + (map.btnRight.activeSelf ? ">" : "");
+    }
+
+    [Fact]
+    public void MapShowsLastPlayedLevelAndFillsIntro()
+    {
+        UIMap map = OpenMap(0);
+        Assert.Equal(101, UIMap.focus.id);
+        Assert.Equal("Lv1", map.selectBox.parent.name);
+        float y = map.selectBox.localPosition.y;
+        EngineLoop.RunFrames(5);
+        Assert.NotEqual(y, map.selectBox.localPosition.y);
+        MapLevelBase[] nodes = map.chapterDetail.nodes;
+        Assert.Equal("新手试炼", nodes[0].lbName.text);
+        Assert.True(nodes[2].locks.activeSelf);
+        Assert.Equal("100(当前0)", map.intro.lbSuggest.text);
+        Assert.Equal(2, map.intro.layout.container.GetComponentsInChildren<StarIcon>().Length);
+
+        Tap(nodes[2].gameObject);
+        Assert.Equal(103, RaceLevel.Need.id);
+        Assert.True(nodes[2].select.activeSelf);
+        Assert.Equal("1", map.intro.lbLevelSeq.text);
+        Assert.Equal("Di1Zhang", map.intro.imgChapterSeq.spriteName);
+        Assert.Equal("200(当前0)", map.intro.lbSuggest.text);
+        Assert.Equal(1, map.intro.layout.container.GetComponentsInChildren<StarIcon>().Length);
+
+        Transform back = map.chapterDetail.transform;
+        back.gameObject.SendMessage("OnDrag", new Vector2(-200, 0));
+        Assert.True(back.localPosition.x < 0);
+        Assert.True(map.chapterDetail.scroll.levels.localPosition.x < 0);
+    }
+
+    [Fact]
+    public void ArrowsPageChaptersBetweenFirstAndLast()
+    {
+        UIMap map = OpenMap(201);
+        Assert.Equal("<2", Arrows(map));
+        Assert.Equal(201, RaceLevel.Need.id);
+        Tap(map.btnLeft);
+        Assert.Equal("1>", Arrows(map));
+        Assert.Equal(104, RaceLevel.Need.id);
+        Tap(map.btnRight);
+        Assert.Equal("<2", Arrows(map));
+        Assert.Equal(201, RaceLevel.Need.id);
+        map.GoTo(1, 3);
+        EngineLoop.RunFrames(3);
+        Assert.Equal("1>", Arrows(map));
+        Assert.Equal(103, RaceLevel.Need.id);
+    }
+
+    [Fact]
+    public void UnlockNextCrossesToNextChapterAndKeepsProgressForward()
+    {
+        UIMap map = OpenMap(104);
+        Assert.Equal(104, RaceLevel.Need.id);
+        Assert.Equal(201, map.UnlockNext());
+        Assert.Equal(201, Save.GetMapData().willPlayingLevel);
+        Assert.Equal(2, LevelGlobal.lastestGKPos.chapterSeq);
+
+        UIChange.instance.ChangeTo("Main");
+        EngineLoop.RunFrames(2);
+        ChangeToMap();
+        Assert.Equal("<2", Arrows(map));
+        MapLevelBase first = map.chapterDetail.nodes[0];
+        Assert.Equal(201, RaceLevel.Need.id);
+        Assert.False(first.locks.activeSelf);
+        Assert.True(first.unlockFx.activeSelf);
+
+        RaceLevel.Need.Load(101);
+        Assert.Equal(102, map.UnlockNext());
+        Assert.Equal(201, Save.GetMapData().willPlayingLevel);
+        RaceLevel.Need.Load(203);
+        Assert.Equal(-1, map.UnlockNext());
+    }
+
+    [Fact]
+    public void ContinueStartsRaceOrStoryLevel()
+    {
+        UIMap map = OpenMap(102);
+        map.chapterDetail.nodes[0].gameObject.SendMessage("OnClick");
+        map.intro.Continue();
+        EngineLoop.RunFrames(2);
+        Assert.True(UIManager.Instance.GetUI("UIReady").InShowing());
+        Assert.Equal(GameType.Normal, UIGame.gt);
+
+        ChangeToMap();
+        Tap(map.chapterDetail.nodes[1].gameObject);
+        map.storyEntry.Show(map.chapterDetail.nodes[1].lbName);
+        Assert.True(map.storyEntry.isVisible);
+        Assert.Equal("初遇", map.storyEntry.lbName.text);
+        map.intro.Continue();
+        Assert.True(UIChange.instance.guideUI.activeSelf);
+        Assert.True(UIManager.Instance.GetUI("UIDialogue").InShowing());
+        EngineLoop.RunFrames(2);
+        Assert.True(StoryManager.InStory);
+        Assert.False(UIChange.instance.peek.activeSelf);
+
+        StoryPlayer.instance.End();
+        EngineLoop.RunFrames(3);
+        Assert.True(UIChange.instance.peek.activeSelf);
+        Assert.False(UIManager.Instance.GetUI("UIDialogue").InShowing());
+    }
+
+    [Fact]
+    public void StoryStepsRunInOrderAndFinishTheStory()
+    {
+        UIMap map = OpenMap(102);
+        map.intro.Continue();
+        EngineLoop.RunFrames(3);
+        UIBase guide = UIManager.Instance.GetUI("UIGuide");
+        // Steps 0-2 (lock, hide, limit buttons) finish at once; step 3 points at the Go button.
+        Assert.Equal(3, StoryManager.Instance.curActionIndex);
+        Assert.True(guide.InShowing());
+        Assert.Equal("点击这里进入关卡", guide.transform.Find("Msg").GetComponent<UILabel>().text);
+        Assert.False(map.chapterDetail.nodes[0].GetComponent<UIButton>().enabled);
+        StoryManager.FinishAction(1, 2);
+        Assert.Equal(3, StoryManager.Instance.curActionIndex);
+
+        Tap(map.intro.transform.Find("BtnGo").gameObject);
+        Assert.Equal(4, StoryManager.Instance.curActionIndex);
+        Assert.True(guide.transform.Find("Ani1").gameObject.activeSelf);
+        EngineLoop.RunFrames(90);
+        Assert.False(guide.transform.Find("Ani1").gameObject.activeSelf);
+        Assert.False(StoryManager.Instance.IsHaveStoryRunning());
+        Assert.Equal(1, PlayerPrefs.GetInt("Story1"));
+        Assert.False(guide.InShowing());
+        Assert.True(map.chapterDetail.nodes[0].GetComponent<UIButton>().enabled);
+        Assert.True(map.InShowing());
+    }
+
+    [Fact]
+    public void StoryCheckStartsScreenTutorialOnce()
+    {
+        StartGame();
+        UIChange.instance.ChangeTo("Ready");
+        EngineLoop.RunFrames(40);
+        Assert.True(StoryManager.hasGuide);
+        UIBase ready = UIManager.Instance.GetUI("UIReady");
+        Tap(ready.transform.Find("BtnStart").gameObject);
+        Assert.False(StoryManager.Instance.IsHaveStoryRunning());
+        EngineLoop.RunFrames(40);
+        Assert.False(StoryManager.Instance.IsHaveStoryRunning());
+    }
+
+    static string Bag()
+    {
+        string s = "";
+        foreach (BagPJ b in Save.GetPeiJianData().pjs)
+            s += b.id + "x" + b.count + " ";
+        return s.Trim();
+    }
+
+    [Fact]
+    public void InBagStacksToNinetyNineAndSortsByGrade()
+    {
+        StartGame();
+        PeiJianSave save = Save.GetPeiJianData();
+        List<string> events = new List<string>();
+        save.reloadBag += () => events.Add("reload");
+        save.updateCell += (b) => events.Add("cell" + b.id);
+        save.InBag(3, 2);
+        save.InBag(1, 98);
+        save.InBag(1, 5);
+        save.InBag(2);
+        save.InBag(3);
+        save.InBag(999);
+        Assert.Equal("1x99 1x4 2x1 3x3", Bag());
+        Assert.Equal(new[] { "reload", "reload", "reload", "reload", "cell3" }, events);
+
+        save.OutBag(1, 99);
+        Assert.Equal("1x4 2x1 3x3", Bag());
+        Assert.True(save.IsOwn(1));
+        save.Choose(save.pjs[1].cellID);
+        Assert.False(save.IsOwn(2));
+        save.OutCell(save.pjs[1].cellID, 2);
+        Assert.Equal("1x4 3x1", Bag());
+        Assert.Equal("cell3", events[events.Count - 1]);
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        return go;
+    }
+
+    static T Icon<T>(GameObject parent, string name) where T : PJIcon
+    {
+        GameObject go = Child(parent, name);
+        T icon = go.AddComponent<T>();
+        icon.content = Child(go, "Content").AddComponent<UISprite>();
+        icon.border = Child(go, "Border").AddComponent<UISprite>();
+        return icon;
+    }
+
+    // The parts screen as its scripts bind it (no screen of the game holds it yet).
+    static PJBag MakeBag()
+    {
+        new GameObject("Pool").AddComponent<PathologicalGames.SpawnPool>();
+        GameObject root = new GameObject("PJBag");
+        PJBag bag = root.AddComponent<PJBag>();
+        bag.layout = new PJBagLayout { cellPrefab = new GameObject("Cell"), cellLayout = Child(root, "Grid").AddComponent<UIGrid>() };
+        CellPJ cell = Icon<CellPJ>(root, "PJ");
+        cell.lbCount = Child(cell.gameObject, "Count").AddComponent<UILabel>();
+        cell.gameObject.SetActive(false);
+        bag.pjPrefab = cell.transform;
+        UIPJRongHe rh = Child(root, "RongHe").AddComponent<UIPJRongHe>();
+        rh.slots = new[] { new RongHeSlot { icon = Icon<PJIcon>(rh.gameObject, "Slot1") }, new RongHeSlot { icon = Icon<PJIcon>(rh.gameObject, "Slot2") } };
+        rh.status = new RongHeStatus { lbStatus = Child(rh.gameObject, "Status").AddComponent<UILabel>() };
+        rh.btnRongHe = Child(rh.gameObject, "BtnRongHe");
+        bag.rongHe = rh;
+        bag.Init();
+        return bag;
+    }
+
+    static CellPJ Cell(PJBag bag, int x)
+    {
+        return bag.layout.cells[x, 0].GetComponentInChildren<CellPJ>();
+    }
+
+    [Fact]
+    public void BagShowsPartsAndTapChoosesForFusion()
+    {
+        StartGame();
+        Save.GetPeiJianData().InBag(3, 2);
+        Save.GetPeiJianData().InBag(1, 3);
+        PJBag bag = MakeBag();
+        EngineLoop.RunFrames(1);
+        CellPJ cell = Cell(bag, 0);
+        Assert.Equal("PJ_LunTai", cell.content.spriteName);
+        Assert.Equal("Bai", cell.border.spriteName);
+        Assert.Equal("X3", cell.lbCount.text);
+
+        cell.SendMessage("OnPressedTooltip");
+        Assert.Equal("[FFFFFF]普通轮胎[-]\n速度+5", UITooltip.lastText.Replace("\r", ""));
+
+        cell.SendMessage("OnRealClicked");
+        Assert.Equal("X2", cell.lbCount.text);
+        Assert.False(bag.rongHe.slots[0].isEmpty);
+        Assert.Equal("PJ_LunTai", bag.rongHe.slots[0].icon.content.spriteName);
+        Assert.Equal("有几率获得[00FF00]绿色配件[-]", bag.rongHe.status.lbStatus.text);
+        Cell(bag, 1).SendMessage("OnRealClicked");
+        Assert.True(bag.rongHe.slots[1].isEmpty);
+        bag.rongHe.slots[0].icon.SendMessage("OnClick");
+        Assert.Equal("1x3 3x2", Bag());
+    }
+
+    [Fact]
+    public void FusionPaysCostAndAddsPartOneGradeUp()
+    {
+        StartGame();
+        Save.GetPeiJianData().InBag(1, 2);
+        Save.GetPackData().Earn(MoneyType.Coin, 250);
+        PJBag bag = MakeBag();
+        Cell(bag, 0).SendMessage("OnRealClicked");
+        Cell(bag, 0).SendMessage("OnRealClicked");
+        Random.InitState(1);
+        bag.rongHe.btnRongHe.SendMessage("OnClick");
+        Assert.Equal("合成成功！", bag.rongHe.status.lbStatus.text);
+        Assert.Equal(50, Save.GetPackData().CoinCount);
+        Assert.Equal("3x1", Bag());
+        Assert.True(bag.rongHe.slots[0].isEmpty);
+        Assert.Contains("\"CoinCount\":50", System.IO.File.ReadAllText(Application.persistentDataPath + "/Save.json"));
+    }
+
+    [Fact]
+    public void FusionChanceRisesAfterFailuresAndResetsOnSuccess()
+    {
+        StartGame();
+        List<string> log = new List<string>();
+        Application.LogCallback keep = (c, st, t) => log.Add(c);
+        Application.logMessageReceived += keep;
+        RongHeControl control = new RongHeControl();
+        int id;
+        Random.InitState(3731);
+        // Rolls 0.895, 0.692, 0.699 against 0.6: a fail, a success by the 0.7 pity, a fail at 0.6 again.
+        bool[] results = { control.BeginRongHe(1, out id), control.BeginRongHe(1, out id), control.BeginRongHe(1, out id) };
+        Application.logMessageReceived -= keep;
+        Assert.Equal(new[] { false, true, false }, results);
+        Assert.Equal(200, Save.GetPackData().CoinCount);
+        Assert.Equal("3x1", Bag());
+        Assert.Equal(2, log.FindAll(l => l.Contains("融合失败返现")).Count);
+        Assert.Equal(0.3f, control.GetColor(4).successP);
+    }
+}
