@@ -6,7 +6,7 @@ public class ChatParticipant : MonoBehaviour
 	void Start ()
 	{
 		// Without a HUDRoot this component removes itself at startup.
-		if (FindObjectOfType<HUDRoot>() == null)
+		if (HUDRoot.Instance == null)
         {
             Destroy(this);
             return;

@@ -6,18 +6,11 @@ using System.Collections.Generic;
 /// </summary>
 public class HUDRoot : MonoBehaviour
 {
-    private static HUDRoot m_Instance;
-    public static HUDRoot Instance
+    public static HUDRoot Instance;
+
+    void Awake()
     {
-        get
-        {
-            if (m_Instance == null)
-            {
-                GameObject go = new GameObject("HUDRoot");
-                m_Instance = go.AddComponent<HUDRoot>();
-            }
-            return m_Instance;
-        }
+        Instance = this;
     }
 
     /// <summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -7,26 +6,16 @@ public class AssetTests
 {
     const string Track = "Config/Track.xml", Score = "Config/Score.xml", Missing = "Config/Missing.xml";
 
-    // New AssetManager and AssetCache: the old loader lived on the destroyed "AssetHeart".
     static List<string> Fresh()
     {
         GameRun.NewPersistentFolder();
-        Renew(typeof(AssetManager));
-        Renew(typeof(AssetCache));
         List<string> logs = new List<string>();
         Application.logMessageReceived += (c, s, t) => logs.Add(c);
         return logs;
     }
 
-    static void Renew(System.Type type)
-    {
-        type.GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-    }
-
     static AudioManager StartWithSound()
     {
-        AudioManager.Instance.AudioList.Clear();
-        Renew(typeof(AssetManager));
         GameRun.StartGame();
         return AudioManager.Instance;
     }

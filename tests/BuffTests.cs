@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -7,15 +6,7 @@ public class BuffTests
     // A started game with the player on the road, as a level has it when a prop is picked up.
     static PlayerObject StartRace()
     {
-        // The asset loader's object went with the last test's scene (see requests.md, i3).
-        typeof(AssetManager).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        global::Main main = GameRun.StartGame();
-        // The notice request before the start is answered on real time too.
-        Wait(() => main.GetComponent<MainHead>() != null);
-        AudioManager.Instance.AudioList.Clear();
-        BuffManager.Instnace.Clear();
-        PlayerManager.ResetPlayer();
-        return PlayerManager.GetPlayer();
+        return GameRun.StartRace();
     }
 
     // Assets are read on a background task, so waits give it real time.

@@ -9,14 +9,9 @@ public class CombatTests
 {
     static PlayerObject StartRace()
     {
-        // The AssetManager of an earlier test loads on an object EngineLoop.Reset destroyed.
-        typeof(AssetManager).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         U3dWebClient.ServerUrl = "http://127.0.0.1:1";
-        GameRun.StartGame();
+        PlayerObject player = GameRun.StartRace();
         MonsterMgr.Instance.ClearAllMonster();
-        BuffManager.Instnace.isShield = false;
-        PlayerManager.ResetPlayer();
-        PlayerObject player = PlayerManager.GetPlayer();
         player.CarModel.AddComponent<BoxCollider>();   // the car's collider, as the physics reports it
         Camera.main.GetComponent<CamerFollow>().enabled = false;   // its LateUpdate would hide the shake
         return player;

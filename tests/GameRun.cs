@@ -50,4 +50,13 @@ public static class GameRun
         EngineLoop.RunUntil(() => { Thread.Sleep(2); return LoadProgress.Progress >= 1f; }, 300);
         return main;
     }
+
+    /// <summary>A started game with the player on the road, no buff running.</summary>
+    public static PlayerObject StartRace()
+    {
+        StartGame();
+        BuffManager.Instnace.Clear();
+        PlayerManager.ResetPlayer();
+        return PlayerManager.GetPlayer();
+    }
 }

@@ -9,16 +9,6 @@ using Xunit;
 
 public class LoadingTests
 {
-    // As a new process: the AssetManager of an earlier test runs on an object EngineLoop.Reset
-    // destroyed, a warm cache would end the batches before CheckNoticeNetData, and sounds played
-    // earlier are gone.
-    static void NewAssetManager()
-    {
-        AudioManager.Instance.AudioList.Clear();
-        typeof(AssetManager).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        typeof(AssetCache).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-    }
-
     // One launch behind the licence check, in dir (a new folder when null), Vesion.txt from cdnUrl.
     static global::Main Launch(string dir = null, string cdnUrl = "file:///no-such-cdn", int bundledCdn = 1, NoticeGetResponce pic = null)
     {
@@ -27,7 +17,6 @@ public class LoadingTests
         {
             Application.SetPersistentDataPath(dir);
         }
-        NewAssetManager();
         U3dWebClient.ServerUrl = "http://127.0.0.1:1";
         UpdateManager.instance.m_CdnUrl = cdnUrl;
         UpdateManager.instance.m_CdnVersion = bundledCdn;
@@ -246,7 +235,6 @@ public class LoadingTests
     public void FailedAssetStillFinishesTheBatch()
     {
         GameRun.BootBehindLicence();
-        NewAssetManager();
         string missing = "Csv/Missing" + Guid.NewGuid().ToString("N");
         List<float> reports = new List<float>();
         AssetManager.LoadBatchAsync(new List<string> { missing + "1.csv", missing + "2.csv" }, -2, (p, args) => reports.Add(p));

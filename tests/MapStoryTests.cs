@@ -1,21 +1,12 @@
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 public class MapStoryTests
 {
-    // As a new process: the old asset loader lived on an object EngineLoop.Reset destroyed.
-    static void StartGame()
-    {
-        foreach (System.Type t in new[] { typeof(AssetManager), typeof(AssetCache) })
-            t.GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        GameRun.StartGame();
-    }
-
     static UIMap OpenMap(int pReached)
     {
-        StartGame();
+        GameRun.StartGame();
         // As a save reached that far when the game starts.
         GKManager.SetGKActive(pReached);
         ChapterManager.Instance.Init();
@@ -170,7 +161,7 @@ public class MapStoryTests
     [Fact]
     public void StoryCheckStartsScreenTutorialOnce()
     {
-        StartGame();
+        GameRun.StartGame();
         UIChange.instance.ChangeTo("Ready");
         EngineLoop.RunFrames(40);
         Assert.True(StoryManager.hasGuide);
@@ -192,7 +183,7 @@ public class MapStoryTests
     [Fact]
     public void InBagStacksToNinetyNineAndSortsByGrade()
     {
-        StartGame();
+        GameRun.StartGame();
         PeiJianSave save = Save.GetPeiJianData();
         List<string> events = new List<string>();
         save.reloadBag += () => events.Add("reload");
@@ -260,7 +251,7 @@ public class MapStoryTests
     [Fact]
     public void BagShowsPartsAndTapChoosesForFusion()
     {
-        StartGame();
+        GameRun.StartGame();
         Save.GetPeiJianData().InBag(3, 2);
         Save.GetPeiJianData().InBag(1, 3);
         PJBag bag = MakeBag();
@@ -287,7 +278,7 @@ public class MapStoryTests
     [Fact]
     public void FusionPaysCostAndAddsPartOneGradeUp()
     {
-        StartGame();
+        GameRun.StartGame();
         Save.GetPeiJianData().InBag(1, 2);
         Save.GetPackData().Earn(MoneyType.Coin, 250);
         PJBag bag = MakeBag();
@@ -305,7 +296,7 @@ public class MapStoryTests
     [Fact]
     public void FusionChanceRisesAfterFailuresAndResetsOnSuccess()
     {
-        StartGame();
+        GameRun.StartGame();
         List<string> log = new List<string>();
         Application.LogCallback keep = (c, st, t) => log.Add(c);
         Application.logMessageReceived += keep;

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -19,11 +18,8 @@ public class NoticeTests : IDisposable
     bool m_Failed;
     httpReponceCode? m_Code;
 
-    // As in a new process: no AssetManager on an object an EngineLoop.Reset destroyed.
     public NoticeTests()
     {
-        foreach (Type t in new[] { typeof(AssetManager), typeof(AssetCache) })
-            t.GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Application.logMessageReceived += OnLog;
         NoticeGlobal.Instance.noticeEvent += OnNotice;
     }

@@ -291,7 +291,7 @@ public class PlatformTests
         ChatParticipant alone = new GameObject("Chat").AddComponent<ChatParticipant>();
         EngineLoop.RunFrames(2);
         Assert.True(alone == null);
-        HUDRoot.Instance.Init();
+        new GameObject("HUDRoot").AddComponent<HUDRoot>();
         ChatParticipant kept = new GameObject("Chat2").AddComponent<ChatParticipant>();
         EngineLoop.RunFrames(2);
         Assert.False(kept == null);

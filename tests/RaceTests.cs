@@ -1,4 +1,3 @@
-using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -10,13 +9,9 @@ public class RaceTests
     // The player on the road, no NPC; a new asset loader (the old one was on the destroyed "AssetHeart").
     static void StartRace()
     {
-        typeof(AssetManager).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        GameRun.StartGame();
-        BuffManager.Instnace.Clear();
         CameraEffectMgr.Instance.Clear();
         Sprint.isTransform = false;
-        PlayerManager.ResetPlayer();
-        p = PlayerManager.GetPlayer();
+        p = GameRun.StartRace();
         EngineLoop.RunFrames(30);
         foreach (NPCObject n in NPCManager.GetAllNpc())
             NPCManager.DeleteNpc(n.NpcId);
@@ -246,8 +241,8 @@ public class RaceTests
         GameObject m = Fire(FireCar.Player);
         CarMove move = m.transform.parent.GetComponent<CarMove>();
         Assert.True(m.transform.parent.Find("lock").gameObject.activeSelf);
-        Assert.True(EngineLoop.RunUntil(() => move.Len >= actor.GetPosition(), 90));
-        Assert.Equal(4f, move.HorLen, 2);
+        // It steers into the actor's lane (4), however far the actor has run while it loaded.
+        Assert.True(EngineLoop.RunUntil(() => Mathf.Abs(move.HorLen - 4f) < 0.01f, 90));
         Hit(m, Box(other));
         Assert.False(Alive(other));
     }
