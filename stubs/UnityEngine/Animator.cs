@@ -12,16 +12,13 @@ namespace UnityEngine
 
         readonly Dictionary<string, bool> m_Bools = new Dictionary<string, bool>();
         readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
-        readonly Dictionary<string, int> m_Ints = new Dictionary<string, int>();
         string m_State;
         float m_StateStart;
         float m_StateLength = 1f;
 
         public void SetTrigger(string name) { m_Bools[name] = true; }
-        public void ResetTrigger(string name) { m_Bools[name] = false; }
         public void SetBool(string name, bool value) { m_Bools[name] = value; }
         public void SetFloat(string name, float value) { m_Floats[name] = value; }
-        public void SetInteger(string name, int value) { m_Ints[name] = value; }
 
         public bool GetBool(string name)
         {
@@ -33,17 +30,6 @@ namespace UnityEngine
         {
             float value;
             return m_Floats.TryGetValue(name, out value) ? value : 0f;
-        }
-
-        public int GetInteger(string name)
-        {
-            int value;
-            return m_Ints.TryGetValue(name, out value) ? value : 0;
-        }
-
-        public void Play(string stateName)
-        {
-            Play(stateName, -1, 0f);
         }
 
         public void Play(string stateName, int layer, float normalizedTime)

@@ -15,8 +15,6 @@ namespace UnityEngine
         public static event LogCallback logMessageReceived;
 
         public static bool isPlaying { get { return true; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return false; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 
         public static string bundleIdentifier { get; set; } = "com.example.racegame";

@@ -3,9 +3,6 @@ namespace UnityEngine
 {
     public class AsyncOperation : CustomYieldInstruction
     {
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
-
         public virtual bool isDone { get { return true; } }
         public virtual float progress { get { return isDone ? 1f : 0f; } }
 

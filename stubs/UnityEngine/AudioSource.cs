@@ -7,7 +7,6 @@ namespace UnityEngine
         public float volume = 1f;
         public float pitch = 1f;
         public bool loop;
-        public bool mute;
         public bool playOnAwake = true;
         public float time;
 
@@ -36,20 +35,6 @@ namespace UnityEngine
         {
             m_Paused = isPlaying;
             isPlaying = false;
-        }
-
-        public void UnPause()
-        {
-            if (m_Paused)
-            {
-                isPlaying = true;
-                m_Paused = false;
-            }
-        }
-
-        public void PlayOneShot(AudioClip clip)
-        {
-            PlayOneShot(clip, 1f);
         }
 
         public void PlayOneShot(AudioClip clip, float volumeScale)

@@ -62,15 +62,5 @@ namespace UnityEngine
             float vy = local.y / half;
             return new Vector3(pixels.x + (vx + 1f) * 0.5f * pixels.width, pixels.y + (vy + 1f) * 0.5f * pixels.height, local.z);
         }
-
-        public Vector3 ScreenToWorldPoint(Vector3 position)
-        {
-            Rect pixels = pixelRect;
-            float half = HalfHeight(position.z);
-            float vx = pixels.width > 0f ? (position.x - pixels.x) / pixels.width * 2f - 1f : 0f;
-            float vy = pixels.height > 0f ? (position.y - pixels.y) / pixels.height * 2f - 1f : 0f;
-            Vector3 local = new Vector3(vx * half * aspect, vy * half, position.z);
-            return transform.position + transform.rotation * local;
-        }
     }
 }

@@ -29,6 +29,5 @@ namespace UnityEngine
         public Transform transform { get { return m_Other != null ? m_Other.transform : null; } }
         public Collider collider { get { return m_Other != null ? m_Other.GetComponent<Collider>() : null; } }
         public ContactPoint[] contacts { get { return m_Contacts; } }
-        public Vector3 relativeVelocity { get { return m_RelativeVelocity; } }
     }
 }

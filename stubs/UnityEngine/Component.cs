@@ -31,26 +31,6 @@ namespace UnityEngine
             return m_GameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(string type)
-        {
-            return m_GameObject.GetComponent(type);
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            return m_GameObject.GetComponents(type);
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return m_GameObject.GetComponents<T>();
-        }
-
-        public Component GetComponentInChildren(Type type)
-        {
-            return m_GameObject.GetComponentInChildren(type, false);
-        }
-
         public T GetComponentInChildren<T>()
         {
             return m_GameObject.GetComponentInChildren<T>(false);
@@ -61,11 +41,6 @@ namespace UnityEngine
             return m_GameObject.GetComponentInChildren<T>(includeInactive);
         }
 
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-        {
-            return m_GameObject.GetComponentsInChildren(type, includeInactive);
-        }
-
         public T[] GetComponentsInChildren<T>()
         {
             return m_GameObject.GetComponentsInChildren<T>(false);
@@ -74,11 +49,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             return m_GameObject.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public Component GetComponentInParent(Type type)
-        {
-            return m_GameObject.GetComponentInParent(type);
         }
 
         public T GetComponentInParent<T>()
@@ -94,36 +64,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value)
         {
             m_GameObject.SendMessage(methodName, value);
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            m_GameObject.SendMessage(methodName, options);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            m_GameObject.SendMessage(methodName, value, options);
-        }
-
-        public void BroadcastMessage(string methodName)
-        {
-            m_GameObject.BroadcastMessage(methodName);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter)
-        {
-            m_GameObject.BroadcastMessage(methodName, parameter);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            m_GameObject.BroadcastMessage(methodName, parameter, options);
-        }
-
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-        {
-            m_GameObject.SendMessageUpwards(methodName, value, options);
         }
     }
 }

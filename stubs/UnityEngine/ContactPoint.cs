@@ -23,7 +23,7 @@ namespace UnityEngine
 
         public Vector3 point { get { return m_Point; } }
         public Vector3 normal { get { return m_Normal; } }
+
         public Collider thisCollider { get { return m_ThisCollider; } }
-        public Collider otherCollider { get { return m_OtherCollider; } }
     }
 }

@@ -11,27 +11,12 @@ namespace UnityEngine
             Write(LogType.Log, null, message);
         }
 
-        public static void Log(object message, Object context)
-        {
-            Write(LogType.Log, null, message);
-        }
-
         public static void LogWarning(object message)
         {
             Write(LogType.Warning, "Warning: ", message);
         }
 
-        public static void LogWarning(object message, Object context)
-        {
-            Write(LogType.Warning, "Warning: ", message);
-        }
-
         public static void LogError(object message)
-        {
-            Write(LogType.Error, "Error: ", message);
-        }
-
-        public static void LogError(object message, Object context)
         {
             Write(LogType.Error, "Error: ", message);
         }
@@ -44,28 +29,7 @@ namespace UnityEngine
             Write(LogType.Exception, "Exception: ", exception.GetType().FullName + ": " + exception.Message + (where.Length > 0 ? " (" + where + ")" : string.Empty), exception.ToString());
         }
 
-        public static void LogException(Exception exception, Object context)
-        {
-            LogException(exception);
-        }
-
-        public static void DrawLine(Vector3 start, Vector3 end)
-        {
-        }
-
         public static void DrawLine(Vector3 start, Vector3 end, Color color)
-        {
-        }
-
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration)
-        {
-        }
-
-        public static void DrawRay(Vector3 start, Vector3 dir)
-        {
-        }
-
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color)
         {
         }
 

@@ -39,9 +39,6 @@ namespace UnityEngine
             }
         }
 
-        // True once Application.Quit was called.
-        public static bool QuitRequested { get { return s_Quit; } }
-
         // Destroys every object now (OnDisable/OnDestroy are sent), clears the loop, Time and Input, and the quit flag.
         public static void Reset()
         {

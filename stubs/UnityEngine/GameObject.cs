@@ -52,8 +52,6 @@ namespace UnityEngine
             return new GameObject(name, true);
         }
 
-        internal bool isAsset { get { return m_IsAsset; } }
-
         public Transform transform { get { return m_Transform; } }
         public GameObject gameObject { get { return this; } }
 
@@ -211,30 +209,6 @@ namespace UnityEngine
             return (T)(object)GetComponent(typeof(T));
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component component in m_Components)
-            {
-                if (!component.m_Destroyed && (component.GetType().Name == type || component.GetType().FullName == type))
-                {
-                    return component;
-                }
-            }
-            return null;
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> found = new List<Component>();
-            Collect(type, false, false, found);
-            return found.ToArray();
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return Cast<T>(GetComponents(typeof(T)));
-        }
-
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
             if (includeInactive || activeInHierarchy)
@@ -254,11 +228,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public Component GetComponentInChildren(Type type)
-        {
-            return GetComponentInChildren(type, false);
         }
 
         public T GetComponentInChildren<T>()
@@ -351,73 +320,9 @@ namespace UnityEngine
             SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
         }
 
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            SendMessage(methodName, null, options);
-        }
-
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             CheckReceiver(SendToScripts(methodName, value), methodName, options);
-        }
-
-        public void BroadcastMessage(string methodName)
-        {
-            BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter)
-        {
-            BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-        }
-
-        public void BroadcastMessage(string methodName, SendMessageOptions options)
-        {
-            BroadcastMessage(methodName, null, options);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            CheckReceiver(Broadcast(methodName, parameter), methodName, options);
-        }
-
-        public void SendMessageUpwards(string methodName)
-        {
-            SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessageUpwards(string methodName, object value)
-        {
-            SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessageUpwards(string methodName, SendMessageOptions options)
-        {
-            SendMessageUpwards(methodName, null, options);
-        }
-
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-        {
-            bool found = false;
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
-            {
-                found |= t.gameObject.SendToScripts(methodName, value);
-            }
-            CheckReceiver(found, methodName, options);
-        }
-
-        bool Broadcast(string methodName, object value)
-        {
-            if (!activeInHierarchy)
-            {
-                return false;
-            }
-            bool found = SendToScripts(methodName, value);
-            foreach (Transform child in m_Transform.m_Children.ToArray())
-            {
-                found |= child.gameObject.Broadcast(methodName, value);
-            }
-            return found;
         }
 
         internal bool SendToScripts(string methodName, object value)
@@ -483,11 +388,6 @@ namespace UnityEngine
         {
             GameObject[] found = FindGameObjectsWithTag(tag);
             return found.Length > 0 ? found[0] : null;
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectWithTag(tag);
         }
 
         public static GameObject[] FindGameObjectsWithTag(string tag)

@@ -13,8 +13,6 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> s_Released = new HashSet<KeyCode>();
 
         public static Vector3 mousePosition { get; set; }
-        public static int touchCount { get { return 0; } }
-        public static bool anyKey { get { return s_Held.Count > 0; } }
 
         public static void SetKey(KeyCode key, bool down)
         {
@@ -48,19 +46,9 @@ namespace UnityEngine
             return s_Released.Contains(key);
         }
 
-        public static bool GetMouseButton(int button)
-        {
-            return GetKey(KeyCode.Mouse0 + button);
-        }
-
         public static bool GetMouseButtonDown(int button)
         {
             return GetKeyDown(KeyCode.Mouse0 + button);
-        }
-
-        public static bool GetMouseButtonUp(int button)
-        {
-            return GetKeyUp(KeyCode.Mouse0 + button);
         }
 
         internal static void BeginFrame()

@@ -45,19 +45,5 @@ namespace UnityEngine
         {
             return layer >= 0 && layer < 32 ? s_Names[layer] : string.Empty;
         }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string name in layerNames)
-            {
-                int layer = NameToLayer(name);
-                if (layer != -1)
-                {
-                    mask |= 1 << layer;
-                }
-            }
-            return mask;
-        }
     }
 }

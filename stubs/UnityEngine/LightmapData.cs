@@ -4,6 +4,5 @@ namespace UnityEngine
     public class LightmapData
     {
         public Texture2D lightmapFar;
-        public Texture2D lightmapNear;
     }
 }

@@ -12,8 +12,6 @@ namespace UnityEngine
         // OnEnable was sent and OnDisable not yet.
         internal bool m_OnEnableSent;
 
-        public bool useGUILayout { get; set; } = true;
-
         // This script's object became active (or the script was added to an active object).
         internal void Activate()
         {
@@ -104,11 +102,6 @@ namespace UnityEngine
             EngineLoop.StopCoroutines(this, null, methodName);
         }
 
-        public void StopAllCoroutines()
-        {
-            EngineLoop.StopCoroutines(this, null, null);
-        }
-
         // Calls the method (private too) after time seconds of scaled time.
         public void Invoke(string methodName, float time)
         {
@@ -128,16 +121,6 @@ namespace UnityEngine
         public void CancelInvoke(string methodName)
         {
             EngineLoop.s_Invokes.RemoveAll(t => ReferenceEquals(t.m_Owner, this) && t.m_Method == methodName);
-        }
-
-        public bool IsInvoking()
-        {
-            return EngineLoop.s_Invokes.Exists(t => ReferenceEquals(t.m_Owner, this));
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return EngineLoop.s_Invokes.Exists(t => ReferenceEquals(t.m_Owner, this) && t.m_Method == methodName);
         }
     }
 }

@@ -35,11 +35,6 @@ namespace UnityEngine
             }
         }
 
-        public int GetInstanceID()
-        {
-            return m_InstanceID;
-        }
-
         public override string ToString()
         {
             return IsNull(this) ? "null" : name + " (" + GetType().FullName + ")";
@@ -101,20 +96,6 @@ namespace UnityEngine
             EngineLoop.QueueDestroy(obj, t);
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            EngineLoop.DestroyNow(obj);
-        }
-
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-        {
-            EngineLoop.DestroyNow(obj);
-        }
-
-        public static void DontDestroyOnLoad(Object target)
-        {
-        }
-
         public static Object FindObjectOfType(Type type)
         {
             Object[] found = FindObjectsOfType(type);
@@ -149,14 +130,6 @@ namespace UnityEngine
                 }
             }
             return found.ToArray();
-        }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            Object[] found = FindObjectsOfType(typeof(T));
-            T[] result = new T[found.Length];
-            Array.Copy(found, result, found.Length);
-            return result;
         }
 
         public static Object Instantiate(Object original)

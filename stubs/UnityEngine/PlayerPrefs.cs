@@ -62,16 +62,6 @@ namespace UnityEngine
             }
         }
 
-        public static void SetString(string key, string value)
-        {
-            lock (s_Lock)
-            {
-                Delete(key);
-                Current.Strings[key] = value;
-                Save();
-            }
-        }
-
         public static int GetInt(string key, int defaultValue = 0)
         {
             lock (s_Lock)
@@ -96,36 +86,6 @@ namespace UnityEngine
             {
                 string value;
                 return Current.Strings.TryGetValue(key, out value) ? value : defaultValue;
-            }
-        }
-
-        public static bool HasKey(string key)
-        {
-            lock (s_Lock)
-            {
-                Store store = Current;
-                return store.Ints.ContainsKey(key) || store.Floats.ContainsKey(key) || store.Strings.ContainsKey(key);
-            }
-        }
-
-        public static void DeleteKey(string key)
-        {
-            lock (s_Lock)
-            {
-                Delete(key);
-                Save();
-            }
-        }
-
-        public static void DeleteAll()
-        {
-            lock (s_Lock)
-            {
-                Store store = Current;
-                store.Ints.Clear();
-                store.Floats.Clear();
-                store.Strings.Clear();
-                Save();
             }
         }
 

@@ -20,7 +20,6 @@ namespace UnityEngine
             this.height = height;
         }
 
-
         public Vector2 position
         {
             get { return new Vector2(x, y); }
@@ -33,14 +32,9 @@ namespace UnityEngine
             set { width = value.x; height = value.y; }
         }
 
-        public float xMin { get { return x; } }
-        public float yMin { get { return y; } }
-        public float xMax { get { return x + width; } }
-        public float yMax { get { return y + height; } }
-
         public bool Contains(Vector2 point)
         {
-            return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
+            return point.x >= x && point.x < x + width && point.y >= y && point.y < y + height;
         }
 
         public static bool operator ==(Rect lhs, Rect rhs)

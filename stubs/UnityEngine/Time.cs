@@ -17,11 +17,7 @@ namespace UnityEngine
             get { return s_InFixedUpdate ? s_FixedDeltaTime : EngineLoop.FrameTime * s_TimeScale; }
         }
 
-        public static float unscaledDeltaTime { get { return EngineLoop.FrameTime; } }
         public static float time { get { return s_InFixedUpdate ? (float)s_FixedTime : (float)s_Time; } }
-        public static float unscaledTime { get { return (float)s_UnscaledTime; } }
-        public static float realtimeSinceStartup { get { return (float)s_UnscaledTime; } }
-        public static float fixedTime { get { return (float)s_FixedTime; } }
         public static int frameCount { get { return s_FrameCount; } }
 
         // 0 pauses: deltaTime is 0 and WaitForSeconds, Invoke and FixedUpdate wait.

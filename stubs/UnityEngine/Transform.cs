@@ -66,7 +66,6 @@ namespace UnityEngine
         }
 
         public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
 
         public Vector3 forward
         {
@@ -154,40 +153,6 @@ namespace UnityEngine
             return b == 0f ? a : a / b;
         }
 
-        public void DetachChildren()
-        {
-            foreach (Transform child in m_Children.ToArray())
-            {
-                child.SetParent(null, true);
-            }
-        }
-
-        public int GetSiblingIndex()
-        {
-            return m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this);
-        }
-
-        public void SetSiblingIndex(int index)
-        {
-            if (m_Parent == null)
-            {
-                return;
-            }
-            List<Transform> siblings = m_Parent.m_Children;
-            siblings.Remove(this);
-            siblings.Insert(Mathf.Clamp(index, 0, siblings.Count), this);
-        }
-
-        public void SetAsFirstSibling()
-        {
-            SetSiblingIndex(0);
-        }
-
-        public void SetAsLastSibling()
-        {
-            SetSiblingIndex(int.MaxValue);
-        }
-
         // A child by name, or a path of children "a/b" (inactive ones too).
         public Transform Find(string name)
         {
@@ -221,19 +186,6 @@ namespace UnityEngine
             return Find(name);
         }
 
-        // True for this transform itself too.
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform t = this; t != null; t = t.m_Parent)
-            {
-                if (t == parent)
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
         public Vector3 TransformPoint(Vector3 position)
         {
             Vector3 local = m_LocalPosition + m_LocalRotation * Vector3.Scale(m_LocalScale, position);
@@ -250,11 +202,6 @@ namespace UnityEngine
         public Vector3 TransformDirection(Vector3 direction)
         {
             return rotation * direction;
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 direction)
-        {
-            return Quaternion.Inverse(rotation) * direction;
         }
 
         public void Translate(Vector3 translation)
@@ -275,66 +222,6 @@ namespace UnityEngine
         public void Translate(float x, float y, float z, Space relativeTo)
         {
             Translate(new Vector3(x, y, z), relativeTo);
-        }
-
-        public void Rotate(Vector3 eulerAngles)
-        {
-            Rotate(eulerAngles, Space.Self);
-        }
-
-        public void Rotate(Vector3 eulerAngles, Space relativeTo)
-        {
-            Quaternion turn = Quaternion.Euler(eulerAngles);
-            if (relativeTo == Space.Self)
-            {
-                m_LocalRotation = m_LocalRotation * turn;
-            }
-            else
-            {
-                rotation = turn * rotation;
-            }
-        }
-
-        public void Rotate(float xAngle, float yAngle, float zAngle)
-        {
-            Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
-        }
-
-        public void Rotate(Vector3 axis, float angle)
-        {
-            Rotate(axis, angle, Space.Self);
-        }
-
-        public void Rotate(Vector3 axis, float angle, Space relativeTo)
-        {
-            Quaternion turn = Quaternion.AngleAxis(angle, axis);
-            if (relativeTo == Space.Self)
-            {
-                m_LocalRotation = m_LocalRotation * turn;
-            }
-            else
-            {
-                rotation = turn * rotation;
-            }
-        }
-
-        public void LookAt(Transform target)
-        {
-            LookAt(target.position, Vector3.up);
-        }
-
-        public void LookAt(Vector3 worldPosition)
-        {
-            LookAt(worldPosition, Vector3.up);
-        }
-
-        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
-        {
-            Vector3 direction = worldPosition - position;
-            if (direction != Vector3.zero)
-            {
-                rotation = Quaternion.LookRotation(direction, worldUp);
-            }
         }
     }
 }

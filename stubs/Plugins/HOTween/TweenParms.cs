@@ -26,6 +26,12 @@ namespace Holoville.HOTween
             return Prop(propName, endVal, false);
         }
 
+        public TweenParms Ease(EaseType ease)
+        {
+            easeType = ease;
+            return this;
+        }
+
         /// <summary>
         /// A property or field of the target to tween to endVal (to its start plus endVal when relative).
         /// </summary>
@@ -36,12 +42,6 @@ namespace Holoville.HOTween
             p.endValue = endVal;
             p.isRelative = isRelative;
             props.Add(p);
-            return this;
-        }
-
-        public TweenParms Ease(EaseType ease)
-        {
-            easeType = ease;
             return this;
         }
 
@@ -67,12 +67,6 @@ namespace Holoville.HOTween
         public TweenParms Delay(float seconds)
         {
             delay = seconds;
-            return this;
-        }
-
-        public TweenParms OnComplete(TweenDelegate.TweenCallback function)
-        {
-            onComplete = function;
             return this;
         }
     }

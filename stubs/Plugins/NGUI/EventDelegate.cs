@@ -23,6 +23,11 @@ public class EventDelegate
         return true;
     }
 
+    public static EventDelegate Add(List<EventDelegate> list, Callback callback)
+    {
+        return Add(list, callback, false);
+    }
+
     /// <summary>
     /// Runs every delegate of the list in order; one-shot ones are removed after they ran. A callback
     /// may remove entries from the list while it runs.
@@ -46,17 +51,6 @@ public class EventDelegate
                 list.Remove(copy[i]);
             }
         }
-    }
-
-    public static EventDelegate Set(List<EventDelegate> list, Callback callback)
-    {
-        list.Clear();
-        return Add(list, callback, false);
-    }
-
-    public static EventDelegate Add(List<EventDelegate> list, Callback callback)
-    {
-        return Add(list, callback, false);
     }
 
     /// <summary>

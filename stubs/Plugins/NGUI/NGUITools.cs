@@ -62,14 +62,6 @@ public static class NGUITools
         return go != null && go.activeInHierarchy;
     }
 
-    public static void SetActive(GameObject go, bool state)
-    {
-        if (go != null)
-        {
-            go.SetActive(state);
-        }
-    }
-
     /// <summary>
     /// One more than the highest depth of the widgets under go (0 when there are none).
     /// </summary>

@@ -18,11 +18,6 @@ public abstract class UITweener : MonoBehaviour
     bool mStarted = false;
     float mDelayLeft = 0f;
 
-    /// <summary>
-    /// How far the tween is, from 0 (from) to 1 (to).
-    /// </summary>
-    public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
-
     public void PlayForward()
     {
         Play(true);
@@ -40,16 +35,6 @@ public abstract class UITweener : MonoBehaviour
     {
         mDirection = forward ? 1f : -1f;
         enabled = true;
-    }
-
-    /// <summary>
-    /// Back to the start of the current direction, the delay counted again.
-    /// </summary>
-    public void ResetToBeginning()
-    {
-        mStarted = false;
-        mFactor = mDirection < 0f ? 1f : 0f;
-        Sample(mFactor, false);
     }
 
     void OnDisable()

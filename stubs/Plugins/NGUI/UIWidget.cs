@@ -13,7 +13,6 @@ public class UIWidget : MonoBehaviour
     protected Pivot mPivot = Pivot.Center;
 
     public GameObject cachedGameObject { get { return gameObject; } }
-    public Transform cachedTransform { get { return transform; } }
 
     public virtual int width { get { return mWidth; } set { mWidth = value; } }
     public virtual int height { get { return mHeight; } set { mHeight = value; } }
