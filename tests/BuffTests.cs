@@ -9,18 +9,6 @@ public class BuffTests
         return GameRun.StartRace();
     }
 
-    // Assets are read on a background task, so waits give it real time.
-    static bool Wait(System.Func<bool> done)
-    {
-        return EngineLoop.RunUntil(() => done() || Sleep(), 500);
-    }
-
-    static bool Sleep()
-    {
-        System.Threading.Thread.Sleep(10);
-        return false;
-    }
-
     static void RunTo(float time)
     {
         EngineLoop.RunUntil(() => Time.time >= time, 1000);
@@ -57,7 +45,7 @@ public class BuffTests
         Assert.Equal("missile_fire", AudioManager.Instance.curAudioSourceOneShot.lastOneShotClip.name);
         Assert.True(CameraEffectMgr.Instance.IsShow(CameraEffect.SpeedLine));
         Assert.True(MotionBlurMgr.Instance.IsOpen);
-        Assert.True(Wait(() => Has(p.MeshModel.transform, "fx_1030(Clone)")));
+        Assert.True(GameRun.Wait(() => Has(p.MeshModel.transform, "fx_1030(Clone)")));
         Assert.NotNull(GameObject.Find("BuffTimer_1013"));
 
         EngineLoop.RunFrames(70);
@@ -149,7 +137,7 @@ public class BuffTests
 
         EngineLoop.RunFrames(15);
         Assert.Equal(1f, body.localScale.y, 3);
-        Assert.True(Wait(() => Has(p.CarModel.transform, "wing_400010(Clone)")));
+        Assert.True(GameRun.Wait(() => Has(p.CarModel.transform, "wing_400010(Clone)")));
 
         RunTo(t0 + 2.2f);
         Assert.Equal(1.5f, body.localScale.y, 3);
@@ -178,7 +166,7 @@ public class BuffTests
         Assert.True(BuffManager.Instnace.IsSprint());
         Assert.True(anim.GetBool("transform"));
         Assert.Equal(1000000f, p.GetAtk());
-        Assert.True(Wait(() => Has(body, "fx_1004(Clone)") && anim.GetBool("run")));
+        Assert.True(GameRun.Wait(() => Has(body, "fx_1004(Clone)") && anim.GetBool("run")));
         Assert.Equal("transform", AudioManager.Instance.curAudioSourceOneShot.lastOneShotClip.name);
 
         sprint.SpBuffEnd();

@@ -59,4 +59,10 @@ public static class GameRun
         PlayerManager.ResetPlayer();
         return PlayerManager.GetPlayer();
     }
+
+    /// <summary>Runs frames until done (at most frames), giving background reads and replies real time.</summary>
+    public static bool Wait(Func<bool> done, int frames = 300)
+    {
+        return EngineLoop.RunUntil(() => { Thread.Sleep(10); return done(); }, frames);
+    }
 }

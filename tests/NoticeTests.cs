@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -34,7 +33,6 @@ public class NoticeTests : IDisposable
 
     void OnLog(string c, string s, LogType t) { m_Failed |= c == "get_notice_failed!"; }
     void OnNotice(httpReponceCode c) { m_Code = c; }
-    static bool Wait(Func<bool> done, int frames = 300) { return EngineLoop.RunUntil(() => { Thread.Sleep(10); return done(); }, frames); }
     static string J<T>(IEnumerable<T> items) { return string.Join(",", items); }
     static string Ids() { return J(Save.GetNetData().Get_notice_list().Select(n => n.id + "/" + n.status)); }
     static string Cache(int id) { return UINotice.GetPathOfLocalFileForRealPath() + "NoticeImg" + id + ".png"; }
@@ -76,9 +74,9 @@ public class NoticeTests : IDisposable
         File.WriteAllBytes(Cache(2), Cached);
         LoadProgress.RestartProgress();
         MainAsset.CheckNoticeNetData();
-        Assert.True(Wait(() => Save.GetNetData().noticeList.Count == 2));
+        Assert.True(GameRun.Wait(() => Save.GetNetData().noticeList.Count == 2));
         MainAsset.LoadMainAsset();
-        Assert.True(Wait(() => main.GetComponent<MainHead>() != null, 600));
+        Assert.True(GameRun.Wait(() => main.GetComponent<MainHead>() != null, 600));
         Assert.Equal(3, main.NoticeImgDic["NoticeImg2.png"].width);
         Save.InitNetDataBeforeStartGame();
         Assert.Equal("1/0,2/0", Ids());
@@ -103,7 +101,7 @@ public class NoticeTests : IDisposable
         LoadProgress.RestartProgress();
         MainAsset.CheckNoticeNetData();
         MainAsset.LoadMainAsset();
-        Assert.True(Wait(() => m_Failed && main.GetComponent<MainHead>() != null, 700));
+        Assert.True(GameRun.Wait(() => m_Failed && main.GetComponent<MainHead>() != null, 700));
         Save.InitNetDataBeforeStartGame();
         Assert.Equal("9/0", Ids());
     }
@@ -113,17 +111,17 @@ public class NoticeTests : IDisposable
     {
         Serve(N(1, 1));
         var main = GameRun.StartGame();
-        Assert.True(Wait(() => Save.GetNetData().noticeList.Count == 1));
+        Assert.True(GameRun.Wait(() => Save.GetNetData().noticeList.Count == 1));
         Serve(N(4, 2), N(1, 1));
         var board = UIManager.GetUI<UINotice>(true);
         board.RegristerNoticeEvent();
         NoticeGlobal.Instance.Net_get_notice();
-        Assert.True(Wait(() => m_Code == httpReponceCode.success));
+        Assert.True(GameRun.Wait(() => m_Code == httpReponceCode.success));
         EngineLoop.RunFrames(1);
         Assert.Equal(2, Bars(board));
         EngineLoop.RunFrames(8);
         Assert.False(board.InShowing());
-        Assert.True(Wait(() => board.InShowing() && main.NoticeImgDic.ContainsKey("NoticeImg4.png"), 60));
+        Assert.True(GameRun.Wait(() => board.InShowing() && main.NoticeImgDic.ContainsKey("NoticeImg4.png"), 60));
     }
 
     [Fact]
@@ -138,7 +136,7 @@ public class NoticeTests : IDisposable
         var bars = board.table.transform.Cast<Transform>().Select(t => t.GetComponent<NoticeBar>()).ToList();
         Assert.Equal("t3,t2,t1", J(bars.Select(b => b.notice_name_label.text)));
         Assert.True(bars[0].GoHaveChosen.activeSelf);
-        Assert.True(Wait(() => board.ShowImgTexture.enabled && board.GoButton.activeSelf));
+        Assert.True(GameRun.Wait(() => board.ShowImgTexture.enabled && board.GoButton.activeSelf));
         Assert.Equal("1/0,2/0,3/0", Ids());
 
         bars[2].touch_notice_btn.gameObject.SendMessage("OnPress", true);
@@ -156,7 +154,7 @@ public class NoticeTests : IDisposable
         // The board NaviToNotice loaded gets the next refresh.
         Serve(N(4, 1));
         NoticeGlobal.Instance.Net_get_notice();
-        Assert.True(Wait(() => m_Code != null));
+        Assert.True(GameRun.Wait(() => m_Code != null));
         EngineLoop.RunFrames(1);
         Assert.Equal(4, Bars(board));
     }
@@ -176,7 +174,7 @@ public class NoticeTests : IDisposable
         }
         Serve(Enumerable.Range(3, fresh).Reverse().Select(id => N(id, 1)).ToArray());
         NoticeGlobal.Instance.Net_get_notice();
-        Assert.True(Wait(() => m_Code != null));
+        Assert.True(GameRun.Wait(() => m_Code != null));
         Assert.Equal(20, Save.GetNetData().noticeList.Count);
         Assert.Equal(kept, J(new[] { 1, 2 }.Where(id => File.Exists(Cache(id)))));
         Assert.Equal(kept, J(main.NoticeImgDic.Keys.Select(k => k.Substring(9, 1))));
@@ -210,7 +208,7 @@ public class NoticeTests : IDisposable
         if (cached) File.WriteAllBytes(Cache(5), Cached);
         Save.GetNetData().Add_notice_list(Raw(N(5, 2, m_Server.Url + "/" + picture)), download);
         main.StartLoadNoticePicBatch(false);
-        Wait(() => main.NoticeImgDic.Count > 0, 100);
+        GameRun.Wait(() => main.NoticeImgDic.Count > 0, 100);
         Texture2D tex;
         Assert.Equal(width, main.NoticeImgDic.TryGetValue("NoticeImg5.png", out tex) ? tex.width : 0);
         Assert.Equal(width != 0, File.Exists(Cache(5)));

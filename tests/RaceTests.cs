@@ -1,4 +1,3 @@
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -35,12 +34,6 @@ public class RaceTests
     static Animator Anim(GameObject g) { return g.GetComponentInChildren<Animator>(); }
     static float NpcSpeed(NPCObject n) { return n.NpcModel.GetComponent<CarMove>().Speed; }
 
-    // Assets load on a background task.
-    static bool Wait(System.Func<bool> done)
-    {
-        return EngineLoop.RunUntil(() => { Thread.Sleep(5); return done(); }, 200);
-    }
-
     static GameObject Road(string name, string parent = "Sec")
     {
         GameObject go = new GameObject(name);
@@ -52,7 +45,7 @@ public class RaceTests
     {
         MissileFire.Instance.FireMissile(car);
         MissileEvent e = null;
-        Assert.True(Wait(() => (e = Object.FindObjectOfType<MissileEvent>()) != null));
+        Assert.True(GameRun.Wait(() => (e = Object.FindObjectOfType<MissileEvent>()) != null));
         return e.gameObject;
     }
 
@@ -151,7 +144,7 @@ public class RaceTests
 
         Hit(side);
         Assert.Equal(60f * PlayerSideWipe.Friction, p.GetTargetSpeed(), 3);
-        Assert.True(Wait(() => Has(p.MeshModel, "fx_1010")) && Anim(p.MeshModel).GetBool("friction"));
+        Assert.True(GameRun.Wait(() => Has(p.MeshModel, "fx_1010")) && Anim(p.MeshModel).GetBool("friction"));
         Hit(p.CarModel, side, "OnCollisionExit");
         Assert.Equal(60f, p.GetTargetSpeed(), 3);
 
@@ -265,7 +258,7 @@ public class RaceTests
         }
         else if (shield)
             BuffFactory.CreateBuff(1007, 5).OnBuffStart();
-        Assert.True(Wait(() => Has(mesh, "fx_1031") == shield));
+        Assert.True(GameRun.Wait(() => Has(mesh, "fx_1031") == shield));
         GameObject m = Fire(onNpc ? FireCar.Player : FireCar.NPC);
         float speed = onNpc ? NpcSpeed(actor) : p.GetCurSpeed();
         Hit(m, onNpc ? Box(actor) : p.MeshModel.transform.Find("Box").gameObject);
@@ -273,7 +266,7 @@ public class RaceTests
         Assert.Equal(speed * (shield ? 1f : 0.1f), onNpc ? NpcSpeed(actor) : p.GetCurSpeed(), 3);
         Assert.Equal(!shield, Anim(mesh.transform.parent.gameObject).GetBool("rotate"));
         Assert.False(BuffManager.Instnace.isNpcShield);
-        Assert.True(Wait(() => m == null && (shield ? Has(mesh, "fx_1032") && Has(mesh, "fx_1033") && !Has(mesh, "fx_1031") : Has(mesh, "fx_2022"))));
+        Assert.True(GameRun.Wait(() => m == null && (shield ? Has(mesh, "fx_1032") && Has(mesh, "fx_1033") && !Has(mesh, "fx_1031") : Has(mesh, "fx_2022"))));
     }
 
     [Fact]
@@ -286,7 +279,7 @@ public class RaceTests
         Assert.True(n.MissileOverTake && NpcSpeed(n) == 0);
         EngineLoop.RunFrames(3);
         Assert.NotEqual(new Color(0.3f, 0f, 0f, 1f), mat.color);
-        Assert.True(Wait(() => Has(Box(n), "fx_1003")));
+        Assert.True(GameRun.Wait(() => Has(Box(n), "fx_1003")));
         EngineLoop.RunFrames(90);
         Assert.False(n.MissileOverTake);
 
