@@ -254,18 +254,18 @@ public class NetDataSave : SaveBase
     /// </summary>
     private void  CheckContainsAndReplace()
     {
-        // needSort is true only when an existing own entry was replaced. Otherwise myRankInfo is
+        // needSort is true when an own entry is there. Otherwise myRankInfo is
         // appended, the list is re-sorted and its last entry is dropped once it exceeds 50.
         bool needSort = false;
         myRankInfo.uid = myId;
         for (int i = 0; i < worldRank.Count; i++)
         {
+            needSort |= worldRank[i].uid == myId;
             // The local entry replaces the server's only when its score is at least as high.
             if (worldRank[i].uid == myId&&myRankInfo.score>=worldRank[i].score)
             {
                 worldRank[i] = myRankInfo;
                 RankGetResponce.SortByScore(worldRank);
-                needSort = true;
             }
         }
         if (!needSort)

@@ -101,10 +101,11 @@ public class U3dSocket
     {
         while (true)
         {
-            if (clientSocket.Connected == false)
+            // Closed() sets clientSocket to null while this loop may still run.
+            if (clientSocket?.Connected != true)
             {
                 Debug.Log("连接失败，准备重连");
-                clientSocket.Close();
+                clientSocket?.Close();
                 break;
             }
             try
@@ -132,7 +133,7 @@ public class U3dSocket
             catch (System.Exception e)
             {
                 Debug.Log("Failed to clientSocket error." + e);
-                clientSocket.Close();
+                clientSocket?.Close();
                 break;
             }
         }

@@ -263,6 +263,14 @@ public class NoticeTests : IDisposable
         Assert.Equal("1,2", J(net.mailList.Select(m => m.id)));
     }
 
+    [Fact]
+    public void WorldRank_OwnServerEntryAboveLocalStaysOnce()
+    {
+        var net = Me(730);
+        net.AddWorldRank(new List<RankGetResponce> { R(1, 900), R(7, 800), R(2, 100) });
+        Assert.Equal("1:900,7:800,2:100", J(net.GetWorldRank().Select(r => r.uid + ":" + r.score)));
+    }
+
     // Others score 10, 20...; friends above 10 have played.
     [Theory]
     [InlineData(true, 50, 1, 50, -1)]

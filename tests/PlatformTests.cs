@@ -207,18 +207,24 @@ public class PlatformTests
 
     static TcpClient s_Peer;
 
-    [Fact]
-    public void SocketHandsRegisteredFramesAndStopsOnBadOnes()
+    // A fresh U3dSocket connected to a loopback peer that plays the server.
+    static U3dSocket Connect(TcpListener peer)
     {
-        var peer = new TcpListener(IPAddress.Loopback, 0);
         peer.Start();
         Environment.SetEnvironmentVariable("U3D_SOCKET_HOST", "127.0.0.1");
         Environment.SetEnvironmentVariable("U3D_SOCKET_PORT", "" + ((IPEndPoint)peer.LocalEndpoint).Port);
         typeof(U3dSocket).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        return U3dSocket.GetInstance();
+    }
+
+    [Fact]
+    public void SocketHandsRegisteredFramesAndStopsOnBadOnes()
+    {
+        var peer = new TcpListener(IPAddress.Loopback, 0);
+        U3dSocket socket = Connect(peer);
         var seen = new BlockingCollection<string>();
         Application.LogCallback onLog = (msg, st, type) => { if (type == LogType.Error) seen.Add(msg); };
         Application.logMessageReceived += onLog;
-        U3dSocket socket = U3dSocket.GetInstance();
         try
         {
             // Kept open: a closed end leaves the receive loop logging or throwing.
@@ -237,6 +243,34 @@ public class PlatformTests
             s.Write(new byte[] { 1, 0, 1, 0, 4 });
             Assert.Equal("1:4", next());
             Assert.Equal(0, seen.Count);
+        }
+        finally
+        {
+            Application.logMessageReceived -= onLog;
+            peer.Stop();
+        }
+    }
+
+    [Fact]
+    public void SocketClosedOnLiveConnectionEndsReceiveQuietly()
+    {
+        GameRun.NewPersistentFolder();
+        var peer = new TcpListener(IPAddress.Loopback, 0);
+        var ended = new BlockingCollection<string>();
+        Application.LogCallback onLog = (msg, st, type) => { if (msg.StartsWith("连接失败") || msg.StartsWith("Failed to clientSocket")) ended.Add(msg); };
+        Application.logMessageReceived += onLog;
+        try
+        {
+            U3dSocket socket = Connect(peer);
+            using (TcpClient open = peer.AcceptTcpClient())
+            {
+                socket.Closed();
+                string m;
+                Assert.True(ended.TryTake(out m, 5000));
+                int frame = Time.frameCount;
+                GameRun.Wait(() => false, 30);
+                Assert.Equal(frame + 30, Time.frameCount);
+            }
         }
         finally
         {
