@@ -34,7 +34,7 @@ public class UIManager
     {
         if (m_UIRoot == null)
         {
-            m_UIRoot = new GameObject("UI Root");
+            m_UIRoot = new GameObject("UI Root", typeof(Camera), typeof(UICamera));
         }
         m_UIDic.Clear();
     }

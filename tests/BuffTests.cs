@@ -117,7 +117,6 @@ public class BuffTests
         PeiJianDispose.instance.atbs.ot = 7f;
         int shots = ShootManager.Instance.GetWeaponShot(3006);
         ShootManager.Instance.UseWeapon(3006, -shots);
-        p.MeshModel.transform.FindChild("Box").gameObject.AddComponent<MeshRenderer>();
 
         StartBuff(buffId, 2f);
         EngineLoop.RunFrames(30);

@@ -12,7 +12,6 @@ public class CombatTests
         U3dWebClient.ServerUrl = "http://127.0.0.1:1";
         PlayerObject player = GameRun.StartRace();
         MonsterMgr.Instance.ClearAllMonster();
-        player.CarModel.AddComponent<BoxCollider>();   // the car's collider, as the physics reports it
         Camera.main.GetComponent<CamerFollow>().enabled = false;   // its LateUpdate would hide the shake
         return player;
     }

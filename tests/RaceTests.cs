@@ -112,9 +112,9 @@ public class RaceTests
         Sprint.isTransform = state == "sprint";
         bool reverse = state == "reverse";
         NPCObject n = state == "police" ? Npc(NAType.Pursue, -3) : Npc(state == "actor" ? NAType.Race : NAType.None, 3, 0, reverse);
-        Collider head = p.MeshModel.transform.Find("BoxHead").gameObject.AddComponent<BoxCollider>();
+        Collider mine = p.MeshModel.transform.Find(byHead ? "BoxHead" : "Box").GetComponent<Collider>();
         float speed = p.GetCurSpeed();
-        p.CarModel.SendMessage("OnCollisionEnter", new Collision(Box(n), byHead ? new[] { new ContactPoint(Vector3.zero, Vector3.zero, head, n.Collider) } : null));
+        p.CarModel.SendMessage("OnCollisionEnter", new Collision(Box(n), new[] { new ContactPoint(Vector3.zero, Vector3.zero, mine, n.Collider) }));
 
         Assert.Equal(speed * speedLeft, p.GetCurSpeed(), 3);
         Assert.Equal(npcAlive, Alive(n));
@@ -290,8 +290,7 @@ public class RaceTests
         EngineLoop.RunFrames(3);
         Assert.Equal(12f, cc.transform.position.z, 3);
 
-        GameObject cam = new GameObject("UICamera", typeof(Camera), typeof(UICamera));
         new Warning().PlayWarning();
-        Assert.NotNull(cam.transform.Find("UIWarning(Clone)"));
+        Assert.NotNull(UIManager.Instance.root.Find("UIWarning(Clone)"));
     }
 }
