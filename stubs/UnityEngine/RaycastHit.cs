@@ -1,4 +1,4 @@
-// Part of the stand-in for the Unity engine: what a ray hit (Physics.Raycast never hits here).
+// Part of the stand-in for the Unity engine: what a ray hit.
 namespace UnityEngine
 {
     public struct RaycastHit
