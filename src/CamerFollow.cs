@@ -61,6 +61,6 @@ public class CamerFollow : MonoBehaviour
         {
             return;
         }
-        transform.position = tPlayer.CarModel.transform.position + Offset + new Vector3(0f, m_Height, -m_Back);
+        transform.position = tPlayer.CarModel.transform.position + Offset + new Vector3(0f, m_Height, -m_Back) + CameraEffectMgr.Instance.GetShake(gameObject);
     }
 }

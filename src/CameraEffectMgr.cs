@@ -14,7 +14,7 @@ public class CameraEffectMgr
 	private List<CameraEffect> m_ShowList = new List<CameraEffect>();
 
 	private GameObject m_ShakeObj;
-	private Vector3 m_ShakePos;
+	private Vector3 m_ShakeOffset;
 	private float m_ShakeTime;
 	private float m_ShakeAmount;
 
@@ -57,7 +57,8 @@ public class CameraEffectMgr
 
 	/// <summary>
 	/// Shakes the object's local position by up to pAmount for pTime seconds, then puts it back;
-	/// a new shake replaces the running one.
+	/// a new shake replaces the running one. The offset moves with the object, so a camera that
+	/// CamerFollow places each frame stays shaken (see GetShake).
 	/// </summary>
 	public void ShowCameraShake(GameObject pCamera, float pTime, float pAmount)
 	{
@@ -67,7 +68,6 @@ public class CameraEffectMgr
 			return;
 		}
 		m_ShakeObj = pCamera;
-		m_ShakePos = pCamera.transform.localPosition;
 		m_ShakeTime = pTime;
 		m_ShakeAmount = pAmount;
 		TimeManager.AddTimeBack(DoShake, 0f, 0f, 0);
@@ -81,7 +81,17 @@ public class CameraEffectMgr
 			StopShake();
 			return;
 		}
-		m_ShakeObj.transform.localPosition = m_ShakePos + new Vector3(Random.Range(-m_ShakeAmount, m_ShakeAmount), Random.Range(-m_ShakeAmount, m_ShakeAmount), 0f);
+		Vector3 tOffset = new Vector3(Random.Range(-m_ShakeAmount, m_ShakeAmount), Random.Range(-m_ShakeAmount, m_ShakeAmount), 0f);
+		m_ShakeObj.transform.localPosition += tOffset - m_ShakeOffset;
+		m_ShakeOffset = tOffset;
+	}
+
+	/// <summary>
+	/// 物体当前的震动偏移, 不在震动时为0
+	/// </summary>
+	public Vector3 GetShake(GameObject pObj)
+	{
+		return pObj == m_ShakeObj ? m_ShakeOffset : Vector3.zero;
 	}
 
 	private void StopShake()
@@ -89,8 +99,9 @@ public class CameraEffectMgr
 		TimeManager.RemoveTimeBack(DoShake);
 		if (m_ShakeObj)
 		{
-			m_ShakeObj.transform.localPosition = m_ShakePos;
+			m_ShakeObj.transform.localPosition -= m_ShakeOffset;
 		}
 		m_ShakeObj = null;
+		m_ShakeOffset = Vector3.zero;
 	}
 }

@@ -11,6 +11,7 @@ public class NPCObject
     private const float HorSpeed = 5f;
     private const float HitMove = 3f;
     private const float BehindLen = 60f;
+    private const float HitNpcLen = 100f;
 
     public int NpcId;
     public GameObject NpcModel;
@@ -38,6 +39,7 @@ public class NPCObject
     private CarMove m_CarMove;
     private NABase m_NpcAi;
     private float m_BaseSpeed;
+    private float m_SpeedBL = 1f;
     private float m_Hp = 30f;
     private bool m_IsDie;
 
@@ -56,7 +58,8 @@ public class NPCObject
         tData.objectId = pNpcId;
         tData.objectType = ObjectType.Npc;
         MeshModel = ToolDispose.GetChild(NpcModel.transform, "Mesh").gameObject;
-        NpcMat = MeshModel.GetComponent<Renderer>().material;
+        // 材质原样保留一份: SpNPC 闪烁时换的是 renderer 的材质的 shader
+        NpcMat = new Material(MeshModel.GetComponent<Renderer>().material);
         Collider = ToolDispose.GetChild(NpcModel.transform, "Box").GetComponent<Collider>();
         NPCAnimator = NpcModel.AddComponent<NPCAnim>();
         NpcModel.AddComponent<Rigidbody>();
@@ -82,6 +85,9 @@ public class NPCObject
         {
             m_NpcAi.NpcUpdate(pDisTime);
         }
+        // 撞前车时(前方同车道有车)速度乘以hitNpcSpeed
+        float tHitBL = hitNpcSpeed != 1f && FrontHasCar(HitNpcLen, 1 << NpcModel.layer) ? hitNpcSpeed : 1f;
+        m_CarMove.MaxSpeed = m_BaseSpeed * m_SpeedBL * tHitBL;
         // 落在玩家后面太远的普通NPC删掉
         PlayerObject tPlayer = PlayerManager.GetPlayer();
         if (!IsPolice && !IsActor && tPlayer != null && GetPosition() < tPlayer.GetPosition() - BehindLen)
@@ -153,6 +159,7 @@ public class NPCObject
         {
             return;
         }
+        m_SpeedBL = pSpeedBL;
         m_CarMove.MaxSpeed = m_BaseSpeed * pSpeedBL;
         if (pFxId > 0)
         {
@@ -165,6 +172,7 @@ public class NPCObject
     {
         if (!m_IsDie)
         {
+            m_SpeedBL = 1f;
             m_CarMove.MaxSpeed = m_BaseSpeed;
         }
     }

@@ -18,6 +18,11 @@ public class PlayerRun : MonoBehaviour
         {
             NPCBirthMgr.Instance.StartBirth(tPlayer.GetPosition());
         }
+        AudioObj tEngine = GetEngine();
+        if (tEngine)
+        {
+            tEngine.PlayAudio();
+        }
     }
 
     public static void StopRun()
@@ -27,6 +32,17 @@ public class PlayerRun : MonoBehaviour
             Destroy(m_Run.gameObject);
         }
         m_Run = null;
+        AudioObj tEngine = GetEngine();
+        if (tEngine)
+        {
+            tEngine.StopAudio();
+        }
+    }
+
+    private static AudioObj GetEngine()
+    {
+        GameObject tAccelerator = AudioManager.Instance.Accelerator;
+        return tAccelerator ? tAccelerator.GetComponent<AudioObj>() : null;
     }
 
     void Update()
@@ -41,10 +57,10 @@ public class PlayerRun : MonoBehaviour
         PlayerManager.CheckOverTake();
         NPCBirthMgr.Instance.CheckBirth(tPlayer.GetPosition());
 
-        GameObject tAccelerator = AudioManager.Instance.Accelerator;
-        if (tAccelerator)
+        AudioObj tEngine = GetEngine();
+        if (tEngine)
         {
-            tAccelerator.GetComponent<AudioObj>().PitchChange(tPlayer.GetCurSpeed() / tPlayer.GetTargetSpeed());
+            tEngine.PitchChange(tPlayer.GetCurSpeed() / tPlayer.GetTargetSpeed());
         }
     }
 }

@@ -14,7 +14,12 @@ public class UIUpdateVersion : UIBase
     {
         base.OnLoad();
         UIEventListener.Get(btnUpdate).onClick = (go) => Application.OpenURL(UpdateManager.instance.m_AppUrl);
-        UIEventListener.Get(btnClose).onClick = (go) => Hide();
+        // 关掉可选更新: 同 UpdateManager 没有更新时一样接着加载
+        UIEventListener.Get(btnClose).onClick = (go) =>
+        {
+            Hide();
+            LoadProgress.AddProgress(1f, 0.1f);
+        };
     }
 
     public override void OnShow()

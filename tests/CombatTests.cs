@@ -13,8 +13,13 @@ public class CombatTests
         PlayerObject player = GameRun.StartRace();
         MonsterMgr.Instance.ClearAllMonster();
         player.CarModel.AddComponent<BoxCollider>();   // the car's collider, as the physics reports it
-        Camera.main.GetComponent<CamerFollow>().enabled = false;   // its LateUpdate would hide the shake
         return player;
+    }
+
+    // The follow camera off its place behind the car at the end of the frame.
+    static bool Shaken()
+    {
+        return Camera.main.transform.position != PlayerManager.GetPlayer().CarModel.transform.position + new Vector3(0f, 3.5f, -7f);
     }
 
     // After its first frame: MonsterEvent reads the layers in Start.
@@ -88,12 +93,12 @@ public class CombatTests
         GameObject monsterShot = Shot("Bullet", 30);
         monsterShot.layer = LayerMask.NameToLayer("Monster");
         Hit(monster.gameObject, monsterShot);
-        Vector3 cam = Camera.main.transform.localPosition;
+        Assert.False(Shaken());
         Hit(monster.gameObject, bullet);
         EngineLoop.Step();
         Assert.Equal(270, monster.HP);   // not 240: the Monster-layer shot is no bullet
         Assert.False(bullet.activeSelf);
-        Assert.NotEqual(cam, Camera.main.transform.localPosition);
+        Assert.True(Shaken());
 
         Hit(monster.gameObject, Shot("Skill", 70));
         Assert.Equal(200, monster.HP);
@@ -104,6 +109,7 @@ public class CombatTests
         Assert.Equal(120, fast.HP);
         EngineLoop.RunFrames(40);
         Assert.Null(MonsterMgr.Instance.GetMonster(1));   // the slower one, dead a second ago
+        Assert.False(Shaken());
     }
 
     [Theory]
@@ -140,13 +146,12 @@ public class CombatTests
         MonsterObject monster = NewMonster(1001);
         BuffManager.Instnace.isShield = shield;
         ShootTimerManager.ShootTime = 10f;
-        Vector3 cam = Camera.main.transform.localPosition;
         player.CarModel.SendMessage("OnCollisionEnter", new Collision(monster.gameObject));
         EngineLoop.Step();
         BuffManager.Instnace.isShield = false;
         Assert.Equal(shield ? 0 : 120, monster.HP);
         Assert.Equal(shield ? 10f : 10f - Config.EndLessSheJi[3], ShootTimerManager.ShootTime);
-        Assert.Equal(shield, cam == Camera.main.transform.localPosition);
+        Assert.Equal(!shield, Shaken());
         Assert.Equal(!shield, EngineLoop.RunUntil(() => { Thread.Sleep(5); return player.GetHitPonit().childCount > 0; }, 60));
     }
 

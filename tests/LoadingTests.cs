@@ -108,6 +108,9 @@ public class LoadingTests
         if (shown)
         {
             Assert.Equal(UpdateManager.instance.m_VersionInfo, update.lbInfo.text);
+            UIEventListener.Get(update.btnClose).onClick(update.btnClose);
+            EngineLoop.Step();
+            Assert.True(UIManager.GetUI<UIMain>().InShowing() && !UIChange.loading.InShowing() && !update.InShowing());
         }
     }
 

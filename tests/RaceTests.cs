@@ -53,6 +53,8 @@ public class RaceTests
     public void PlayerRunsSteersPausesAndClears()
     {
         StartRace();
+        AudioSource engine = AudioManager.Instance.Accelerator.GetComponent<AudioSource>();
+        Assert.True(engine.isPlaying && engine.pitch > 0.9f);
         Assert.True(Anim(p.MeshModel).runtimeAnimatorController != null && p.GetPosition() > PlayerConst.StartLen);
         PlayerManager.EnterHorMove(MoveType.Left);
         EngineLoop.RunFrames(10);
@@ -67,7 +69,19 @@ public class RaceTests
         GameObject car = p.CarModel;
         PlayerManager.ClearPlayer();
         EngineLoop.Step();
-        Assert.True(PlayerManager.GetPlayer() == null && car == null);
+        Assert.True(PlayerManager.GetPlayer() == null && car == null && !engine.isPlaying);
+    }
+
+    [Fact]
+    public void RoadEdgeDistanceFromAWallBesideTheCar()
+    {
+        StartRace();
+        Assert.Equal(0f, PlayerDispose.GetPlayerHorLen());
+        GameObject wall = new GameObject("Wall", typeof(BoxCollider));
+        wall.layer = LayerMask.NameToLayer("Roadsize");
+        wall.transform.localScale = new Vector3(2f, 3f, 20f);
+        wall.transform.position = new Vector3(p.CarBody.transform.position.x + 5f, 0f, p.CarBody.transform.position.z);
+        Assert.Equal(9f - 4f, PlayerDispose.GetPlayerHorLen(), 3);
     }
 
     [Theory]
@@ -180,6 +194,16 @@ public class RaceTests
     }
 
     [Fact]
+    public void RaceNpcRamsTheCarAhead()
+    {
+        StartRace();
+        CsvTable<RaceAi>.GetRow(201).Params = "100,1.2";   // always rams, at 1.2 times its speed
+        NPCObject slow = Npc(NAType.None, 40), racer = Npc(NAType.Race, 10);
+        Assert.True(EngineLoop.RunUntil(() => racer.GetPosition() >= slow.GetPosition(), 90));
+        Assert.Equal(55f * 1.2f, NpcSpeed(racer), 3);
+    }
+
+    [Fact]
     public void RaceNpcPicksAProp()
     {
         StartRace();
@@ -282,6 +306,8 @@ public class RaceTests
         Assert.True(GameRun.Wait(() => Has(Box(n), "fx_1003")));
         EngineLoop.RunFrames(90);
         Assert.False(n.MissileOverTake);
+        Assert.Equal(n.NpcMat.shader, n.MeshModel.GetComponent<Renderer>().material.shader);
+        Assert.NotEqual("Transparent/Diffuse", n.NpcMat.shader.name);
 
         GameObject turn = new GameObject("EnterTurn");
         Hit(new GameObject("CT").AddComponent<CollisionTest>().gameObject, turn);
