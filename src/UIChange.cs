@@ -26,6 +26,7 @@ public class UIChange : MonoBehaviour
         { "Ready", "UIReady" },
         { "Game", "UIGame" },
         { "Notice", "UINotice" },
+        { "PJ", "UIPJ" },
     };
 
     /// <summary>

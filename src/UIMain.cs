@@ -19,4 +19,12 @@ public class UIMain : UIBase
         notice.Show();
         notice.RefreshNoticeBoard();
     }
+
+    /// <summary>
+    /// Opens the parts screen (bag and fusion).
+    /// </summary>
+    public void NaviToPJ()
+    {
+        UIChange.instance.ChangeTo("PJ");
+    }
 }

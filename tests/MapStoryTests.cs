@@ -104,12 +104,22 @@ public class MapStoryTests
     }
 
     [Fact]
-    public void ContinueStartsRaceOrStoryLevel()
+    public void GoAndStoryButtonsStartRaceOrStoryLevel()
     {
-        UIMap map = OpenMap(102);
-        map.chapterDetail.nodes[0].gameObject.SendMessage("OnClick");
-        map.intro.Continue();
-        EngineLoop.RunFrames(2);
+        GameRun.StartGame();
+        GKManager.SetGKActive(102);
+        ChapterManager.Instance.Init();
+        // As in a new process: no level loaded before the map's chapter loads on its first frame.
+        RaceLevel.Need.gk = null;
+        UIChange.instance.ChangeTo("Chapters");
+        UIMap map = UIManager.GetUI<UIMap>();
+        GameObject go = map.intro.transform.Find("BtnGo").gameObject;
+        Tap(go);
+        Assert.True(UIManager.Instance.GetUI("UINotify").InShowing());
+        Assert.Equal("请您先选中一个需要进入的关卡。", UIManager.GetUI<UINotify>().lbMsg.text);
+
+        Tap(map.chapterDetail.nodes[0].gameObject);
+        Tap(go);
         Assert.True(UIManager.Instance.GetUI("UIReady").InShowing());
         Assert.Equal(GameType.Normal, UIGame.gt);
 
@@ -118,7 +128,7 @@ public class MapStoryTests
         map.storyEntry.Show(map.chapterDetail.nodes[1].lbName);
         Assert.True(map.storyEntry.isVisible);
         Assert.Equal("初遇", map.storyEntry.lbName.text);
-        map.intro.Continue();
+        map.storyEntry.gameObject.SendMessage("OnClick");
         Assert.True(UIChange.instance.guideUI.activeSelf);
         Assert.True(UIManager.Instance.GetUI("UIDialogue").InShowing());
         EngineLoop.RunFrames(2);
@@ -134,8 +144,10 @@ public class MapStoryTests
     [Fact]
     public void StoryStepsRunInOrderAndFinishTheStory()
     {
+        // Story 1 run with the race level 101 chosen, so the Go tap it asks for enters that level.
         UIMap map = OpenMap(102);
-        map.intro.Continue();
+        Tap(map.chapterDetail.nodes[0].gameObject);
+        StoryManager.ActiveStory(1);
         EngineLoop.RunFrames(3);
         UIBase guide = UIManager.Instance.GetUI("UIGuide");
         // Steps 0-2 (lock, hide, limit buttons) finish at once; step 3 points at the Go button.
@@ -149,6 +161,7 @@ public class MapStoryTests
         Tap(map.intro.transform.Find("BtnGo").gameObject);
         Assert.Equal(4, StoryManager.Instance.curActionIndex);
         Assert.True(guide.transform.Find("Ani1").gameObject.activeSelf);
+        Assert.True(UIManager.Instance.GetUI("UIReady").InShowing());
         EngineLoop.RunFrames(90);
         Assert.False(guide.transform.Find("Ani1").gameObject.activeSelf);
         Assert.False(StoryManager.Instance.IsHaveStoryRunning());
@@ -207,89 +220,48 @@ public class MapStoryTests
         Assert.Equal("cell3", events[events.Count - 1]);
     }
 
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        return go;
-    }
-
-    static T Icon<T>(GameObject parent, string name) where T : PJIcon
-    {
-        GameObject go = Child(parent, name);
-        T icon = go.AddComponent<T>();
-        icon.content = Child(go, "Content").AddComponent<UISprite>();
-        icon.border = Child(go, "Border").AddComponent<UISprite>();
-        return icon;
-    }
-
-    // The parts screen as its scripts bind it (no screen of the game holds it yet).
-    static PJBag MakeBag()
-    {
-        new GameObject("Pool").AddComponent<PathologicalGames.SpawnPool>();
-        GameObject root = new GameObject("PJBag");
-        PJBag bag = root.AddComponent<PJBag>();
-        bag.layout = new PJBagLayout { cellPrefab = new GameObject("Cell"), cellLayout = Child(root, "Grid").AddComponent<UIGrid>() };
-        CellPJ cell = Icon<CellPJ>(root, "PJ");
-        cell.lbCount = Child(cell.gameObject, "Count").AddComponent<UILabel>();
-        cell.gameObject.SetActive(false);
-        bag.pjPrefab = cell.transform;
-        UIPJRongHe rh = Child(root, "RongHe").AddComponent<UIPJRongHe>();
-        rh.slots = new[] { new RongHeSlot { icon = Icon<PJIcon>(rh.gameObject, "Slot1") }, new RongHeSlot { icon = Icon<PJIcon>(rh.gameObject, "Slot2") } };
-        rh.status = new RongHeStatus { lbStatus = Child(rh.gameObject, "Status").AddComponent<UILabel>() };
-        rh.btnRongHe = Child(rh.gameObject, "BtnRongHe");
-        bag.rongHe = rh;
-        bag.Init();
-        return bag;
-    }
-
     static CellPJ Cell(PJBag bag, int x)
     {
         return bag.layout.cells[x, 0].GetComponentInChildren<CellPJ>();
     }
 
     [Fact]
-    public void BagShowsPartsAndTapChoosesForFusion()
+    public void PartsScreenFromMainShowsBagChoosesAndFuses()
     {
         GameRun.StartGame();
         Save.GetPeiJianData().InBag(3, 2);
         Save.GetPeiJianData().InBag(1, 3);
-        PJBag bag = MakeBag();
-        EngineLoop.RunFrames(1);
+        Save.GetPackData().Earn(MoneyType.Coin, 250);
+        Tap(UIManager.GetUI<UIMain>().transform.Find("BtnPJ").gameObject);
+        UIPJ screen = UIManager.GetUI<UIPJ>();
+        Assert.True(screen.InShowing());
+        PJBag bag = screen.bag;
         CellPJ cell = Cell(bag, 0);
         Assert.Equal("PJ_LunTai", cell.content.spriteName);
         Assert.Equal("Bai", cell.border.spriteName);
         Assert.Equal("X3", cell.lbCount.text);
 
-        cell.SendMessage("OnPressedTooltip");
+        cell.gameObject.SendMessage("OnPress", true);
         Assert.Equal("[FFFFFF]普通轮胎[-]\n速度+5", UITooltip.lastText.Replace("\r", ""));
 
-        cell.SendMessage("OnRealClicked");
+        Tap(cell.gameObject);
+        UIPJRongHe rh = bag.rongHe;
         Assert.Equal("X2", cell.lbCount.text);
-        Assert.False(bag.rongHe.slots[0].isEmpty);
-        Assert.Equal("PJ_LunTai", bag.rongHe.slots[0].icon.content.spriteName);
-        Assert.Equal("有几率获得[00FF00]绿色配件[-]", bag.rongHe.status.lbStatus.text);
-        Cell(bag, 1).SendMessage("OnRealClicked");
-        Assert.True(bag.rongHe.slots[1].isEmpty);
-        bag.rongHe.slots[0].icon.SendMessage("OnClick");
+        Assert.Equal("PJ_LunTai", rh.slots[0].icon.content.spriteName);
+        Assert.Equal("有几率获得[00FF00]绿色配件[-]", rh.status.lbStatus.text);
+        Tap(Cell(bag, 1).gameObject);
+        Assert.True(rh.slots[1].isEmpty);
+        Tap(rh.slots[0].icon.gameObject);
         Assert.Equal("1x3 3x2", Bag());
-    }
 
-    [Fact]
-    public void FusionPaysCostAndAddsPartOneGradeUp()
-    {
-        GameRun.StartGame();
-        Save.GetPeiJianData().InBag(1, 2);
-        Save.GetPackData().Earn(MoneyType.Coin, 250);
-        PJBag bag = MakeBag();
-        Cell(bag, 0).SendMessage("OnRealClicked");
-        Cell(bag, 0).SendMessage("OnRealClicked");
+        Tap(Cell(bag, 0).gameObject);
+        Tap(Cell(bag, 0).gameObject);
         Random.InitState(1);
-        bag.rongHe.btnRongHe.SendMessage("OnClick");
-        Assert.Equal("合成成功！", bag.rongHe.status.lbStatus.text);
+        Tap(rh.btnRongHe);
+        Assert.Equal("合成成功！", rh.status.lbStatus.text);
         Assert.Equal(50, Save.GetPackData().CoinCount);
-        Assert.Equal("3x1", Bag());
-        Assert.True(bag.rongHe.slots[0].isEmpty);
+        Assert.Equal("1x1 3x3", Bag());
+        Assert.True(rh.slots[0].isEmpty);
         Assert.Contains("\"CoinCount\":50", System.IO.File.ReadAllText(Application.persistentDataPath + "/Save.json"));
     }
 

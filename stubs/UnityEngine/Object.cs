@@ -268,8 +268,8 @@ namespace UnityEngine
 
         // Copies the fields of the scripts' (and engine components') own classes; references to objects of the
         // cloned hierarchy point at their copies. Delegates and dictionaries/sets are not copied, as Unity does
-        // not serialize them; arrays and lists are copied.
-        static void CopyFields(Component source, Component copy, Dictionary<Object, Object> map)
+        // not serialize them; arrays, lists and the scripts' [Serializable] classes are copied.
+        static void CopyFields(object source, object copy, Dictionary<Object, Object> map)
         {
             Behaviour sourceBehaviour = source as Behaviour;
             if (sourceBehaviour != null)
@@ -338,6 +338,13 @@ namespace UnityEngine
                 {
                     copy[i] = Remap(copy[i], map);
                 }
+                return copy;
+            }
+            Type type = value.GetType();
+            if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && (type.Namespace == null || !type.Namespace.StartsWith("System")))
+            {
+                object copy = Activator.CreateInstance(type, true);
+                CopyFields(value, copy, map);
                 return copy;
             }
             return value;

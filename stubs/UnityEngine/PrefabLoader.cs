@@ -1,8 +1,9 @@
 // Part of the stand-in for the Unity engine: builds a prefab asset from its JSON placeholder: nodes with
 // name, active, tag, layer, components (type name and field values) and children. A field value
 // "@a/b" binds the object at that path in the prefab ("@." the root), or its component of the field's
-// type; "@a/b:Type" picks the component; arrays and lists of these bind each element. A plain string
-// for an asset-typed field loads that Resources path. Other values convert with Newtonsoft.
+// type; "@a/b:Type" picks the component; arrays and lists of these bind each element. A [Serializable]
+// class is given as an object of its field values, read the same way. A plain string for an asset-typed
+// field loads that Resources path. Other values convert with Newtonsoft.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -88,7 +89,7 @@ namespace UnityEngine
             return go;
         }
 
-        static void SetMember(GameObject root, Component component, string name, JToken value, string file)
+        static void SetMember(GameObject root, object component, string name, JToken value, string file)
         {
             for (Type t = component.GetType(); t != null; t = t.BaseType)
             {
@@ -123,7 +124,7 @@ namespace UnityEngine
             {
                 Type element = type.IsArray ? type.GetElementType()
                     : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
-                if (element != null && typeof(Object).IsAssignableFrom(element))
+                if (element != null)
                 {
                     JArray items = (JArray)value;
                     IList list = type.IsArray ? (IList)Array.CreateInstance(element, items.Count) : (IList)Activator.CreateInstance(type);
@@ -141,6 +142,15 @@ namespace UnityEngine
                     }
                     return list;
                 }
+            }
+            if (value.Type == JTokenType.Object && type.IsDefined(typeof(SerializableAttribute), false))
+            {
+                object nested = Activator.CreateInstance(type, true);
+                foreach (JProperty property in ((JObject)value).Properties())
+                {
+                    SetMember(root, nested, property.Name, property.Value, file);
+                }
+                return nested;
             }
             return value.ToObject(type);
         }
