@@ -134,23 +134,27 @@ public class MapStoryTests
         EngineLoop.RunFrames(2);
         Assert.True(StoryManager.InStory);
         Assert.False(UIChange.instance.peek.activeSelf);
+        UIBase guide = UIManager.Instance.GetUI("UIGuide");
+        Assert.True(guide.transform.Find("Ani1").gameObject.activeSelf);
 
-        StoryPlayer.instance.End();
-        EngineLoop.RunFrames(3);
+        // The story level's story plays its animation, then ends back on the map by itself.
+        EngineLoop.RunFrames(90);
+        Assert.False(StoryManager.Instance.IsHaveStoryRunning());
+        Assert.False(guide.transform.Find("Ani1").gameObject.activeSelf);
         Assert.True(UIChange.instance.peek.activeSelf);
         Assert.False(UIManager.Instance.GetUI("UIDialogue").InShowing());
+        Assert.True(map.InShowing());
     }
 
     [Fact]
-    public void StoryStepsRunInOrderAndFinishTheStory()
+    public void MapTutorialRunsItsStepsInOrderUntilGo()
     {
-        // Story 1 run with the race level 101 chosen, so the Go tap it asks for enters that level.
         UIMap map = OpenMap(102);
-        Tap(map.chapterDetail.nodes[0].gameObject);
-        StoryManager.ActiveStory(1);
-        EngineLoop.RunFrames(3);
+        // The map's tutorial starts by itself once the map shows (checked every second).
+        EngineLoop.RunFrames(40);
         UIBase guide = UIManager.Instance.GetUI("UIGuide");
         // Steps 0-2 (lock, hide, limit buttons) finish at once; step 3 points at the Go button.
+        Assert.True(StoryManager.hasGuide);
         Assert.Equal(3, StoryManager.Instance.curActionIndex);
         Assert.True(guide.InShowing());
         Assert.Equal("点击这里进入关卡", guide.transform.Find("Msg").GetComponent<UILabel>().text);
@@ -158,17 +162,11 @@ public class MapStoryTests
         StoryManager.FinishAction(1, 2);
         Assert.Equal(3, StoryManager.Instance.curActionIndex);
 
+        // Go on the reached story level 102: the tutorial ends and the level's own story plays.
         Tap(map.intro.transform.Find("BtnGo").gameObject);
-        Assert.Equal(4, StoryManager.Instance.curActionIndex);
-        Assert.True(guide.transform.Find("Ani1").gameObject.activeSelf);
-        Assert.True(UIManager.Instance.GetUI("UIReady").InShowing());
-        EngineLoop.RunFrames(90);
-        Assert.False(guide.transform.Find("Ani1").gameObject.activeSelf);
-        Assert.False(StoryManager.Instance.IsHaveStoryRunning());
         Assert.Equal(1, PlayerPrefs.GetInt("Story1"));
-        Assert.False(guide.InShowing());
-        Assert.True(map.chapterDetail.nodes[0].GetComponent<UIButton>().enabled);
-        Assert.True(map.InShowing());
+        Assert.True(StoryManager.InStory);
+        Assert.True(guide.transform.Find("Ani1").gameObject.activeSelf);
     }
 
     [Fact]
