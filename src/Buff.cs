@@ -1,9 +1,9 @@
 /// <summary>
-/// Buff表的一行. BuffType is a BuffType; Special lists BuffSpecialType ids; the speed columns are
-/// totalled into BuffInfo while the buff lasts; Action and Value are the instant action of a
+/// Buff表的一行. BuffType is a BuffType; Special lists BuffSpecialType ids; the speed columns (those of
+/// BuffInfo) are totalled into BuffInfo while the buff lasts; Action and Value are the instant action of a
 /// Data buff (see EventAction).
 /// </summary>
-public class Buff
+public class Buff : BuffInfo
 {
 	public int ID;
 	public int BuffType;
@@ -11,17 +11,6 @@ public class Buff
 	public int Sound;
 	public int[] Special = new int[0];
 	public float BuffTime;
-
-	public float MoveSpeed;
-	public float MaxSpeed;
-	public float Accelerate;
-	public float TurnSpeed;
-	public float PerMoveSpeed;
-	public float PerMaxSpeed;
-	public float PerAccelerate;
-	public float PerTurnSpeed;
-	public float Impact;
-	public float PerImpact;
 
 	public int Action;
 	public float Value;
