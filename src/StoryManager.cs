@@ -227,7 +227,8 @@ public class StoryManager : ManagerBase
         PlayerPrefs.SetInt("Story" + storyId, 1);
         Tutorial.instance.OnFinished(storyId);
         ActUI.Clear();
-        if (UIChange.instance != null)
+        // Only the story of a story level turned the guide UI on (StoryPlayer.Play).
+        if (inStory && UIChange.instance != null)
             UIChange.instance.SetGuideUIActive(false);
         if (inStory && StoryPlayer.instance != null)
             StoryPlayer.instance.End();

@@ -126,6 +126,7 @@ public class UIMap : UIBase
     {
         RaceLevel.Need.Load(playingLv.id);
         intro.Show(RaceLevel.Need);
+        storyEntry.Show(RaceLevel.Need.isRace ? null : level.lbName);
     }
 
     /// <summary>

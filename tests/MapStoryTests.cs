@@ -123,11 +123,19 @@ public class MapStoryTests
         Assert.True(UIManager.Instance.GetUI("UIReady").InShowing());
         Assert.Equal(GameType.Normal, UIGame.gt);
 
+        // The map itself shows the story button on a story level's node, and shrinks it away on a race level.
         ChangeToMap();
+        Assert.False(map.storyEntry.isVisible);
         Tap(map.chapterDetail.nodes[1].gameObject);
-        map.storyEntry.Show(map.chapterDetail.nodes[1].lbName);
         Assert.True(map.storyEntry.isVisible);
+        Assert.Equal(map.chapterDetail.nodes[1].lbName.transform, map.storyEntry.transform.parent);
         Assert.Equal("初遇", map.storyEntry.lbName.text);
+        EngineLoop.RunFrames(40);
+        Assert.Equal(Vector3.one, map.storyEntry.transform.localScale);
+        Tap(map.chapterDetail.nodes[0].gameObject);
+        EngineLoop.RunFrames(40);
+        Assert.Equal(Vector3.zero, map.storyEntry.transform.localScale);
+        Tap(map.chapterDetail.nodes[1].gameObject);
         map.storyEntry.gameObject.SendMessage("OnClick");
         Assert.True(UIChange.instance.guideUI.activeSelf);
         Assert.True(UIManager.Instance.GetUI("UIDialogue").InShowing());
@@ -163,10 +171,15 @@ public class MapStoryTests
         Assert.Equal(3, StoryManager.Instance.curActionIndex);
 
         // Go on the reached story level 102: the tutorial ends and the level's own story plays.
+        // The guide UI guards the level's story while it plays, and goes off when it ends.
         Tap(map.intro.transform.Find("BtnGo").gameObject);
         Assert.Equal(1, PlayerPrefs.GetInt("Story1"));
         Assert.True(StoryManager.InStory);
         Assert.True(guide.transform.Find("Ani1").gameObject.activeSelf);
+        Assert.True(UIChange.instance.guideUI.activeSelf);
+        EngineLoop.RunFrames(90);
+        Assert.False(StoryManager.Instance.IsHaveStoryRunning());
+        Assert.False(UIChange.instance.guideUI.activeSelf);
     }
 
     [Fact]
