@@ -666,6 +666,7 @@ public class Main : MonoBehaviour
             else if (!string.IsNullOrEmpty(www.error))
             {
                 Debug.Log("www.error：" + www.error);
+                www.Dispose();
             }
             else
             {

@@ -5,7 +5,7 @@ using System.Text;
 using UnityEngine;
 
 
-public class NoticeGlobal : MonoBehaviour
+public class NoticeGlobal
 {
 
     public class strStruct
@@ -44,7 +44,7 @@ public class NoticeGlobal : MonoBehaviour
     public static void SaveJsonString(string JsonString)
     {
 
-        FileInfo tFile = new FileInfo(Application.persistentDataPath + "JsonData.Json");
+        FileInfo tFile = new FileInfo(Application.persistentDataPath + "/JsonData.Json");
         StreamWriter fileinfo = tFile.CreateText();
         fileinfo.Write(JsonString);
         fileinfo.Close();
@@ -130,9 +130,9 @@ public class NoticeGlobal : MonoBehaviour
     public static string DecodeBase64(Encoding encode, string result)
     {
         string decode = string.Empty;
-        byte[] bytes = Convert.FromBase64String(result);
         try
         {
+            byte[] bytes = Convert.FromBase64String(result);
             decode = encode.GetString(bytes);
         }
         catch
@@ -161,7 +161,7 @@ public class NoticeGlobal : MonoBehaviour
 
     public static string DecodeBase64Default(string result)
     {
-        return DecodeBase64(Encoding.UTF8, result);
+        return DecodeBase64(Encoding.Default, result);
     }
 
     public static string EncodeBase64Default(string result)

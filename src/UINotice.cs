@@ -65,11 +65,11 @@ public class UINotice : UIBase
 	}
 
 	/// <summary>
-	/// 销毁生成的条
+	/// 回收生成的条（放回对象池）
 	/// </summary>
 	void Destroy_items(){
 		for (int i = 0; i < items_list.Count; i++) {
-			Destroy(items_list[i]);
+			pool.Despawn(items_list[i].transform);
 		}
 		items_list.Clear ();
 	}

@@ -157,6 +157,8 @@ public class NoticeTests : IDisposable
         Assert.True(GameRun.Wait(() => m_Code != null));
         EngineLoop.RunFrames(1);
         Assert.Equal(4, Bars(board));
+        // The old bars went back to the pool and were spawned again, not destroyed.
+        Assert.True(bars.All(b => b != null && b.gameObject.activeSelf));
     }
 
     [Theory]
