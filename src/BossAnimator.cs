@@ -56,8 +56,10 @@ public class BossAnimator : MonsterAnimator
 		}
 
 		//隐藏武器
-		m_Weapon[0].gameObject.SetActive(false);
-		m_Weapon[1].gameObject.SetActive(false);
+		if(m_Weapon[0])
+			m_Weapon[0].gameObject.SetActive(false);
+		if(m_Weapon[1])
+			m_Weapon[1].gameObject.SetActive(false);
 	}
 
 	//播放开门动画
@@ -76,8 +78,10 @@ public class BossAnimator : MonsterAnimator
 		// Only the second weapon's timer calls the handler, so it fires once.
 		for(int i = 0; i < m_WeaponAnimator.Length; i ++)
 		{
-			m_Weapon[i].gameObject.SetActive(true);
-			m_WeaponAnimator[i].SetTrigger("OpenWeapon");
+			if(m_Weapon[i])
+				m_Weapon[i].gameObject.SetActive(true);
+			if(m_WeaponAnimator[i])
+				m_WeaponAnimator[i].SetTrigger("OpenWeapon");
 
 			if(i == 1)
 			{

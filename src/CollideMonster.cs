@@ -12,7 +12,8 @@ public class CollideMonster
         if (BuffManager.Instnace.isShield)
         {
             MonsterObject tMonsterObject = MonsterMgr.Instance.GetMonster(monsterId);
-            tMonsterObject.HitMonster(100000);
+            if (tMonsterObject != null)
+                tMonsterObject.HitMonster(100000);
         }
         else
         {

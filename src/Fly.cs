@@ -204,8 +204,8 @@ public class Fly : BuffEffect
         moveUpDownCarbody.duration = timeUp;
         moveUpDownCarbody.isBegin = true;
 
-        // A new camera mover is added here, and the previous one is replaced in the field without
-        // being destroyed.
+        // A new camera mover is added here, and the rise one it replaces is destroyed.
+        GameObject.Destroy(moveUpDownMainCamera);
         moveUpDownMainCamera = m_PlayerMainCamera.AddComponent<UpDownMove>();
         moveUpDownMainCamera.from = m_PlayerMainCamera.transform.localPosition.y;
         moveUpDownMainCamera.to = moveUpDownMainCamera.from - hUpCamera;
@@ -276,10 +276,13 @@ public class Fly : BuffEffect
         isInFlySteady = false;
 
         // A null tween means BeginFlying never ran or cleanup already happened, so there is
-        // nothing to reverse.
+        // nothing to reverse: a pending BeginFlying and the loaded wing are dropped.
         if (sacleTween == null)
         {
             Debug.LogError("Have been cleared!");
+            TimeManager.RemoveTimeBack(BeginFlying);
+            isInFly = false;
+            ClearWing();
             return;
         }
 

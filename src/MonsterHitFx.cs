@@ -91,6 +91,11 @@ public class MonsterHitFx
 
 	public void FinishLoad (AssetResOut pAssetResout, params object[] pArgs)
 	{
+		// Hits during the load start more loads; only the first one done creates the effect.
+		if(m_HitFx != null)
+		{
+			return;
+		}
 		m_HitFx = pAssetResout.CreateGameObject();
 		Vector3 pos = (Vector3)pArgs[0];
 

@@ -31,7 +31,8 @@ public class MonsterSkill : MonoBehaviour
 		m_SkillCtl = pSkillCtl;
 		m_SkillId = pSkillId;
 		m_Time = 0;
-		m_SkillCtl.LockHorMove(1);
+		// No lock requested yet: the monster may move sideways.
+		m_SkillCtl.LockHorMove(0);
 	}
 
 	void Update()
@@ -59,7 +60,7 @@ public class MonsterSkill : MonoBehaviour
 		m_Attacking = true;
 		m_Time = 0;
 		// 攻击时不能横向移动
-		m_SkillCtl.LockHorMove(-1);
+		m_SkillCtl.LockHorMove(1);
 	}
 
 	public void StopAttack()
@@ -70,7 +71,7 @@ public class MonsterSkill : MonoBehaviour
 		}
 		m_Attacking = false;
 		m_Time = 0;
-		m_SkillCtl.LockHorMove(1);
+		m_SkillCtl.LockHorMove(-1);
 	}
 
 	//受伤后立即反击
@@ -90,6 +91,6 @@ public class MonsterSkill : MonoBehaviour
 		}
 		StopAttack();
 		m_IsClose = true;
-		m_SkillCtl.LockHorMove(-1);
+		m_SkillCtl.LockHorMove(1);
 	}
 }

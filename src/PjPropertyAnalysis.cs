@@ -36,8 +36,7 @@ public class PjPropertyAnalysis
 
     /// <summary>
     /// Parses Promote entries "pid&lt;Seq&gt;v1Xv2…" into properties and caches them. Malformed
-    /// entries are logged and leave a null slot that later readers hit. Unparsable numbers become
-    /// 0.
+    /// entries are logged and left out. Unparsable numbers become 0.
     /// </summary>
     public void Analysis(int id)
     {
@@ -52,7 +51,7 @@ public class PjPropertyAnalysis
             string[] oneProperty = ps[i].Split(UpgradeFieldBase.Seq);
             if (oneProperty.Length != 2)
             {
-                Debug.LogError("加载配件（属性）提升有错误: " + oneProperty);
+                Debug.LogError("加载配件（属性）提升有错误: " + ps[i]);
             }
             else
             {
@@ -69,7 +68,7 @@ public class PjPropertyAnalysis
             }
         }
         // Add throws if the id is already cached; Get checks first.
-        propertySearch.Add(id, arrs);
+        propertySearch.Add(id, System.Array.FindAll(arrs, a => a != null));
     }
 
     public static PJChildProperty[] Get(int PJID)

@@ -159,7 +159,7 @@ public class SkillCtl : MonoBehaviour
     public void LockHorMove(int pValue)
     {
         m_LockHorMove += pValue;
-        bool isLock = m_LockHorMove <= 0;
+        bool isLock = m_LockHorMove > 0;
         m_MonsterObject.SetLockHorMove(isLock);
     }
 

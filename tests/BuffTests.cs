@@ -154,6 +154,20 @@ public class BuffTests
     }
 
     [Fact]
+    public void FlyEndingBeforeTheWingOpensNeverLifts()
+    {
+        PlayerObject p = StartRace();
+        float t0 = Time.time;
+        StartBuff(1012, 0.5f);
+
+        RunTo(t0 + 3f);
+        Assert.False(Fly.isInFly);
+        Assert.Equal(1f, p.CarBody.transform.localScale.y, 3);
+        Assert.Equal(0f, p.CarBody.transform.localPosition.y, 3);
+        Assert.False(Has(p.CarModel.transform, "wing_400010(Clone)"));
+    }
+
+    [Fact]
     public void SprintTransformsTheCarAndBack()
     {
         PlayerObject p = StartRace();

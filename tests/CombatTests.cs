@@ -201,12 +201,12 @@ public class CombatTests
 
     static LifeBar Bar() { return UIManager.GetUI<UIGame>().bossHP; }
 
-    // The boss's model as the boss's own code would set it up: door and two weapons.
-    static MonsterObject Boss()
+    // The boss's model as the boss's own code would set it up: door and two weapons (or the sides given).
+    static MonsterObject Boss(params string[] sides)
     {
         MonsterObject boss = NewMonster(1002);
         boss.gameObject.AddComponent<Animator>();
-        foreach (string side in new[] { "WeaponL", "WeaponR" })
+        foreach (string side in sides.Length > 0 ? sides : new[] { "WeaponL", "WeaponR" })
         {
             GameObject weapon = new GameObject(side), wuqi = new GameObject("wuqi");
             weapon.transform.parent = boss.gameObject.transform;
@@ -259,6 +259,20 @@ public class CombatTests
         Bar().gameObject.SetActive(true);
         center.PostNotification("OnDie", boss);
         Assert.False(Bar().gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ABossModelMissingAWeaponStillSetsUpAndOpensTheOther()
+    {
+        StartRace();
+        MonsterObject boss = Boss("WeaponL");
+        Transform weapon = boss.gameObject.transform.FindChild("WeaponL/wuqi");
+        Assert.False(weapon.gameObject.activeSelf);
+        bool weaponsOut = false;
+        boss.gameObject.GetComponent<BossAnimator>().PlayWeaponAnimation(args => weaponsOut = true);
+        Assert.True(weapon.gameObject.activeSelf && weapon.GetComponent<Animator>().GetBool("OpenWeapon"));
+        EngineLoop.Step();
+        Assert.True(weaponsOut);
     }
 
     [Theory]

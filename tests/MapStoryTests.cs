@@ -277,6 +277,17 @@ public class MapStoryTests
     }
 
     [Fact]
+    public void APartTooltipLeavesOutAMalformedPromoteEntry()
+    {
+        GameRun.StartGame();
+        CsvTable<PeiJian>.GetTable()[9002] = new PeiJian { ID = 9002, Name = "引擎", Color = 1, ImgID = 2, Promote = new[] { "2|3X6", "5" } };
+        Save.GetPeiJianData().InBag(9002);
+        Tap(UIManager.GetUI<UIMain>().transform.Find("BtnPJ").gameObject);
+        Cell(UIManager.GetUI<UIPJ>().bag, 0).gameObject.SendMessage("OnPress", true);
+        Assert.Equal("[FFFFFF]引擎[-]\n加速+3", UITooltip.lastText.Replace("\r", ""));
+    }
+
+    [Fact]
     public void FusionChanceRisesAfterFailuresAndResetsOnSuccess()
     {
         GameRun.StartGame();
