@@ -128,14 +128,15 @@ public class AssetLoading : MonoBehaviour
             while (_loadBatchData.waitingLoadList.Count > 0)
             {
                 // Counted before the skip check so skipped assets still advance progress; example
-                // with 4 assets: reports 0.25, 0.5, 0.75, 1. Skipped assets give no callback, so a
-                // batch whose last asset is skipped never reports 1.
+                // with 4 assets: reports 0.25, 0.5, 0.75, 1. Skipped assets report too, so a batch
+                // whose last asset is skipped still reports 1.
                 _index++;
                 AssetObject _assetObject = _loadBatchData.waitingLoadList[0];
                 _loadBatchData.waitingLoadList.RemoveAt(0);
 
                 if (!CanLoad(_assetObject.assetPath))
                 {
+                    _loadBatchData.NoticeCallBack(_index / _maxCount);
                     continue;
                 }
 

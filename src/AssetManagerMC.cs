@@ -22,8 +22,10 @@ internal class AssetManagerMC
         mWaitLoadAssetDict = new Dictionary<string, AssetObject>();
 
         string _assetHeartName = "AssetHeart";
-        // Hidden host object that owns the loader coroutines and the resource loader.
+        // Hidden host object that owns the loader coroutines and the resource loader; it outlives
+        // scene loads like this manager does.
         GameObject _assetHeartObject = new GameObject(_assetHeartName);
+        GameObject.DontDestroyOnLoad(_assetHeartObject);
         mAssetLoading = _assetHeartObject.AddComponent<AssetLoading>();
         mAssetLoading.Init();
         m_ResourceLoad = _assetHeartObject.AddComponent<ResourceLoad>();
@@ -99,9 +101,10 @@ internal class AssetManagerMC
             }
             else if (mWaitLoadAssetDict.ContainsKey(_assetPath))
             {
-                // Assets already loading are regrouped but not added to this batch, so batch
-                // progress does not wait for them.
+                // Assets already waiting are regrouped and join this batch, so batch progress
+                // waits for them too.
                 mWaitLoadAssetDict[_assetPath].SetAssetGroup(pAssetGroup);
+                _assetObjectList.Add(mWaitLoadAssetDict[_assetPath]);
             }
             else
             {
@@ -161,6 +164,7 @@ internal class AssetManagerMC
                 if (mWaitLoadAssetDict.ContainsKey(_kv.Key))
                 {
                     mWaitLoadAssetDict[_kv.Key].SetAssetGroup(_kv.Value);
+                    _assetObjectList.Add(mWaitLoadAssetDict[_kv.Key]);
                 }
                 else
                 {
@@ -178,11 +182,11 @@ internal class AssetManagerMC
     }
 
     /// <summary>
-    /// Only paths still registered are unloaded from the cache.
+    /// Paths registered or cached (LoadRightNow caches without registering) are unloaded.
     /// </summary>
     public void UnLoad(string pAssetPath)
     {
-        if (!mWaitLoadAssetDict.ContainsKey(pAssetPath))
+        if (!mWaitLoadAssetDict.ContainsKey(pAssetPath) && !AssetCache.GetInstance().InAssetCache(pAssetPath))
         {
             return;
         }

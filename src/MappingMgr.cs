@@ -104,10 +104,10 @@ public class MappingMgr
 		}
 
 
-		if(pGameObject.GetComponent<Renderer>() != null)
+		if(pGameObject.GetComponent<Renderer>() != null && pGameObject.GetComponent<Renderer>().lightmapIndex >= 0)
         {
 			// Adds the scene's base slot to each baked index, so a renderer at 1 in a scene
-			// starting at 2 ends up at 3.
+			// starting at 2 ends up at 3; an unbaked renderer (-1) keeps its index.
 			pGameObject.GetComponent<Renderer>().lightmapIndex += pMapIndex;
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
@@ -32,7 +33,8 @@ public class U3dSocket
     private IPEndPoint ipEndpoint;
 
     public delegate void SocketEvent(object obj);
-    private Dictionary<int, SocketEvent> socketEventDic = new Dictionary<int, SocketEvent>();
+    // Read by the receive thread while handlers are registered on others.
+    private ConcurrentDictionary<int, SocketEvent> socketEventDic = new ConcurrentDictionary<int, SocketEvent>();
 
     /// <summary>
     /// 使用单例模式，因为不需要全局
@@ -114,10 +116,12 @@ public class U3dSocket
                 // read.
                 byte[] data = new byte[1024 * 4];
                 int length = clientSocket.Receive(data);
-                // Receive returning 0 means the peer closed the connection.
+                // Receive returning 0 means the peer closed the connection: the socket is closed and
+                // the check above ends the loop.
                 if (length <= 0)
                 {
-                    Thread.Sleep(1000);
+                    clientSocket?.Close();
+                    continue;
                 }
                 // Four bytes or fewer cannot hold more than the 2-byte header plus the 2-byte
                 // length.
@@ -141,12 +145,24 @@ public class U3dSocket
 
     public void Connect()
     {
+        // A socket closed by Closed() or by the receive loop can't connect again, so a new one is
+        // made.
+        if (clientSocket?.Connected != true)
+        {
+            clientSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+        }
         IAsyncResult result = clientSocket.BeginConnect(ipEndpoint, new AsyncCallback(connectCallback), clientSocket);
         bool seccess = result.AsyncWaitHandle.WaitOne(5000, true);
         if (!seccess)
         {
             Closed();
             Debug.Log("connect Time Out");
+        }
+        else
+        {
+            Thread thread = new Thread(new ThreadStart(ReceiveSorket));
+            thread.IsBackground = true;
+            thread.Start();
         }
     }
 
@@ -214,8 +230,8 @@ public class U3dSocket
         if (clientSocket != null && clientSocket.Connected)
         {
             clientSocket.Shutdown(SocketShutdown.Both);
-            clientSocket.Close();
         }
+        clientSocket?.Close();
         // clientSocket is null after this, even when it was never connected.
         clientSocket = null;
     }

@@ -9,11 +9,14 @@ public class U3dPack
 
 
     /// <summary>
-    /// e.Result throws if the upload ended in error or was cancelled.
+    /// e.Result throws if the upload ended in error or was cancelled, so it is read only otherwise.
     /// </summary>
     public static void Post_callBack(object sender, UploadStringCompletedEventArgs e) 
     {
-        Debug.Log("static ccccccccccc" + e.Result);
+        if (e.Error == null && !e.Cancelled)
+        {
+            Debug.Log("static ccccccccccc" + e.Result);
+        }
     }
 
 }

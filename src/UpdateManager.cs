@@ -46,11 +46,13 @@ public class UpdateManager : MonoSingleton<UpdateManager>
         },
         () =>
         {
-            // On error the server data is not loaded, so the comparison uses the versions from the
-            // bundled file.
+            // On error the server data is not loaded, so the comparison (和服务端比较, run once by
+            // ToDo's finally) uses the versions from the bundled file.
             if (!string.IsNullOrEmpty(tmpWWW.error))
             {
                 UnityEngine.Debug.LogError(tmpWWW.error);
+                currWWW = null;
+                tmpWWW.Dispose();
             }
             else
             {
@@ -58,12 +60,7 @@ public class UpdateManager : MonoSingleton<UpdateManager>
                 currWWW = null;
                 LoadServerInfo(tmpWWW.text);
                 tmpWWW.Dispose();
-
-                // 和服务端比较
-                updateVersion();
             }
-
-            updateVersion();
         });
 
     }

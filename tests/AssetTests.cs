@@ -109,9 +109,13 @@ public class AssetTests
         List<string> logs = Fresh();
         List<object> seq = new List<object>();
         AssetManager.LoadBatchAsync(new List<string> { Track, Missing, Score, "Item/Item.xml" }, 7, (p, args) => seq.Add(p));
+        // The last path dropped while it waits still ends the batch with 1.
+        AssetManager.UnLoad("Item/Item.xml");
         AssetManager.LoadAsync(this, "GongGao/GongGao.xml", (res, args) => seq.Add(res.GetText()), 7);
+        // A batch of a path queued alone reports 1 only once it is loaded.
+        AssetManager.LoadBatchAsync(new List<string> { "GongGao/GongGao.xml" }, 7, (p, args) => seq.Add(p));
         EngineLoop.RunFrames(10);
-        Assert.Equal(new object[] { 0.25f, 0.5f, 0.75f, 1f, "<GongGao />\n" }, seq);
+        Assert.Equal(new object[] { 0.25f, 0.5f, 0.75f, 1f, "<GongGao />\n", 1f }, seq);
         Assert.Contains("can not load asset:Config/Missing.xml", logs);
     }
 
@@ -244,11 +248,11 @@ public class AssetTests
         MappingMgr.ResetLightMap();
         Assert.Equal(3, LightmapSettings.lightmaps.Length);
         Assert.Same(Resources.LoadAll<Texture2D>("LightMap/Scene01")[0], LightmapSettings.lightmaps[1].lightmapFar);
-        Renderer road = Mesh("Scene01_Road", 1), tree = Mesh("Tree", 0), other = Mesh("Scene09_Road", 0);
-        tree.transform.parent = road.transform;
+        Renderer road = Mesh("Scene01_Road", 1), tree = Mesh("Tree", 0), sky = Mesh("Sky", -1), other = Mesh("Scene09_Road", 0);
+        tree.transform.parent = sky.transform.parent = road.transform;
         MappingMgr.SetMapIndex(road.gameObject);
         MappingMgr.SetMapIndex(other.gameObject);
-        Assert.Equal(new[] { 2, 1, 0 }, new[] { road.lightmapIndex, tree.lightmapIndex, other.lightmapIndex });
+        Assert.Equal(new[] { 2, 1, -1, 0 }, new[] { road.lightmapIndex, tree.lightmapIndex, sky.lightmapIndex, other.lightmapIndex });
         MappingMgr.ClearLightMap();
         Assert.Empty(LightmapSettings.lightmaps);
     }

@@ -217,6 +217,20 @@ public class LoadingTests
         EngineLoop.RunFrames(31);
         Assert.True(UILogin.canSign);
     }
+    // The version check adds its stage once, whether Vesion.txt comes or not.
+    [Theory]
+    [InlineData("cdnv|1\nlocalv|1\n")]
+    [InlineData(null)]
+    public void VersionCheckAddsItsStageOnce(string served)
+    {
+        GameRun.BootBehindLicence();
+        LoadProgress.RestartProgress();
+        UpdateManager.instance.m_CdnUrl = served == null ? "file:///no-such-cdn" : "file://" + TempFile("Vesion.txt", served);
+        UpdateManager.instance.CheckVersionUpdate();
+        EngineLoop.RunUntil(() => { Thread.Sleep(2); return LoadProgress.Progress > 0; }, 100);
+        EngineLoop.RunFrames(3);
+        Assert.Equal(0.1f, LoadProgress.Progress, 3);
+    }
 
     [Fact]
     public void ProgressKeepsOneValuePerStageAndOpensMainAtFull()

@@ -205,7 +205,7 @@ public class PlatformTests
         Assert.Equal(new[] { "StartGame", "ExitGame", "ShowExitDlg" }, AndroidJavaObject.Calls.Select(c => c.Key));
     }
 
-    static TcpClient s_Peer;
+    static TcpClient s_Peer, s_Again;
 
     // A fresh U3dSocket connected to a loopback peer that plays the server.
     static U3dSocket Connect(TcpListener peer)
@@ -227,7 +227,7 @@ public class PlatformTests
         Application.logMessageReceived += onLog;
         try
         {
-            // Kept open: a closed end leaves the receive loop logging or throwing.
+            // Kept open: a closed end ends the receive loop.
             s_Peer = peer.AcceptTcpClient();
             NetworkStream s = s_Peer.GetStream();
             socket.RegisEvent(1, o => { U3dPack p = (U3dPack)o; seen.Add(p.header + ":" + string.Join(",", p.body)); });
@@ -275,6 +275,31 @@ public class PlatformTests
         finally
         {
             Application.logMessageReceived -= onLog;
+            peer.Stop();
+        }
+    }
+
+    [Fact]
+    public void SocketConnectsAgainAfterTheServerCloses()
+    {
+        var peer = new TcpListener(IPAddress.Loopback, 0);
+        var seen = new BlockingCollection<string>();
+        try
+        {
+            U3dSocket socket = Connect(peer);
+            peer.AcceptTcpClient().Close();
+            System.Threading.Thread.Sleep(300);
+            socket.Connect();
+            // Kept open, so the receive loop logs nothing into later tests.
+            s_Again = peer.AcceptTcpClient();
+            socket.RegisEvent(3, o => seen.Add(string.Join(",", ((U3dPack)o).body)));
+            s_Again.GetStream().Write(new byte[] { 3, 0, 1, 0, 7 });
+            string m;
+            Assert.True(seen.TryTake(out m, 3000));
+            Assert.Equal("7", m);
+        }
+        finally
+        {
             peer.Stop();
         }
     }

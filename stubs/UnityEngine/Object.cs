@@ -96,6 +96,11 @@ namespace UnityEngine
             EngineLoop.QueueDestroy(obj, t);
         }
 
+        // The stand-in loads no other scene, so there is nothing to keep the object from.
+        public static void DontDestroyOnLoad(Object target)
+        {
+        }
+
         public static Object FindObjectOfType(Type type)
         {
             Object[] found = FindObjectsOfType(type);
