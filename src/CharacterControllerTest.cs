@@ -46,11 +46,11 @@ public class CharacterControllerTest : MonoBehaviour {
         float tMoveMagnitude = m_ChangeSpeed;
         float tClimbAngle = 0;
         float tClimb_y = tForwardPos.y - tBackPos.y;
-        float tClimb_z = tForwardPos.z - tBackPos.z;
+        float tClimb_xz = new Vector2(tForwardPos.x - tBackPos.x, tForwardPos.z - tBackPos.z).magnitude;
         if (tClimb_y > 0.001f)
         {
             isClimb = true;
-            tClimbAngle = Mathf.Atan(tClimb_y / tClimb_z) * Mathf.Rad2Deg;
+            tClimbAngle = Mathf.Atan(tClimb_y / tClimb_xz) * Mathf.Rad2Deg;
             Debug.Log("tClimbAngle:" + tClimbAngle);
             transform.localRotation = Quaternion.Euler(new Vector3(-tClimbAngle , transform.eulerAngles.y , transform.eulerAngles.z));
             tMoveMagnitude = tMoveMagnitude * Mathf.Cos(tClimbAngle * Mathf.Deg2Rad);
@@ -76,7 +76,7 @@ public class CharacterControllerTest : MonoBehaviour {
             Vector3 tNewPos = transform.position;
             if (isClimb)
             {
-                float tLen = m_CharacterController.velocity.z * Time.deltaTime;
+                float tLen = new Vector2(m_CharacterController.velocity.x, m_CharacterController.velocity.z).magnitude * Time.deltaTime;
                 float tClimb_y1 = Mathf.Tan(tClimbAngle *  Mathf.Deg2Rad) * tLen;
                 tNewPos.y = tOldPos.y + tClimb_y1;
             }

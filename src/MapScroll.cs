@@ -119,8 +119,9 @@ public class MapScroll : MonoBehaviour {
 			if (!isActivity){
 				t = -(left - firstX);
 				// lvScroll is non-null here, because isFit false means RecaculateLevels created
-				// it.
-				float factor = Mathf.Abs(t)/-lvScroll.offset;
+				// it. A level near the end stops the map at its end, and t goes back to drag pixels.
+				float factor = Mathf.Min(Mathf.Abs(t)/-lvScroll.offset, 1f);
+				t = -factor * dragPx;
 				// 滑动
 				UpdateScroll(factor);
 			}

@@ -26,7 +26,7 @@ public class PlayerDrift
 		if(!PlayerManager.GetPlayer().InDrift())
 		{
 			m_InAddRoadLen = false;
-			if(DriftDistanceNow > 0)
+			if(DriftDistanceNow >= 0)
 			{
 				DriftDistanceNow = -1;
 				EventManager.TriggerEvent(EventKey.ShowDriftStatus, false, new object[]{false});

@@ -314,6 +314,12 @@ public class UseShield : RaceAIBase
         // Registers this as the active NPC shield so ShieldEnd can tell that one is running.
         BuffManager.Instnace.NpcShield = this;
         Buff tempBuff = CsvTable<Buff>.GetRow(1007);
+        // A shield of this NPC still running gives way: its effect goes and its timer can't end the new one.
+        if (m_FxLoader != null)
+        {
+            m_FxLoader.DestroyFx();
+            TimeManager.RemoveTimeBack(new TimeBackHandle(ShieldEnd));
+        }
         m_FxLoader = new FxLoder();
         m_FxLoader.LoadFx(tempBuff.FxId, npcObj.MeshModel.transform, true);
 

@@ -28,10 +28,12 @@ public class SimpleSpawner<T> where T : Component {
     {
         for (int i = 0; i < count; i ++ )
         {
+            // Generate already fires onSpawned for a fresh object, so it fires here only for a
+            // reused one.
+            bool reused = unuses.Count > 0;
             T dot = Generate();
-            // onSpawned fires here and again inside Generate for fresh objects, so handlers can
-            // run twice for one object.
-            onSpawned(dot);
+            if (reused)
+                onSpawned(dot);
         }
     }
 	

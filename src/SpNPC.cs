@@ -37,7 +37,7 @@ public class SpNPC
 	private void ReplaceShader(GameObject pCarTrans)
 	{
 		// If the model has no "Mesh" child, m_MatTrans stays null, so no tween is created and
-		// FinishBirthFx cannot find the "Box" child.
+		// FinishBirthFx does not attach the birth effect.
 		m_MatTrans = ToolDispose.GetChild(pCarTrans.transform,"Mesh");
 
 		if(m_MatTrans)
@@ -67,7 +67,10 @@ public class SpNPC
 			snpObj.MissileOverTake = false;
 		}
 		// m_Teweener is only set when a "Mesh" child was found.
-		m_Teweener.Kill();
+		if(m_Teweener != null)
+		{
+			m_Teweener.Kill();
+		}
 		
 		//reduction shader
 		if(m_MatTrans)
@@ -89,11 +92,12 @@ public class SpNPC
 		GameObject go = pAssetResout.CreateGameObject();
 		if(go != null)
 		{
-			// The effect is parented to the "Box" sibling of the mesh, and it is not attached if
-			// that sibling is missing.
-			Transform bodyTrans = ToolDispose.GetChild(m_MatTrans.transform.parent, "Box");
+			// The effect is parented to the "Box" sibling of the mesh; without a mesh or that
+			// sibling it is not attached but destroyed.
+			Transform bodyTrans = m_MatTrans ? ToolDispose.GetChild(m_MatTrans.transform.parent, "Box") : null;
 			if(!bodyTrans)
 			{
+				MonoBehaviour.Destroy(go);
 				return;
 			}
 			go.transform.parent = bodyTrans;

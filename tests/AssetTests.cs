@@ -279,11 +279,12 @@ public class AssetTests
         GameObject grid = new GameObject("Grid"), cell = new GameObject("Cell");
         cell.AddComponent<BoxCollider>();
         SimpleSpawner<BoxCollider> spawner = new SimpleSpawner<BoxCollider>(grid, cell);
-        int despawned = 0;
-        spawner.onSpawned += c => { };
+        int despawned = 0, spawned = 0;
+        spawner.onSpawned += c => spawned++;
         spawner.OnDispawned += c => despawned++;
         spawner.Need(2);
         Assert.Equal(2, grid.transform.childCount);
+        Assert.Equal(2, spawned);
         Assert.Equal(0, cell.transform.childCount);
         BoxCollider first = spawner.instances[0];
         spawner.Despawn(first);

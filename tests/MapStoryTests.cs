@@ -58,6 +58,11 @@ public class MapStoryTests
         back.gameObject.SendMessage("OnDrag", new Vector2(-200, 0));
         Assert.True(back.localPosition.x < 0);
         Assert.True(map.chapterDetail.scroll.levels.localPosition.x < 0);
+        // Jumping to the last level stops the map at its end (2000 - 800); a drag then goes on from there.
+        map.chapterDetail.scroll.JumpToLv(nodes[3].transform);
+        Assert.Equal(-1200f, back.localPosition.x, 3);
+        back.gameObject.SendMessage("OnDrag", new Vector2(40, 0));
+        Assert.Equal(-1080f, back.localPosition.x, 3);
     }
 
     [Fact]

@@ -95,10 +95,14 @@ public class RaceTests
         EventManager.RegisterEvent(EventKey.ShowDriftStatus, a => shown += a[0]);
         Hit(Road("EnterTurn"));
         PlayerManager.EnterHorMove(MoveType.Right);
+        EngineLoop.Step();
+        PlayerManager.StopDrift();   // a drift that ends before it counts any road
+        EngineLoop.Step();
+        PlayerManager.EnterHorMove(MoveType.Right);
         if (!turn)
             Hit(Road("LevelTurn"));
         EngineLoop.RunFrames(2);
-        Assert.Equal("True", shown);
+        Assert.Equal("TrueFalseTrue", shown);
 
         int d0 = PlayerDrift.DriftDistanceNow, l0 = (int)p.GetPosition();
         EngineLoop.RunFrames(30);
@@ -106,7 +110,7 @@ public class RaceTests
         Assert.InRange(PlayerDrift.DriftDistanceNow - d0, expect - 3, expect);
         PlayerManager.StopDrift();
         EngineLoop.Step();
-        Assert.Equal("TrueFalse", shown);
+        Assert.Equal("TrueFalseTrueFalse", shown);
     }
 
     [Theory]
@@ -248,6 +252,23 @@ public class RaceTests
         pick.PickProp();
         race.NpcUpdate(3f);
         Assert.Equal(!missile, BuffManager.Instnace.isNpcShield);
+    }
+
+    [Fact]
+    public void SecondNpcShieldRunsItsFullTime()
+    {
+        StartRace();
+        CsvTable<RaceAi>.GetRow(101).Params = CsvTable<RaceAi>.GetRow(102).Params = "0:1";   // picks no missile
+        CsvTable<RaceAi>.GetRow(401).Params = "100";
+        NPCObject n = Npc(NAType.None, 400);   // still ahead of the player in 6 s
+        NpcRace race = (NpcRace)NABase.CreateNpcAi(NAType.Race, n);
+        race.AddShield(2);
+        race.NpcUpdate(3f);
+        EngineLoop.RunFrames(90);
+        Transform first = ToolDispose.GetChild(n.MeshModel.transform, "fx_1031(Clone)");
+        race.NpcUpdate(3f);
+        EngineLoop.RunFrames(90);   // 6 s after the first shield (5 s), 3 s into the second
+        Assert.True(first == null && Has(n.MeshModel, "fx_1031"));
     }
 
     [Fact]
