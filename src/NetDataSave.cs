@@ -254,13 +254,13 @@ public class NetDataSave : SaveBase
     /// </summary>
     private void  CheckContainsAndReplace()
     {
-        // needSort is true when an own entry is there. Otherwise myRankInfo is
+        // hasOwnEntry is true when an own entry is there. Otherwise myRankInfo is
         // appended, the list is re-sorted and its last entry is dropped once it exceeds 50.
-        bool needSort = false;
+        bool hasOwnEntry = false;
         myRankInfo.uid = myId;
         for (int i = 0; i < worldRank.Count; i++)
         {
-            needSort |= worldRank[i].uid == myId;
+            hasOwnEntry |= worldRank[i].uid == myId;
             // The local entry replaces the server's only when its score is at least as high.
             if (worldRank[i].uid == myId&&myRankInfo.score>=worldRank[i].score)
             {
@@ -268,7 +268,7 @@ public class NetDataSave : SaveBase
                 RankGetResponce.SortByScore(worldRank);
             }
         }
-        if (!needSort)
+        if (!hasOwnEntry)
         {
             worldRank.Add(myRankInfo);
             RankGetResponce.SortByScore(worldRank);
@@ -365,7 +365,7 @@ public class NetDataSave : SaveBase
     /// </summary>
     private void Check_friendrank_replace(List<RankGetResponce> list)
     {
-        bool needSort = false;
+        bool replaced = false;
         // The uid is stamped so that later lookups by myId find this entry.
         myRankInfo.uid = myId;
         for (int i = 0; i < list.Count; i++)
@@ -374,10 +374,10 @@ public class NetDataSave : SaveBase
             {
                 list[i] = myRankInfo;
                 RankGetResponce.SortByScore(list);
-                needSort = true;
+                replaced = true;
             }
         }
-        if (!needSort)
+        if (!replaced)
         {
             list.Add(myRankInfo);
             RankGetResponce.SortByScore(list);
@@ -441,10 +441,10 @@ public class NetDataSave : SaveBase
         }
         else
         {
-            double cost = 24 * 60 * 60;
-            double unlimit_ts = double.Parse(HttpUtility.GetTimeStamp(true));
+            double oneDay = 24 * 60 * 60;
+            double now = double.Parse(HttpUtility.GetTimeStamp(true));
 
-            if (unlimit_ts - ts >= cost)
+            if (now - ts >= oneDay)
             {
                 return false;
             }
@@ -639,17 +639,17 @@ public class NetDataSave : SaveBase
             for (int i = list.Count-1; i >= 0; i--)
             {
                 //默认是true
-                bool isContains = true;
+                bool isNew = true;
                 for (int c = noticeList.Count - 1; c >= 0; c--)
                 {
                     if (noticeList[c].id == list[i].id)
                     {
-                        // isContains stays true only when no stored notice has this id, so true
+                        // isNew stays true only when no stored notice has this id, so true
                         // means the notice is new.
-                        isContains = false;
+                        isNew = false;
                     }
                 }
-                if (isContains)
+                if (isNew)
                 {
                     isNotice = true;
                     // New notices ask Main to open the notice screen; NoticeGlobal checks this
@@ -788,9 +788,9 @@ public class WebClient_ : WebClient
 
     protected override WebRequest GetWebRequest(Uri address)
     {
-        WebRequest q = base.GetWebRequest(address);
-        q.Timeout = m_TimeOut;
-        return q;
+        WebRequest request = base.GetWebRequest(address);
+        request.Timeout = m_TimeOut;
+        return request;
     }
 
     /// <summary>
