@@ -481,11 +481,11 @@ public class Main : MonoBehaviour
         if (machine == null || machine == "0")
         {
             System.Random r = new System.Random();
-            int num = r.Next(0, 100000);
+            int randomNumber = r.Next(0, 100000);
 
-            string s = SystemInfo.deviceUniqueIdentifier;
-            s = s + num;
-            machine = s;
+            string identifier = SystemInfo.deviceUniqueIdentifier;
+            identifier = identifier + randomNumber;
+            machine = identifier;
             Save.GetNetData().SetMachineIdentifier(machine);
         }
     }
@@ -637,10 +637,10 @@ public class Main : MonoBehaviour
     IEnumerator LoadNoticePicBatch(bool isStartGame = true)
     {
 
-        List<NoticeGetResponce> needLoadNgrDic = Instance.NeedLoadNgrList;
-        for (int i = 0; i < needLoadNgrDic.Count; i++)
+        List<NoticeGetResponce> needLoadNgrList = Instance.NeedLoadNgrList;
+        for (int i = 0; i < needLoadNgrList.Count; i++)
         {
-            string nameImg = "NoticeImg" + needLoadNgrDic[i].id + ".png";
+            string nameImg = "NoticeImg" + needLoadNgrList[i].id + ".png";
             string pathSavePic = UINotice.GetPathOfLocalFileForRealPath() + nameImg;
 
             string strLoad = string.Empty;
@@ -651,7 +651,7 @@ public class Main : MonoBehaviour
             }
             else
             {
-                strLoad = needLoadNgrDic[i].picture;
+                strLoad = needLoadNgrList[i].picture;
                 isNativeLoad = false;
             }
 
@@ -699,7 +699,7 @@ public class Main : MonoBehaviour
 
             if (isStartGame)
             {
-                if (i == needLoadNgrDic.Count - 1)
+                if (i == needLoadNgrList.Count - 1)
                 {
                     FinishLoadNoticeImgData(1);
                 }
@@ -707,7 +707,7 @@ public class Main : MonoBehaviour
                 {
                     // Progress is items done divided by the total: with 4 images it goes 0.25,
                     // 0.5, 0.75, then exactly 1 on the last.
-                    FinishLoadNoticeImgData(((float)(i + 1)) / needLoadNgrDic.Count);
+                    FinishLoadNoticeImgData(((float)(i + 1)) / needLoadNgrList.Count);
                 }
             
             }
@@ -726,8 +726,8 @@ public class Main : MonoBehaviour
             stopwatch.Stop();
             //获取当前实例测量得出的总时间
             TimeSpan timespan = stopwatch.Elapsed;
-            double totalSeconds = timespan.TotalMilliseconds;
-            Debug.Log("Run Total Time:" + totalSeconds);
+            double totalMilliseconds = timespan.TotalMilliseconds;
+            Debug.Log("Run Total Time:" + totalMilliseconds);
 
             // The 0.7-second delay lets the loading bar show as full before the game starts.
             vp_Timer.In(0.7f, DelayStartGame);
