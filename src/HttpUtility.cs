@@ -6,12 +6,12 @@ public class HttpUtility
     public static int Login_state = 0;
 
     /// <summary>
-    /// Time since 1970-01-01 UTC as text: seconds when bflag is true, milliseconds otherwise.
+    /// Time since 1970-01-01 UTC as text: seconds when inSeconds is true, milliseconds otherwise.
     /// </summary>
-    public static string GetTimeStamp(bool bflag = true)
+    public static string GetTimeStamp(bool inSeconds = true)
     {
         TimeSpan ts = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0);
-        if (bflag)
+        if (inSeconds)
         {
             return Convert.ToInt64(ts.TotalSeconds).ToString();
         }

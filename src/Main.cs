@@ -328,11 +328,11 @@ public class Main : MonoBehaviour
     /// true returns seconds since 1970-01-01 UTC; false returns milliseconds. Convert.ToInt64
     /// rounds to the nearest value rather than truncating.
     /// </summary>
-    public static long GetTimeStamp(bool bflag = true)
+    public static long GetTimeStamp(bool inSeconds = true)
     {
         TimeSpan ts = System.DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0);
         long ret;
-        if (bflag)
+        if (inSeconds)
             ret = System.Convert.ToInt64(ts.TotalSeconds);
         else
             ret = System.Convert.ToInt64(ts.TotalMilliseconds);
