@@ -9,7 +9,7 @@ public class AssetUser {
 
 	private int mAssetGroup;
 
-	private int mOwnerHasCode;
+	private int mOwnerHashCode;
 
 	private string mAssetPath;
 
@@ -17,12 +17,12 @@ public class AssetUser {
 	
 	private LoadCallBack mLoadCallBack;
 	
-	public AssetUser(int pOwnerHasCode,string pAssetPath,LoadCallBack pLoadCallBack,int pAssetGroup,params object[] pArgs)
+	public AssetUser(int pOwnerHashCode,string pAssetPath,LoadCallBack pLoadCallBack,int pAssetGroup,params object[] pArgs)
 	{
 		mArgs = pArgs;
 		mAssetPath = pAssetPath;
 		mAssetGroup = pAssetGroup;
-		mOwnerHasCode = pOwnerHasCode;
+		mOwnerHashCode = pOwnerHashCode;
 		mLoadCallBack = pLoadCallBack;
 	}
 	
@@ -38,9 +38,9 @@ public class AssetUser {
 		}
 	}
 	
-	public int ownerHasCode{
+	public int ownerHashCode{
 		get{
-			return mOwnerHasCode;
+			return mOwnerHashCode;
 		}
 	}
 	
