@@ -108,9 +108,9 @@ public class Manager
         if (m_Instance.m_WaitInitBaseList.Count <= 0)
             return false;
 
-        ManagerBase lMag = m_Instance.m_WaitInitBaseList[0];
+        ManagerBase lManager = m_Instance.m_WaitInitBaseList[0];
         m_Instance.m_WaitInitBaseList.RemoveAt(0);
-        lMag.Init();
+        lManager.Init();
 
         return true;
     }
