@@ -1,1 +1,1 @@
-public delegate void HttpResponceDelegate(httpReponceCode code, string obj);
+public delegate void HttpResponceDelegate(httpReponceCode code, string body);
