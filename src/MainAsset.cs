@@ -7,7 +7,7 @@ public class MainAsset
     //预加载资源
     public static void LoadMainAsset()
     {
-        AssetManager.LoadBatchAsync(CsvDispose.GetCsvFilePaths(), -2, FinishLoadConfigFile);
+        AssetManager.LoadBatchAsync(CsvDispose.GetCsvFilePaths(), AssetGroup.AutoFree, FinishLoadConfigFile);
     }
 
 	//检查服务器公告
@@ -47,7 +47,7 @@ public class MainAsset
         Watch.ReStartWatch();
         // Main assets take 0.2 of the loading bar. The stopwatch is restarted just before they
         // load.
-        AssetManager.LoadBatchAsync(GetMainAssetList(), -2, FInishLoadMainAsset);
+        AssetManager.LoadBatchAsync(GetMainAssetList(), AssetGroup.AutoFree, FInishLoadMainAsset);
     }
 
     private static void FInishLoadMainAsset(float pProgress, params object[] pArgs)

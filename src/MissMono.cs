@@ -17,7 +17,7 @@ public class MissMono : MonoBehaviour
     private void BirthFx()
     {
         string tResPath = CsvTable<Effect>.GetRow(EffectId).AssetPath;
-        AssetManager.LoadAsync(this, tResPath, FinishBirthFx, 2);
+        AssetManager.LoadAsync(this, tResPath, FinishBirthFx, AssetGroup.SceneElement);
     }
 
     private void FinishBirthFx(AssetResOut pAssetResout, params object[] pArgs)
