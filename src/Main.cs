@@ -810,7 +810,7 @@ public class Main : MonoBehaviour
                     Instance.NoticeImgDic.Add(nameImg, www.texture);
                 }
             }
-            texture.mainTexture = (Texture)(Instance.NoticeImgDic[nameImg]);
+            texture.mainTexture = Instance.NoticeImgDic[nameImg];
         }
         www.Dispose();
     }
