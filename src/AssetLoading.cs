@@ -37,8 +37,7 @@ public class AssetLoading : MonoBehaviour
 
     public void AddLoadBatch(LoadBatchCallBack pLoadBatchCallBack, List<AssetObject> pWaitingLoadList, object[] pArgs)
     {
-        LoadBatchData loadBatchData = new LoadBatchData(pLoadBatchCallBack, pWaitingLoadList, pArgs);
-        mWaitingBatchList.Add(loadBatchData);
+        mWaitingBatchList.Add(new LoadBatchData(pLoadBatchCallBack, pWaitingLoadList, pArgs));
         TryStartLoadBatch();
     }
 

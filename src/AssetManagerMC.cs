@@ -21,10 +21,9 @@ internal class AssetManagerMC
         mBatchDict = null;
         mWaitLoadAssetDict = new Dictionary<string, AssetObject>();
 
-        string _assetHeartName = "AssetHeart";
         // Hidden host object that owns the loader coroutines and the resource loader; it outlives
         // scene loads like this manager does.
-        GameObject _assetHeartObject = new GameObject(_assetHeartName);
+        GameObject _assetHeartObject = new GameObject("AssetHeart");
         GameObject.DontDestroyOnLoad(_assetHeartObject);
         mAssetLoading = _assetHeartObject.AddComponent<AssetLoading>();
         mAssetLoading.Init();

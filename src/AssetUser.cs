@@ -61,8 +61,7 @@ public class AssetUser {
 		if (!mEnable || mLoadCallBack == null) {
 			return;
 		}
-		AssetResOut retOnj=new AssetResOut(mAssetPath, mAssetGroup);
-		mLoadCallBack (retOnj, mArgs);
+		mLoadCallBack (new AssetResOut(mAssetPath, mAssetGroup), mArgs);
 		
 		UnEnable ();
 	}

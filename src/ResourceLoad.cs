@@ -17,9 +17,7 @@ public class ResourceLoad : MonoBehaviour {
 	
 	public void ResourceAsync(string pPath,ResourceLoadHandle pHandle,object[] pArgs){
 		
-		LoadData lLoadData = new LoadData (pPath, pHandle, pArgs);
-
-		m_LoadDataList.Add (lLoadData);
+		m_LoadDataList.Add (new LoadData (pPath, pHandle, pArgs));
 
 		// The flag keeps a second coroutine from starting while one is already draining the queue.
 		if (!m_InLoad) {
