@@ -101,8 +101,7 @@ public class AudioManager : ManagerBase
         audioObj.name = "Audio";
         AudioPlayMode audioPlayMode = (AudioPlayMode)CsvTable<Audio>.GetRow(pAudioId).PlayMode;
         AudioSource audioSource = audioObj.AddComponent<AudioSource>();
-        AudioInfo audioInfo = new AudioInfo(pAudioId, audioPlayMode, audioSource, false);
-        return audioInfo;
+        return new AudioInfo(pAudioId, audioPlayMode, audioSource, false);
     }
 
     /// <summary>

@@ -21,9 +21,7 @@ public class UpdateManager : MonoSingleton<UpdateManager>
     public override void Init()
     {
 		// The local version file is always read from the Android resource path.
-		string tCurVersion = "Version/VersionAndroid";
-
-        TextAsset _textAsset = Resources.Load(tCurVersion) as TextAsset;
+        TextAsset _textAsset = Resources.Load("Version/VersionAndroid") as TextAsset;
 
         UnityEngine.Debug.Log("_textAsset.text: " + _textAsset.text);
 
