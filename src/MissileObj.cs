@@ -18,7 +18,7 @@ public class MissileObj
         m_ModId = 100302;
 
         string path = CsvTable<Model>.GetRow(m_ModId).AssetPath;
-        AssetManager.LoadAsync(this, path, FinishLoadMissile, 2);
+        AssetManager.LoadAsync(this, path, FinishLoadMissile, AssetGroup.SceneElement);
     }
 
     private void FinishLoadMissile(AssetResOut pAssetResout, params object[] pArgs)

@@ -31,7 +31,7 @@ public class SpNPC
 		m_TimerObj.GetComponent<Timer>().StartTimer(3, handle, pNpcObj);
 
 		string resName = CsvTable<Effect>.GetRow(1003).AssetPath;
-		AssetManager.LoadAsync(this, resName, FinishBirthFx, 2);
+		AssetManager.LoadAsync(this, resName, FinishBirthFx, AssetGroup.SceneElement);
 	}
 
 	private void ReplaceShader(GameObject pCarTrans)
