@@ -45,7 +45,7 @@ public class NormalBuff:BuffBase
             m_mapBuffEffect[i] = BuffEffectFactory.CreateEffect(sps[i]);
             // Effect id 10 also records this buff as the race shield so a collision can end it
             // early.
-            if (sps[i] == 10)//判断是狙击盾
+            if (sps[i] == (int)BuffSpecialType.Shield)//判断是狙击盾
             {
                 BuffManager.Instnace.RaceShield = this;//存放指针,碰撞后,快速销毁buff用
             }

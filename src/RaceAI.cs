@@ -313,7 +313,7 @@ public class UseShield : RaceAIBase
     {
         // Registers this as the active NPC shield so ShieldEnd can tell that one is running.
         BuffManager.Instnace.NpcShield = this;
-        Buff tempBuff = CsvTable<Buff>.GetRow(1007);
+        Buff tempBuff = CsvTable<Buff>.GetRow(Macro.ID_BUFF_SHILED);
         // A shield of this NPC still running gives way: its effect goes and its timer can't end the new one.
         if (m_FxLoader != null)
         {
