@@ -25,7 +25,7 @@ class MouseEffect : MonoBehaviour
             tweens[i] = HOTween.To(
                 imgs[i],
                 animTime,
-                new TweenParms().Prop("alpha", (int)0).Prop("width", size).Prop("height", size)
+                new TweenParms().Prop("alpha", 0).Prop("width", size).Prop("height", size)
                     .Ease(EaseType.EaseOutCirc)
                     .AutoKill(false)
                     .Delay(i * interval)
