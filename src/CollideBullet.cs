@@ -17,8 +17,8 @@ public class CollideBullet : ICollide
 			return;
 		}
 		
-		MonsterObject m_CurMonster = MonsterMgr.Instance.GetMonster(monsterId);
-		if(m_CurMonster == null)
+		MonsterObject monster = MonsterMgr.Instance.GetMonster(monsterId);
+		if(monster == null)
 		{
 			return;
 		}
@@ -29,7 +29,7 @@ public class CollideBullet : ICollide
 			CameraEffectMgr.Instance.ShowCameraShake(Camera.main.GetComponent<Camera>().gameObject, 0.24f, 0.01f);			
 		}
 		
-		HitMonsterHandler hitComponent = m_CurMonster.gameObject.GetComponent<HitMonsterHandler>();
+		HitMonsterHandler hitComponent = monster.gameObject.GetComponent<HitMonsterHandler>();
 		// Only the first contact point positions the hit.
 		ContactPoint contact = col.contacts[0];
 		

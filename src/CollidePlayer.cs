@@ -15,8 +15,8 @@ public class CollidePlayer : ICollide
 			return;
 		}
 		
-		PlayerObject m_CurPlayer = PlayerManager.GetPlayer();
-		if (m_CurPlayer == null)
+		PlayerObject player = PlayerManager.GetPlayer();
+		if (player == null)
 		{
 			return;
 		}
@@ -30,11 +30,11 @@ public class CollidePlayer : ICollide
 		else
 		{
 			if (BuffManager.Instnace.isShield) return;
-			if (m_CurPlayer.HP <= 0) return;
+			if (player.HP <= 0) return;
 			// Each ram costs 20% of max HP, e.g. MaxHP 500 loses 100.
-			float precentage = m_CurPlayer.MaxHP * 0.2f;
-			m_CurPlayer.HP -= (int)precentage;
-			UIManager.GetUI<UIGame>().damage = precentage;
+			float damage = player.MaxHP * 0.2f;
+			player.HP -= (int)damage;
+			UIManager.GetUI<UIGame>().damage = damage;
 		}
 
 		HitMonsterHandler hitComponent = monster.gameObject.GetComponent<HitMonsterHandler>();
