@@ -81,24 +81,24 @@ public class MissileEvent : MonoBehaviour
 
     void CollidePlayer(Collision pCollision)
     {
-        RoleMove player = pCollision.gameObject.transform.root.GetComponent<RoleMove>();
-        if (player == null)
+        RoleMove roleMove = pCollision.gameObject.transform.root.GetComponent<RoleMove>();
+        if (roleMove == null)
             return;
 
-        var player1 = PlayerManager.GetPlayer();
+        var player = PlayerManager.GetPlayer();
 
         // With a shield up the player only sees a block marker and the shield effect is removed;
         // speed is not cut.
         if (BuffManager.Instnace.isShield)
         {
-            HUDRoot.Instance.Play(RaceMissileType.Block, player1.GetHitPonit());
+            HUDRoot.Instance.Play(RaceMissileType.Block, player.GetHitPonit());
 
             //被火箭炮击中护盾碎裂
 
             FxLoder tFxLoder1 = new FxLoder();
-            tFxLoder1.LoadFx(1032, player1.MeshModel.transform, 1f,true);
+            tFxLoder1.LoadFx(1032, player.MeshModel.transform, 1f,true);
             FxLoder tFxLoder2 = new FxLoder();
-            tFxLoder2.LoadFx(1033, player1.MeshModel.transform, 1f,true);
+            tFxLoder2.LoadFx(1033, player.MeshModel.transform, 1f,true);
 
             if (BuffManager.Instnace.RaceShield != null)
             {
@@ -107,12 +107,12 @@ public class MissileEvent : MonoBehaviour
         }
         else
         {
-            player1.ReduceCurSpeed(0.1f);
-            player1.playerAnimator.PlayRotateAnim(null,null);
+            player.ReduceCurSpeed(0.1f);
+            player.playerAnimator.PlayRotateAnim(null,null);
 
             //被火箭炮击中的特效
             FxLoder tFxLoder = new FxLoder();
-            tFxLoder.LoadFx(2022, player1.MeshModel.transform,1f,true);
+            tFxLoder.LoadFx(2022, player.MeshModel.transform,1f,true);
         }
 
         // The missile is removed on any player hit, shielded or not.
