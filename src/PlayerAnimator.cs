@@ -57,10 +57,10 @@ public class PlayerAnimator : MonoBehaviour
 		m_Args = args;
 		m_AnimName = animName;
 		m_isCheck = true;
-		GameObject gameObject = AnimTimerMgr.CreateTimer();
+		GameObject timerObj = AnimTimerMgr.CreateTimer();
 		// 0.9 is passed to the timer alongside the state name, so the handler is tied to that
 		// point of the named state rather than to the trigger call.
-		gameObject.GetComponent<AnimTimer>().StartTimer(m_Animator, m_AnimName, 0.9f, m_Handle, m_Args);
+		timerObj.GetComponent<AnimTimer>().StartTimer(m_Animator, m_AnimName, 0.9f, m_Handle, m_Args);
 	}
 
 	public void PlayFrictionAnim()
