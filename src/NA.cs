@@ -153,24 +153,24 @@ public class NAElude : NABase
         if (!npcObject.FrontHasCar(30, m_CarLayer))
             return;
         m_HasMove = true;
-        float len1 = -1, len2 = -1;
-        npcObject.GetLeftRightDis(10, ref len1, ref len2);
+        float leftDis = -1, rightDis = -1;
+        npcObject.GetLeftRightDis(10, ref leftDis, ref rightDis);
         // With both sides reported as -1, the NPC steers back toward the centre according to the
         // sign of its lateral position.
-        if (len1 == -1 && len2 == -1)
+        if (leftDis == -1 && rightDis == -1)
         {
             if (npcObject.GetHorLen() > 0)
             {
-                len1 = 0;
+                leftDis = 0;
             }
             else 
             {
-                len2 = 0;
+                rightDis = 0;
             }
         }
         int move = Random.Range(5, 10);
         // The random shift of 5 to 9 units goes toward the side with more room.
-        float hitMove = (len1 > len2) ? -move : move;
+        float hitMove = (leftDis > rightDis) ? -move : move;
         npcObject.SetHorHitMove(hitMove);
         TimeManager.AddTimeBack(new TimeBackHandle(ResetMoveState), 0, 1, 1);
     }

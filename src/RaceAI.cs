@@ -211,21 +211,21 @@ public class RaceHitNpc : RaceAIBase
         m_HasMove = true;
         if (!NeedHitNpc(ref npcObj.hitNpcSpeed))
         {
-            float len1 = -1, len2 = -1;
-            npcObj.GetLeftRightDis(15, ref len1, ref len2);
-            if (len1 == -1 && len2 == -1)
+            float leftDis = -1, rightDis = -1;
+            npcObj.GetLeftRightDis(15, ref leftDis, ref rightDis);
+            if (leftDis == -1 && rightDis == -1)
             {
                 if (npcObj.GetHorLen() > 0)
                 {
-                    len1 = 0;
+                    leftDis = 0;
                 }
                 else
                 {
-                    len2 = 0;
+                    rightDis = 0;
                 }
             }
             int move = Random.Range(5, 10);
-            float hitNpcMove = (len1 > len2) ? -move : move;
+            float hitNpcMove = (leftDis > rightDis) ? -move : move;
             npcObj.SetHorHitMove(hitNpcMove);
         }
         // Five seconds must pass between decisions, whichever branch ran.
