@@ -28,8 +28,8 @@ public class MissileObj
             return;
 
         var tColObj = m_MissileMod.transform.FindChild("missileA").gameObject;
-        var tstate = tColObj.AddComponent<MissileEvent>();
-        tstate.fireCar = m_FireCar;
+        var tMissileEvent = tColObj.AddComponent<MissileEvent>();
+        tMissileEvent.fireCar = m_FireCar;
 
         // 加上导弹自动销毁组件
         m_MissileMod.AddComponent<EfffectDestroy>().DesTime = 3.0f;

@@ -313,7 +313,7 @@ public class UseShield : RaceAIBase
     {
         // Registers this as the active NPC shield so ShieldEnd can tell that one is running.
         BuffManager.Instnace.NpcShield = this;
-        Buff tempBuff = CsvTable<Buff>.GetRow(Macro.ID_BUFF_SHILED);
+        Buff shieldBuff = CsvTable<Buff>.GetRow(Macro.ID_BUFF_SHILED);
         // A shield of this NPC still running gives way: its effect goes and its timer can't end the new one.
         if (m_FxLoader != null)
         {
@@ -321,12 +321,12 @@ public class UseShield : RaceAIBase
             TimeManager.RemoveTimeBack(new TimeBackHandle(ShieldEnd));
         }
         m_FxLoader = new FxLoder();
-        m_FxLoader.LoadFx(tempBuff.FxId, npcObj.MeshModel.transform, true);
+        m_FxLoader.LoadFx(shieldBuff.FxId, npcObj.MeshModel.transform, true);
 
         BuffManager.Instnace.isNpcShield = true;
 
         // Buff row 1007 supplies the shield effect and its duration.
-        TimeManager.AddTimeBack(new TimeBackHandle(ShieldEnd), 0, tempBuff.BuffTime, 1);
+        TimeManager.AddTimeBack(new TimeBackHandle(ShieldEnd), 0, shieldBuff.BuffTime, 1);
     }
 
     public void ShieldEnd(System.Object args)

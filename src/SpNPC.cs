@@ -34,11 +34,11 @@ public class SpNPC
 		AssetManager.LoadAsync(this, resName, FinishBirthFx, AssetGroup.SceneElement);
 	}
 
-	private void ReplaceShader(GameObject pCarTrans)
+	private void ReplaceShader(GameObject pCarModel)
 	{
 		// If the model has no "Mesh" child, m_MatTrans stays null, so no tween is created and
 		// FinishBirthFx does not attach the birth effect.
-		m_MatTrans = ToolDispose.GetChild(pCarTrans.transform,"Mesh");
+		m_MatTrans = ToolDispose.GetChild(pCarModel.transform,"Mesh");
 
 		if(m_MatTrans)
 		{
@@ -61,10 +61,10 @@ public class SpNPC
 
 	private void Complete(params object[] pArgs)
 	{
-		NPCObject snpObj = (NPCObject)pArgs[0];
-		if(snpObj != null)
+		NPCObject npcObj = (NPCObject)pArgs[0];
+		if(npcObj != null)
 		{
-			snpObj.MissileOverTake = false;
+			npcObj.MissileOverTake = false;
 		}
 		// m_Teweener is only set when a "Mesh" child was found.
 		if(m_Teweener != null)
@@ -77,7 +77,7 @@ public class SpNPC
 		{	
 			// Assigning NpcMat replaces the instanced material whose shader was swapped, so the
 			// flash shader is dropped.
-			m_MatTrans.GetComponent<Renderer>().material = snpObj.NpcMat;
+			m_MatTrans.GetComponent<Renderer>().material = npcObj.NpcMat;
 		}
 
 		if(m_TimerObj)
