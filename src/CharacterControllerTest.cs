@@ -89,7 +89,7 @@ public class CharacterControllerTest : MonoBehaviour {
 
     }
 
-    public static float SampleHeight(Vector3 point,  int tLayerMask)
+    public static float SampleHeight(Vector3 point,  int layer)
     {
         Vector3 tOrign = point;
         tOrign.y = tOrign.y + 20;
@@ -97,7 +97,7 @@ public class CharacterControllerTest : MonoBehaviour {
 
         Ray ray = new Ray(tOrign, Vector3.down);
         RaycastHit hit;
-        if (Physics.Raycast(ray, out hit ,100f, (1 << tLayerMask)))
+        if (Physics.Raycast(ray, out hit ,100f, (1 << layer)))
         {
             Debug.Log("hit.collider.gameObject.layer: " + hit.collider.gameObject.layer + " hit.collider.gameObject.tag : " + hit.collider.gameObject.tag);
 
