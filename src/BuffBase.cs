@@ -120,8 +120,8 @@ public class BuffBase {
 						return;
 				}
 
-		string p = CsvTable < Effect >.GetRow (effId).AssetPath;
-		AssetManager.LoadAsync (this, p, FinishLoad, AssetGroup.SceneElement);
+		string assetPath = CsvTable < Effect >.GetRow (effId).AssetPath;
+		AssetManager.LoadAsync (this, assetPath, FinishLoad, AssetGroup.SceneElement);
     }
 
 	/// <summary>

@@ -89,10 +89,10 @@ public class BuffTest : MonoBehaviour
         // Drawn from OnGUI, so the label is redrawn every GUI event while showHp is on.
         if (showHp)
         {
-            PlayerObject p = PlayerManager.GetPlayer();
-            if (p != null)
+            PlayerObject player = PlayerManager.GetPlayer();
+            if (player != null)
             {
-                GUI.Label(new Rect(100f, 100f, 300f, 300f), p.HP.ToString() + "/" + p.MaxHP.ToString());
+                GUI.Label(new Rect(100f, 100f, 300f, 300f), player.HP.ToString() + "/" + player.MaxHP.ToString());
             }
         }
     }

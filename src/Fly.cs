@@ -303,10 +303,10 @@ public class Fly : BuffEffect
 
             // ResetPos fires after timeUp, when the reverse scale and descent have completed.
             TimeManager.AddTimeBack(ResetPos, 0f, timeUp, 1);
-            PlayerObject p = PlayerManager.GetPlayer();
-            if (p != null)
+            PlayerObject player = PlayerManager.GetPlayer();
+            if (player != null)
             {
-                p.SetCarSpeedTemp(1f);
+                player.SetCarSpeedTemp(1f);
 
             }
             isInUpOrDown = true;
