@@ -18,7 +18,7 @@ public class MissileObj
         m_ModId = 100302;
 
         string path = CsvTable<Model>.GetRow(m_ModId).AssetPath;
-        AssetManager.LoadAsync(this, path, FinishLoadMissile, 2);
+        AssetManager.LoadAsync(this, path, FinishLoadMissile, AssetGroup.SceneElement);
     }
 
     private void FinishLoadMissile(AssetResOut pAssetResout, params object[] pArgs)
@@ -28,8 +28,8 @@ public class MissileObj
             return;
 
         var tColObj = m_MissileMod.transform.FindChild("missileA").gameObject;
-        var tstate = tColObj.AddComponent<MissileEvent>();
-        tstate.fireCar = m_FireCar;
+        var tMissileEvent = tColObj.AddComponent<MissileEvent>();
+        tMissileEvent.fireCar = m_FireCar;
 
         // 加上导弹自动销毁组件
         m_MissileMod.AddComponent<EfffectDestroy>().DesTime = 3.0f;

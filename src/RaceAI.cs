@@ -211,21 +211,21 @@ public class RaceHitNpc : RaceAIBase
         m_HasMove = true;
         if (!NeedHitNpc(ref npcObj.hitNpcSpeed))
         {
-            float len1 = -1, len2 = -1;
-            npcObj.GetLeftRightDis(15, ref len1, ref len2);
-            if (len1 == -1 && len2 == -1)
+            float leftDis = -1, rightDis = -1;
+            npcObj.GetLeftRightDis(15, ref leftDis, ref rightDis);
+            if (leftDis == -1 && rightDis == -1)
             {
                 if (npcObj.GetHorLen() > 0)
                 {
-                    len1 = 0;
+                    leftDis = 0;
                 }
                 else
                 {
-                    len2 = 0;
+                    rightDis = 0;
                 }
             }
             int move = Random.Range(5, 10);
-            float hitNpcMove = (len1 > len2) ? -move : move;
+            float hitNpcMove = (leftDis > rightDis) ? -move : move;
             npcObj.SetHorHitMove(hitNpcMove);
         }
         // Five seconds must pass between decisions, whichever branch ran.
@@ -313,7 +313,7 @@ public class UseShield : RaceAIBase
     {
         // Registers this as the active NPC shield so ShieldEnd can tell that one is running.
         BuffManager.Instnace.NpcShield = this;
-        Buff tempBuff = CsvTable<Buff>.GetRow(1007);
+        Buff shieldBuff = CsvTable<Buff>.GetRow(Macro.ID_BUFF_SHILED);
         // A shield of this NPC still running gives way: its effect goes and its timer can't end the new one.
         if (m_FxLoader != null)
         {
@@ -321,12 +321,12 @@ public class UseShield : RaceAIBase
             TimeManager.RemoveTimeBack(new TimeBackHandle(ShieldEnd));
         }
         m_FxLoader = new FxLoder();
-        m_FxLoader.LoadFx(tempBuff.FxId, npcObj.MeshModel.transform, true);
+        m_FxLoader.LoadFx(shieldBuff.FxId, npcObj.MeshModel.transform, true);
 
         BuffManager.Instnace.isNpcShield = true;
 
         // Buff row 1007 supplies the shield effect and its duration.
-        TimeManager.AddTimeBack(new TimeBackHandle(ShieldEnd), 0, tempBuff.BuffTime, 1);
+        TimeManager.AddTimeBack(new TimeBackHandle(ShieldEnd), 0, shieldBuff.BuffTime, 1);
     }
 
     public void ShieldEnd(System.Object args)
