@@ -9,8 +9,8 @@ public class MonsterEvent : MonoBehaviour
 
 	private int monsterId;
 	private MonsterObject m_CurMonster;
-	private int m_DefultLayout;
-	private int m_MonsterLayout;
+	private int m_DefaultLayer;
+	private int m_MonsterLayer;
 	private bool m_HasInit;
 
 	private CollideBullet m_CollideBullet;
@@ -24,8 +24,8 @@ public class MonsterEvent : MonoBehaviour
 	void Start () 
 	{
 		// Layer indices, as GameObject.layer holds them.
-		m_DefultLayout = LayerMask.NameToLayer("Default");
-		m_MonsterLayout = LayerMask.NameToLayer("Monster");
+		m_DefaultLayer = LayerMask.NameToLayer("Default");
+		m_MonsterLayer = LayerMask.NameToLayer("Monster");
 		Init();
 	}
 
@@ -56,7 +56,7 @@ public class MonsterEvent : MonoBehaviour
 		Init();
 		
 		// Both sides are layer indices, so a monster's layer matches.
-		if(pCollision.gameObject.layer != m_MonsterLayout) //碰撞对象不是怪物
+		if(pCollision.gameObject.layer != m_MonsterLayer) //碰撞对象不是怪物
 		{
 
 			if(pCollision.collider.CompareTag("Bullet"))
