@@ -66,10 +66,10 @@ public class BossAnimator : MonsterAnimator
 	public void PlayBaseAnimation(TimerEndHandle pHandle, params object[] pArgs)
 	{
 		m_DoorAnimator.SetTrigger("OpenDoor");
-		GameObject detonateTimer = AnimTimerMgr.CreateTimer();
+		GameObject timer = AnimTimerMgr.CreateTimer();
 		// The timer calls pHandle with pArgs when "OpenDoor" finishes, with 1 as the time
 		// argument.
-		detonateTimer.GetComponent<AnimTimer>().StartTimer(m_DoorAnimator,"OpenDoor",1f,pHandle,pArgs);
+		timer.GetComponent<AnimTimer>().StartTimer(m_DoorAnimator,"OpenDoor",1f,pHandle,pArgs);
 	}
 
 	//播放武器动画
@@ -85,8 +85,8 @@ public class BossAnimator : MonsterAnimator
 
 			if(i == 1)
 			{
-				GameObject detonateTimer = AnimTimerMgr.CreateTimer();
-				detonateTimer.GetComponent<AnimTimer>().StartTimer(m_WeaponAnimator[i],"Boss_camionWeapon",1f,pHandle,pArgs);
+				GameObject timer = AnimTimerMgr.CreateTimer();
+				timer.GetComponent<AnimTimer>().StartTimer(m_WeaponAnimator[i],"Boss_camionWeapon",1f,pHandle,pArgs);
 			}
 		}
 	}
