@@ -58,7 +58,7 @@ public class BossEventListener : MonoBehaviour
 	public virtual void OnReady(object sender , EventArgsData e)
 	{
 		CameraEffectMgr.Instance.Show(CameraEffect.Warning);
-		ShootManager.Instance.StopPlayerShoot((int)Save.GetWeaponSaveData().CurrentId);	// 停止玩家射击 继续瞄准
+		ShootManager.Instance.StopPlayerShoot(Save.GetWeaponSaveData().CurrentId);	// 停止玩家射击 继续瞄准
 
 		//拿到血条
 		LifeBar = UIManager.GetUI<UIGame>().bossHP;
@@ -67,7 +67,7 @@ public class BossEventListener : MonoBehaviour
 	public virtual void OnEnterFinish(object sender , EventArgsData e)
 	{
 		LifeBar.gameObject.SetActive(true);
-		ShootManager.Instance.ContinuePlayerShoot((int)Save.GetWeaponSaveData().CurrentId);	// 继续玩家射击 
+		ShootManager.Instance.ContinuePlayerShoot(Save.GetWeaponSaveData().CurrentId);	// 继续玩家射击 
 	}
 
 	public virtual void OnSetData(object sender , EventArgsData e)
@@ -88,7 +88,7 @@ public class BossEventListener : MonoBehaviour
 
 	public virtual void OnLeave(object sender , EventArgsData e)
 	{
-		ShootManager.Instance.StopPlayerShoot((int)Save.GetWeaponSaveData().CurrentId);
+		ShootManager.Instance.StopPlayerShoot(Save.GetWeaponSaveData().CurrentId);
 
 		// Args[0] may be null, in which case the HUD is skipped but the bar still hides.
 		MonsterObject monster = (MonsterObject)e.Args[0];
