@@ -85,7 +85,7 @@ public class MonsterHitFx
 			}
 			string resName = CsvTable<Effect>.GetRow(fxId).AssetPath;
 			// The hit position is passed through to FinishLoad as pArgs[0].
-			AssetManager.LoadAsync(this,resName,FinishLoad,2,position);
+			AssetManager.LoadAsync(this,resName,FinishLoad,AssetGroup.SceneElement,position);
 		}
 	}
 
