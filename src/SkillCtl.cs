@@ -125,7 +125,7 @@ public class SkillCtl : MonoBehaviour
         }
     }
 
-    public void LevelOnlySelf()
+    public void LeaveOnlySelf()
     {
         m_InOnlySelf = false;
     }
