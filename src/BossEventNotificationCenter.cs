@@ -56,7 +56,7 @@ public class BossEventNotificationCenter : INotificationCenter
 		GameObject.Destroy(Listener);
 	}
 
-	public bool isExitListener()
+	public bool isExistListener()
 	{
 		return Listener != null;
 	}

@@ -293,7 +293,7 @@ public class CombatTests
 
         center.RemoveEventNotificationCenter();
         EngineLoop.Step();
-        Assert.False(center.isExitListener());
+        Assert.False(center.isExistListener());
         center.PostNotification("OnHurt", boss, 100);
         center.PostNotification("OnDie", boss);
         Assert.Equal(400, Bar().CurHP);
