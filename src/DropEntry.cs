@@ -20,14 +20,14 @@ public class DropEntry : MonoBehaviour
 
     public GameObject locks;
     
-    public void Show(DropPlace p,bool isUnlocked = true)
+    public void Show(DropPlace place,bool isUnlocked = true)
     {
-        chapter = p.chapter;
-        level = p.level;
+        chapter = place.chapter;
+        level = place.level;
 
         locks.SetActive(!isUnlocked);
 
-        lbWhere.text = string.Format(Format, chapter, p.race, level);
+        lbWhere.text = string.Format(Format, chapter, place.race, level);
     }
 
     public void OnClick()
