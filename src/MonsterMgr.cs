@@ -90,8 +90,7 @@ public class MonsterMgr : ManagerBase //怪物管理器
 			return;
 		}
 
-		int pNpcId = (int)pArgs[0];
-		DeleteMonster(pNpcId);
+		DeleteMonster((int)pArgs[0]);
 	}
 
 	public void Pause(bool pIsPause)
