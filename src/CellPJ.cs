@@ -52,7 +52,7 @@ public class CellPJ : PJIcon
         PeiJian pj = CsvTable<PeiJian>.GetRow(id);
 
         System.Text.StringBuilder sb = new System.Text.StringBuilder();
-        var style = CsvTable<PeiJianProperty>.GetTable();
+        var propertyTable = CsvTable<PeiJianProperty>.GetTable();
 
         string color = PJGlobal.instance.colorSearch[pj.Color].hexColor;
         string head = string.Format("[{0}]{1}[-]", color, pj.Name);
@@ -60,8 +60,8 @@ public class CellPJ : PJIcon
 
         for (int i = 0; i < ps.Length;i++)
         {
-            int iID = ps[i].pID;
-            string attribute = string.Format("{0}+{1}", style[iID].Intro, ps[i].values[0]);
+            int propertyId = ps[i].pID;
+            string attribute = string.Format("{0}+{1}", propertyTable[propertyId].Intro, ps[i].values[0]);
             sb.Append(attribute);
         }
         UITooltip.ShowText(sb.ToString());

@@ -36,15 +36,15 @@ public class PJPropertyPresent : MonoBehaviour
             // Each new label is drawn above the grid's existing widgets.
             lb.depth = NGUITools.CalculateNextDepth(grid.gameObject);
 
-            int iID = ps[i].pID;
+            int propertyId = ps[i].pID;
             if (isSimple)
             {
-                string word = CsvTable<PeiJianProperty>.GetTable()[iID].Intro;
+                string word = CsvTable<PeiJianProperty>.GetTable()[propertyId].Intro;
                 lb.text = string.Format("{0}+{1}", word, ps[i].values[0]);
             }
             else
             {
-                string word = CsvTable<PeiJianProperty>.GetTable()[iID].Detail;
+                string word = CsvTable<PeiJianProperty>.GetTable()[propertyId].Detail;
                 UpdateProperty(lb, word, ps[i]);
             }
         }
@@ -55,15 +55,15 @@ public class PJPropertyPresent : MonoBehaviour
     /// Floats are boxed into object[] so they spread across placeholders {0}, {1}… instead of being
     /// passed as one argument.
     /// </summary>
-    public static void UpdateProperty(UILabel lb,string format, PJChildProperty ps)
+    public static void UpdateProperty(UILabel lb,string format, PJChildProperty property)
     {
-        float[] p = ps.values;
-        object[] pp = new object[p.Length];
-        for (int i = 0; i < p.Length; i++)
+        float[] values = property.values;
+        object[] args = new object[values.Length];
+        for (int i = 0; i < values.Length; i++)
         {
-            pp[i] = p[i];
+            args[i] = values[i];
         }
-        lb.text = string.Format(format, pp);
+        lb.text = string.Format(format, args);
     }
 
     public void OnDisable()

@@ -43,7 +43,6 @@ public class PjPropertyAnalysis
         var p = CsvTable<PeiJian>.GetRow(id);
         string[] ps = p.Promote;
 
-        int n = ps.Length;
         PJChildProperty[] arrs = new PJChildProperty[ps.Length];
 
         for (int i =0;i< ps.Length;i++)
@@ -57,14 +56,14 @@ public class PjPropertyAnalysis
             {
                 arrs[i] = new PJChildProperty();
                 arrs[i].pID = int.Parse(oneProperty[0]);
-                string[] vs = oneProperty[1].Split('X');
-                float[] ss = new float[vs.Length];
+                string[] texts = oneProperty[1].Split('X');
+                float[] values = new float[texts.Length];
 
-                for (int j = 0; j < ss.Length; j++)
+                for (int j = 0; j < values.Length; j++)
                 {
-                    float.TryParse(vs[j], out ss[j]);
+                    float.TryParse(texts[j], out values[j]);
                 }
-                arrs[i].values = ss;
+                arrs[i].values = values;
             }
         }
         // Add throws if the id is already cached; Get checks first.
