@@ -54,7 +54,7 @@ public class RongHeControl
     /// <summary>
     /// res赋值，成功率，失败收益
     /// </summary>
-    public RongHeOption o { get; private set; }
+    public RongHeOption option { get; private set; }
     /// <summary>
     /// The reward is rolled one grade up, clamped to the highest grade, before the outcome is
     /// known. Failure refunds currency; success adds the part to the bag.
@@ -62,9 +62,9 @@ public class RongHeControl
     public bool BeginRongHe(int color, out int pjID)
     {
         // Returns null when no option matches the grade, which makes the next line throw.
-        o = GetColor(color);
+        option = GetOption(color);
 
-        bool isSuccess = o.IsSuccess();
+        bool isSuccess = option.IsSuccess();
 
         color++;
         var colors = PJGlobal.instance.colors;
@@ -74,8 +74,8 @@ public class RongHeControl
 
         if (!isSuccess)
         {
-            Save.GetPackData().Earn((MoneyType)o.failType, o.failBonus);
-            Main.GainCurrentAndCoin ("融合失败返现",(MoneyType)o.failType, o.failBonus);
+            Save.GetPackData().Earn((MoneyType)option.failType, option.failBonus);
+            Main.GainCurrentAndCoin ("融合失败返现",(MoneyType)option.failType, option.failBonus);
         }
         else
         {
@@ -85,7 +85,7 @@ public class RongHeControl
         return isSuccess;
     }
 
-    public RongHeOption GetColor(int color)
+    public RongHeOption GetOption(int color)
     {
         return options.Find(one => one.color == color);
     }

@@ -19,7 +19,7 @@ public class RongHeSlot
         iconObj = icon.gameObject;
 
         // Clicking a filled slot passes the slot to the cancel callback.
-        UIEventListener.Get(iconObj).onClick += (slot) => { cancel(this); };
+        UIEventListener.Get(iconObj).onClick += (go) => { cancel(this); };
         Clear();
     }
 

@@ -86,17 +86,17 @@ public class UIPJRongHe : MonoBehaviour
             }
         }
         int color = slots[0].data.color;
-        RongHeOption o = control.GetColor(color);
-        MoneyType costType = (MoneyType)o.costType;
+        RongHeOption option = control.GetOption(color);
+        MoneyType costType = (MoneyType)option.costType;
         PackData pack = Save.GetPackData();
         long have = costType == MoneyType.Coin ? pack.CoinCount : pack.DiamondCount;
-        if (have < o.cost)
+        if (have < option.cost)
         {
             InfoPopControl.instance.Pop("配件融合", "货币不足");
             return;
         }
-        pack.Earn(costType, -o.cost);
-        Main.LostCurrentAndCoin("配件融合", costType, o.cost);
+        pack.Earn(costType, -option.cost);
+        Main.LostCurrentAndCoin("配件融合", costType, option.cost);
 
         int pjID;
         bool isSuccess = control.BeginRongHe(color, out pjID);

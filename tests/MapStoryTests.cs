@@ -309,6 +309,6 @@ public class MapStoryTests
         Assert.Equal(200, Save.GetPackData().CoinCount);
         Assert.Equal("3x1", Bag());
         Assert.Equal(2, log.FindAll(l => l.Contains("融合失败返现")).Count);
-        Assert.Equal(0.3f, control.GetColor(4).successP);
+        Assert.Equal(0.3f, control.GetOption(4).successP);
     }
 }
