@@ -60,11 +60,10 @@ public class PJGlobal
 
 
         var kinds = colorKinds[color];
-        int tmp = kinds.Count;
 
         // Integer Range excludes the maximum, so any index from 0 to Count-1 can be picked.
-        int random = Random.Range(0, tmp);
-        return kinds[random];
+        int index = Random.Range(0, kinds.Count);
+        return kinds[index];
     }
 
     void Add(int id, Color value, string borderName, string name)

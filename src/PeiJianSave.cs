@@ -144,8 +144,7 @@ public class PeiJianSave : SaveBase
 
     BagPJ Find(int peiJianID)
     {
-        BagPJ exist = pjs.Find(one => one.id == peiJianID);
-        return exist;
+        return pjs.Find(one => one.id == peiJianID);
     }
 
     public bool IsOwn(int peiJianID)
@@ -155,14 +154,14 @@ public class PeiJianSave : SaveBase
 
     BagPJ Generate(int id, int count = 1)
     {
-        BagPJ exist = new BagPJ();
+        BagPJ pj = new BagPJ();
         cellID++;
-        exist.cellID = cellID;
-        exist.id = id;
-        exist.count = count;
-        exist.color = CsvTable<PeiJian>.GetRow(id).Color;
-        pjs.Add(exist);
-        return exist;
+        pj.cellID = cellID;
+        pj.id = id;
+        pj.count = count;
+        pj.color = CsvTable<PeiJian>.GetRow(id).Color;
+        pjs.Add(pj);
+        return pj;
     }
 
     BagPJ GetCell(int cellID)
@@ -182,10 +181,10 @@ public class PeiJianSave : SaveBase
     /// <summary>
     /// 把从背包中选取的材料放到融合格子中
     /// </summary>
-    /// <param name="bagID"></param>
+    /// <param name="cellID"></param>
     /// <param name="count"></param>
-    public void Choose(int bagID,int count = 1)
+    public void Choose(int cellID,int count = 1)
     {
-        OutCell(bagID, count);
+        OutCell(cellID, count);
     }
 }
