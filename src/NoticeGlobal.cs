@@ -45,27 +45,27 @@ public class NoticeGlobal
     {
 
         FileInfo tFile = new FileInfo(Application.persistentDataPath + "/JsonData.Json");
-        StreamWriter fileinfo = tFile.CreateText();
-        fileinfo.Write(JsonString);
-        fileinfo.Close();
-        fileinfo.Dispose();
+        StreamWriter writer = tFile.CreateText();
+        writer.Write(JsonString);
+        writer.Close();
+        writer.Dispose();
     }
 
     public static void SaveJsonFromTxt()
     {
-        string strsrc = System.IO.Path.Combine(UINotice.GetPathOfLocalFileForStreamingAssert() + "/", "TestResolveJsonData.txt");
-        Debug.Log("fileAddress=" + strsrc);
-        FileInfo tFile = new FileInfo(strsrc);
+        string path = System.IO.Path.Combine(UINotice.GetPathOfLocalFileForStreamingAssert() + "/", "TestResolveJsonData.txt");
+        Debug.Log("fileAddress=" + path);
+        FileInfo tFile = new FileInfo(path);
         StreamReader reader = null;
-        string m_localstageAssitNoticeInfoString = string.Empty;
+        string json = string.Empty;
 
         if (tFile.Exists)
         {
-            reader = new StreamReader(strsrc);
-            m_localstageAssitNoticeInfoString = reader.ReadToEnd();
+            reader = new StreamReader(path);
+            json = reader.ReadToEnd();
             reader.Close();
             reader.Dispose();
-            SaveJsonString(m_localstageAssitNoticeInfoString);
+            SaveJsonString(json);
         }
 
     }
@@ -91,8 +91,8 @@ public class NoticeGlobal
         string Noticestr = System.Text.Encoding.UTF8.GetString(www.bytes);
 
         List<NoticeGetResponce> noticeList = new List<NoticeGetResponce>();
-        Message<List<NoticeGetResponce>> temp = JsonManager.StringToObject<Message<List<NoticeGetResponce>>>(Noticestr);
-        noticeList = temp.data;
+        Message<List<NoticeGetResponce>> message = JsonManager.StringToObject<Message<List<NoticeGetResponce>>>(Noticestr);
+        noticeList = message.data;
         return noticeList;
     }
 
@@ -125,54 +125,52 @@ public class NoticeGlobal
     /// <summary>
     /// 解base64码
     /// </summary>
-    /// <param name="result"></param>
+    /// <param name="base64"></param>
     /// <returns></returns>
-    public static string DecodeBase64(Encoding encode, string result)
+    public static string DecodeBase64(Encoding encode, string base64)
     {
         string decode = string.Empty;
         try
         {
-            byte[] bytes = Convert.FromBase64String(result);
+            byte[] bytes = Convert.FromBase64String(base64);
             decode = encode.GetString(bytes);
         }
         catch
         {
-            decode = result;
+            decode = base64;
         }
         return decode;
     }
 
-    public static string DecodeBase64(string result)
+    public static string DecodeBase64(string base64)
     {
-        return DecodeBase64(Encoding.UTF8, result);
+        return DecodeBase64(Encoding.UTF8, base64);
     }
-    public static string EncodeBase64(string result)
+    public static string EncodeBase64(string text)
     {
-        if (string.IsNullOrEmpty(result))
+        if (string.IsNullOrEmpty(text))
         {
             return null;
         }
-        byte[] bytes = Encoding.UTF8.GetBytes(result);
-        string decode = Convert.ToBase64String(bytes);
-        return decode;
+        byte[] bytes = Encoding.UTF8.GetBytes(text);
+        return Convert.ToBase64String(bytes);
     }
 
     #region DecodeBase64Default Encoding.Default
 
-    public static string DecodeBase64Default(string result)
+    public static string DecodeBase64Default(string base64)
     {
-        return DecodeBase64(Encoding.Default, result);
+        return DecodeBase64(Encoding.Default, base64);
     }
 
-    public static string EncodeBase64Default(string result)
+    public static string EncodeBase64Default(string text)
     {
-        if (string.IsNullOrEmpty(result))
+        if (string.IsNullOrEmpty(text))
         {
             return null;
         }
-        byte[] bytes = Encoding.Default.GetBytes(result);
-        string decode = Convert.ToBase64String(bytes);
-        return decode;
+        byte[] bytes = Encoding.Default.GetBytes(text);
+        return Convert.ToBase64String(bytes);
     }
     /// <summary>
     /// 判断一个字符串是否为合法Base64编码
@@ -218,20 +216,19 @@ public class NoticeGlobal
     /// <summary>
     /// 解析Json
     /// </summary>
-    /// <param name="sw_json"></param>
+    /// <param name="json"></param>
     /// <returns></returns>
-    static List<ContentData> Deserialize(string sw_json)
+    static List<ContentData> Deserialize(string json)
     {
-        ContentData sw = JsonManager.StringToObject<ContentData>(sw_json);
-        List<ContentData> temp = new List<ContentData>();
-        temp.Add(sw);
-        return temp;
+        ContentData data = JsonManager.StringToObject<ContentData>(json);
+        List<ContentData> list = new List<ContentData>();
+        list.Add(data);
+        return list;
     }
 
     public bool isTimeToOpenNotice()
     {
-        bool isFit = false;
-        bool showingLoading = !(UIChange.loading != null && UIChange.loading.InShowing());
+        bool noLoading = !(UIChange.loading != null && UIChange.loading.InShowing());
 
         bool uiMain = UIManager.GetUI<UIMain>(true).enabled;
 
@@ -241,9 +238,8 @@ public class NoticeGlobal
         bool noText = !(StoryManager.InStory);
 
         bool noStory = !(StoryManager.Instance.IsHaveStoryRunning());
-        Debug.Log("0:" + showingLoading + ",1:" + uiMain + ",2:" + noGuide + ",3:" + noText + ",4:" + noStory);
-        isFit = showingLoading && uiMain && noGuide && noText;
-        return isFit;
+        Debug.Log("0:" + noLoading + ",1:" + uiMain + ",2:" + noGuide + ",3:" + noText + ",4:" + noStory);
+        return noLoading && uiMain && noGuide && noText;
     }
 
     private void DelayTimeToOpenNotice()
@@ -260,8 +256,8 @@ public class NoticeGlobal
     {
         List<NoticeGetResponce> noticeList = new List<NoticeGetResponce>();
 
-        Message<List<NoticeGetResponceRaw>> temp = JsonManager.StringToObject<Message<List<NoticeGetResponceRaw>>>(dataRaw);
-        List<NoticeGetResponceRaw> list = temp.data;
+        Message<List<NoticeGetResponceRaw>> message = JsonManager.StringToObject<Message<List<NoticeGetResponceRaw>>>(dataRaw);
+        List<NoticeGetResponceRaw> list = message.data;
         for (int i = 0; i < list.Count; i++)
         {
             NoticeGetResponce notice = new NoticeGetResponce();
@@ -307,9 +303,9 @@ public class NoticeGlobal
         {
             Debug.Log("get_notice_success");
 
-            NetDataSave NetData = Save.GetNetData();
-            List<NoticeGetResponce> temp = ResolveRawData(obj);
-            bool resultNotice = NetData.Add_notice_list(temp, false);
+            NetDataSave netData = Save.GetNetData();
+            List<NoticeGetResponce> notices = ResolveRawData(obj);
+            bool resultNotice = netData.Add_notice_list(notices, false);
         }
         else
         {
@@ -328,8 +324,8 @@ public class NoticeGlobal
 
         if (code == httpReponceCode.success)
         {
-            NetDataSave exch = Save.GetNetData();
-            bool isNotice = exch.Add_notice_list(ResolveRawData(obj));
+            NetDataSave netData = Save.GetNetData();
+            bool isNotice = netData.Add_notice_list(ResolveRawData(obj));
             Main.Instance.StartLoadNoticePicBatch(false);
             TriggerEvent(httpReponceCode.success);
             //这里是第一步打开的逻辑方式
