@@ -12,7 +12,7 @@ public class MapScroll : MonoBehaviour {
 
 	public float dragPx = 400;
 
-	float t = 0;
+	float dragOffset = 0;
 	bool isFit = false;
 
 	public int levelWidth = 50;
@@ -83,7 +83,7 @@ public class MapScroll : MonoBehaviour {
 	}
 
 	public void OnChangeChapter(){
-		t = 0;
+		dragOffset = 0;
 		backScroll.Reset();
 		RecaculateLevels();
 	}
@@ -92,11 +92,11 @@ public class MapScroll : MonoBehaviour {
 		if (isFit)
 			return;
 
-		t += delta.x;
-		// t stays in [-dragPx, 0], so factor runs from 0 to 1 over one drag of dragPx pixels.
-		t = Mathf.Clamp(t, -dragPx, 0);
+		dragOffset += delta.x;
+		// dragOffset stays in [-dragPx, 0], so factor runs from 0 to 1 over one drag of dragPx pixels.
+		dragOffset = Mathf.Clamp(dragOffset, -dragPx, 0);
 
-		float factor = Mathf.Abs(t)/dragPx;
+		float factor = Mathf.Abs(dragOffset)/dragPx;
 
 		UpdateScroll(factor);
 	}
@@ -117,11 +117,11 @@ public class MapScroll : MonoBehaviour {
 			// Levels already inside the panel don't scroll the map.
 			bool isActivity = (left + levelWidth) <= panel.width; // 处于活动范围
 			if (!isActivity){
-				t = -(left - firstX);
+				dragOffset = -(left - firstX);
 				// lvScroll is non-null here, because isFit false means RecaculateLevels created
-				// it. A level near the end stops the map at its end, and t goes back to drag pixels.
-				float factor = Mathf.Min(Mathf.Abs(t)/-lvScroll.offset, 1f);
-				t = -factor * dragPx;
+				// it. A level near the end stops the map at its end, and dragOffset goes back to drag pixels.
+				float factor = Mathf.Min(Mathf.Abs(dragOffset)/-lvScroll.offset, 1f);
+				dragOffset = -factor * dragPx;
 				// 滑动
 				UpdateScroll(factor);
 			}
