@@ -63,8 +63,7 @@ public class UIMap : UIBase
     #region 函数
 
     public static int GetLastestLevelByCal() {
-        int lastest_quick = Save.GetMapData().willPlayingLevel;
-        return lastest_quick;
+        return Save.GetMapData().willPlayingLevel;
     }
 
     public override void OnLoad(){
@@ -289,8 +288,6 @@ public class UIMap : UIBase
     /// first level of the next one. Calling it on the final level indexes a chapter past the last.
     /// </summary>
     public static int getNextLevelIdByCurId() {
-        int whanting_id = 0;
-
         int cur_id = RaceLevel.Need.id;
         ChapterManager gkCp = ChapterManager.Instance;
         Level cur_lv = CsvTable<Level>.GetRow(cur_id);
@@ -306,9 +303,7 @@ public class UIMap : UIBase
         }
         // next_seq is 1-based while the chapter indexer is 0-based. For example, the level after
         // index 2 has seq 3 and is read at [2].
-        whanting_id = chapter[next_seq - 1].ID;
-
-        return whanting_id;
+        return chapter[next_seq - 1].ID;
     }
 
     public int UnlockNext(bool isRefleshMap = true)
@@ -321,8 +316,8 @@ public class UIMap : UIBase
         // 1..chapterCount.
         if (finalGK == 0)
         {
-            int chapterA = chapterCount;//方便增加章节
-            MapChapter lastChapter = gkCp.chapters[chapterA];
+            int lastChapterSeq = chapterCount;//方便增加章节
+            MapChapter lastChapter = gkCp.chapters[lastChapterSeq];
             finalGK = lastChapter[lastChapter.gkCount - 1].ID;
         }
 
