@@ -70,23 +70,22 @@ public class LiquidateManager : ManagerBase
 
     private void LiquidateChestReward()
     {
-        Dictionary<int, int> PropDict = new Dictionary<int, int>();
-        PropDict = (Dictionary<int, int>)m_oReward[2];
+        Dictionary<int, int> chestProps = (Dictionary<int, int>)m_oReward[2];
         // Only the first gathered prop counts, adding one of it.
         if (PropEvent.PropGatList.Count >= 1)
         {
-            int Propstyle = PropEvent.PropGatList[0];
-            if (m_cRewardInfo.PropDict.ContainsKey(Propstyle))
+            int propId = PropEvent.PropGatList[0];
+            if (m_cRewardInfo.PropDict.ContainsKey(propId))
             {
-                m_cRewardInfo.PropDict[Propstyle]++;
+                m_cRewardInfo.PropDict[propId]++;
             }
             else
             {
-                m_cRewardInfo.PropDict.Add(Propstyle, 1);
+                m_cRewardInfo.PropDict.Add(propId, 1);
             }
         }
         // Chest props merge into the collected ones, and duplicate ids are summed.
-        foreach (var kv in PropDict)
+        foreach (var kv in chestProps)
         {
             if (m_cRewardInfo.PropDict.ContainsKey(kv.Key))
             {
@@ -141,7 +140,7 @@ public class LiquidateManager : ManagerBase
         m_cRewardInfo.winCoin(winCoinMultiple);
 
         int coinCount = 0;
-        int dimondCount = 0;
+        int diamondCount = 0;
 
         packdata.CoinCount += m_cRewardInfo.CoinBase;
         coinCount += m_cRewardInfo.CoinBase;
@@ -164,7 +163,7 @@ public class LiquidateManager : ManagerBase
                     break;
                 case PropType.Diamond:
                     packdata.DiamondCount += pair.Value;
-                    dimondCount += pair.Value;
+                    diamondCount += pair.Value;
                     break;
                 case PropType.Parts:
                     int pmId;
@@ -184,9 +183,9 @@ public class LiquidateManager : ManagerBase
         {
             Main.GainCurrentAndCoin("关卡结算获得", MoneyType.Coin, coinCount);
         }
-        if (dimondCount > 0)
+        if (diamondCount > 0)
         {
-            Main.GainCurrentAndCoin("关卡结算获得", MoneyType.Diamond, dimondCount);
+            Main.GainCurrentAndCoin("关卡结算获得", MoneyType.Diamond, diamondCount);
         }
     }
 
