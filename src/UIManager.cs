@@ -69,7 +69,7 @@ public class UIManager
             return null;
         }
 
-        GameObject go = (GameObject)Object.Instantiate(prefab);
+        GameObject go = Object.Instantiate(prefab);
         go.name = name;
         go.transform.parent = m_UIRoot.transform;
         go.transform.localPosition = Vector3.zero;
