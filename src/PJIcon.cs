@@ -20,8 +20,7 @@ public class PJIcon : MonoBehaviour
         }
             
 
-        int imgID = pj.ImgID;
-        string icon = CsvTable<Img>.GetRow(imgID).Name;
+        string icon = CsvTable<Img>.GetRow(pj.ImgID).Name;
 
         var colorData = PJGlobal.instance[pj.Color];
         border.spriteName = colorData.borderName;

@@ -17,8 +17,7 @@ public class PJPropertyPresent : MonoBehaviour
     {
         if (pool == null)
         {
-            GameObject root = grid.gameObject;
-            pool = new PersistPool<UILabel>(propertyPrefab, root);
+            pool = new PersistPool<UILabel>(propertyPrefab, grid.gameObject);
         }
     }
 

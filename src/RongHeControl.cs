@@ -68,8 +68,7 @@ public class RongHeControl
 
         color++;
         var colors = PJGlobal.instance.colors;
-        int idx = colors.Length - 1;
-        color = Mathf.Clamp(color, colors[0], colors[idx]); 
+        color = Mathf.Clamp(color, colors[0], colors[colors.Length - 1]); 
         pjID = PJGlobal.instance.GetRandPjBy(color).ID;
 
         if (!isSuccess)

@@ -228,14 +228,12 @@ public class UINotice : UIBase
     /// </summary>
     public static string GetStreamingAssetForWWW()
     {
-        string path = "jar:file://" + Application.dataPath + "!/assets/";
-        return path;
+        return "jar:file://" + Application.dataPath + "!/assets/";
     }
 
     public static string GetPathOfLocalFileForStreamingAssert()
     {
-        string path = Application.dataPath + "!/assets/";
-        return path;
+        return Application.dataPath + "!/assets/";
     }
 
     /// <summary>
@@ -243,9 +241,7 @@ public class UINotice : UIBase
     /// </summary>
     public void InitItem()
     {
-        NetDataSave net_data = Save.GetNetData();
-
-        Init_item(net_data.Get_notice_list());
+        Init_item(Save.GetNetData().Get_notice_list());
     }
 
     /// <summary>
