@@ -58,9 +58,9 @@ public class NoticeBar : MonoBehaviour
             SetHaveNotRead();
     }
 
-    public void InitBar(NoticeGetResponce data, RefleshNoticeScroll re)
+    public void InitBar(NoticeGetResponce data, RefleshNoticeScroll refleshScroll)
     {
-        reflesh = re;
+        reflesh = refleshScroll;
         notice_data = data;
         notice_name_label.text = data.title;
         UpdateBarStatus();

@@ -22,8 +22,8 @@ public class NoticeGlobal
     public void Net_get_notice()
     {
         Debug.Log("Start Net_get_notice");
-        HttpRequest r = new HttpRequest(0, Notice_callback, HttpRequestType.notice);
-        Main.webClient.BeginRequest(r);
+        HttpRequest request = new HttpRequest(0, Notice_callback, HttpRequestType.notice);
+        Main.webClient.BeginRequest(request);
     }
     /// <summary>
     /// 游戏开始之前的网络请求
@@ -31,8 +31,8 @@ public class NoticeGlobal
     public void Net_Get_Notice_Before_Start_Game()
     {
         Debug.Log("Start Net_Get_Notice_Before_Start_Game");
-        HttpRequest r = new HttpRequest(0, Notice_callback_Before_Start_Game, HttpRequestType.notice);
-        Main.webClient.BeginRequest(r);
+        HttpRequest request = new HttpRequest(0, Notice_callback_Before_Start_Game, HttpRequestType.notice);
+        Main.webClient.BeginRequest(request);
     }
 
 
