@@ -43,7 +43,7 @@ public class PjPropertyAnalysis
         var p = CsvTable<PeiJian>.GetRow(id);
         string[] ps = p.Promote;
 
-        PJChildProperty[] arrs = new PJChildProperty[ps.Length];
+        PJChildProperty[] properties = new PJChildProperty[ps.Length];
 
         for (int i =0;i< ps.Length;i++)
         {
@@ -54,8 +54,8 @@ public class PjPropertyAnalysis
             }
             else
             {
-                arrs[i] = new PJChildProperty();
-                arrs[i].pID = int.Parse(oneProperty[0]);
+                properties[i] = new PJChildProperty();
+                properties[i].pID = int.Parse(oneProperty[0]);
                 string[] texts = oneProperty[1].Split('X');
                 float[] values = new float[texts.Length];
 
@@ -63,11 +63,11 @@ public class PjPropertyAnalysis
                 {
                     float.TryParse(texts[j], out values[j]);
                 }
-                arrs[i].values = values;
+                properties[i].values = values;
             }
         }
         // Add throws if the id is already cached; Get checks first.
-        propertySearch.Add(id, System.Array.FindAll(arrs, a => a != null));
+        propertySearch.Add(id, System.Array.FindAll(properties, a => a != null));
     }
 
     public static PJChildProperty[] Get(int PJID)
