@@ -43,8 +43,7 @@ public class PjPropertyAnalysis
         var p = CsvTable<PeiJian>.GetRow(id);
         string[] ps = p.Promote;
 
-        int n = ps.Length;
-        PJChildProperty[] arrs = new PJChildProperty[ps.Length];
+        PJChildProperty[] properties = new PJChildProperty[ps.Length];
 
         for (int i =0;i< ps.Length;i++)
         {
@@ -55,20 +54,20 @@ public class PjPropertyAnalysis
             }
             else
             {
-                arrs[i] = new PJChildProperty();
-                arrs[i].pID = int.Parse(oneProperty[0]);
-                string[] vs = oneProperty[1].Split('X');
-                float[] ss = new float[vs.Length];
+                properties[i] = new PJChildProperty();
+                properties[i].pID = int.Parse(oneProperty[0]);
+                string[] texts = oneProperty[1].Split('X');
+                float[] values = new float[texts.Length];
 
-                for (int j = 0; j < ss.Length; j++)
+                for (int j = 0; j < values.Length; j++)
                 {
-                    float.TryParse(vs[j], out ss[j]);
+                    float.TryParse(texts[j], out values[j]);
                 }
-                arrs[i].values = ss;
+                properties[i].values = values;
             }
         }
         // Add throws if the id is already cached; Get checks first.
-        propertySearch.Add(id, System.Array.FindAll(arrs, a => a != null));
+        propertySearch.Add(id, System.Array.FindAll(properties, a => a != null));
     }
 
     public static PJChildProperty[] Get(int PJID)
