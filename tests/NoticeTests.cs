@@ -7,7 +7,7 @@ using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
-// Issue 4: notices from the stand-in server, their pictures, the board, ranks and mail.
+// Notices from the stand-in server, their pictures, the board, ranks and mail.
 public class NoticeTests : IDisposable
 {
     static readonly byte[] Png = new Texture2D(2, 1).EncodeToPNG(), Cached = new Texture2D(3, 1).EncodeToPNG();

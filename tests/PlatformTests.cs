@@ -10,7 +10,7 @@ using Xunit;
 using M = global::Main;
 using S = global::Main.SectionType;
 
-// Issue 5: analytics, payment, platform, U3dSocket, small components.
+// Analytics, payment, platform, U3dSocket, small components.
 public class PlatformTests
 {
     static M Boot()
