@@ -18,7 +18,7 @@ public static class NGUITools
     /// </summary>
     public static GameObject AddChild(GameObject parent, GameObject prefab)
     {
-        GameObject go = Object.Instantiate(prefab) as GameObject;
+        GameObject go = Object.Instantiate(prefab);
         Attach(go, parent);
         return go;
     }

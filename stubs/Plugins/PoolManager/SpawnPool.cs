@@ -69,8 +69,7 @@ namespace PathologicalGames
             }
             if (inst == null)
             {
-                GameObject go = Object.Instantiate(prefab.gameObject) as GameObject;
-                inst = go.transform;
+                inst = Object.Instantiate(prefab.gameObject).transform;
                 m_PrefabOf[inst] = prefab;
             }
             inst.parent = parent;
