@@ -192,18 +192,18 @@ namespace Holoville.HOTween
         {
             if (v is Vector3)
             {
-                Vector3 a = (Vector3)v;
-                return new float[] { a.x, a.y, a.z };
+                Vector3 vector3 = (Vector3)v;
+                return new float[] { vector3.x, vector3.y, vector3.z };
             }
             if (v is Vector2)
             {
-                Vector2 b = (Vector2)v;
-                return new float[] { b.x, b.y };
+                Vector2 vector2 = (Vector2)v;
+                return new float[] { vector2.x, vector2.y };
             }
             if (v is Color)
             {
-                Color c = (Color)v;
-                return new float[] { c.r, c.g, c.b, c.a };
+                Color color = (Color)v;
+                return new float[] { color.r, color.g, color.b, color.a };
             }
             return new float[] { Convert.ToSingle(v) };
         }
