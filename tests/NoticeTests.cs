@@ -31,8 +31,8 @@ public class NoticeTests : IDisposable
         if (m_Silent != null) m_Silent.Stop();
     }
 
-    void OnLog(string c, string s, LogType t) { m_Failed |= c == "get_notice_failed!"; }
-    void OnNotice(httpReponceCode c) { m_Code = c; }
+    void OnLog(string condition, string stackTrace, LogType type) { m_Failed |= condition == "get_notice_failed!"; }
+    void OnNotice(httpReponceCode code) { m_Code = code; }
     static string J<T>(IEnumerable<T> items) { return string.Join(",", items); }
     static string Ids() { return J(Save.GetNetData().Get_notice_list().Select(n => n.id + "/" + n.status)); }
     static string Cache(int id) { return UINotice.GetPathOfLocalFileForRealPath() + "NoticeImg" + id + ".png"; }
