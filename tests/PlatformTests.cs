@@ -20,15 +20,15 @@ public class PlatformTests
         return GameRun.StartGame();
     }
 
-    // Console lines (DataEye reports, Debug) written while a runs.
-    static string Capture(Action a)
+    // Console lines (DataEye reports, Debug) written while action runs.
+    static string Capture(Action action)
     {
         TextWriter old = Console.Out;
-        var w = new StringWriter();
-        Console.SetOut(w);
-        try { a(); }
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try { action(); }
         finally { Console.SetOut(old); }
-        return w.ToString();
+        return output.ToString();
     }
 
     static bool Saved()
@@ -117,17 +117,17 @@ public class PlatformTests
         Boot();
         Save.GetCarData().cars.Add(new OwnCar { id = 100101, lv = 3, star = 2 });
         Save.GetGirlData().girls.Add(new OwnGirl { id = 1, lv = 4 });
-        GameAnalyzeLM a = GameAnalyzeLM.Instance;
+        GameAnalyzeLM analyze = GameAnalyzeLM.Instance;
         string log = Capture(() =>
         {
-            a.PayPointUIPOPCount(1);
-            a.PayPointPaySuccessCount(2);
-            a.SetUserEnhanceCarLevelCount(100101);
-            a.SetUserCarStarLevelCount(100101);
-            a.SetUserEnhanceCarLevelCount(200202);
-            a.SetHasDriverCount(2);
-            a.SetUpgradeDriverCount(1);
-            a.setHasWeaponCount(1);
+            analyze.PayPointUIPOPCount(1);
+            analyze.PayPointPaySuccessCount(2);
+            analyze.SetUserEnhanceCarLevelCount(100101);
+            analyze.SetUserCarStarLevelCount(100101);
+            analyze.SetUserEnhanceCarLevelCount(200202);
+            analyze.SetHasDriverCount(2);
+            analyze.SetUpgradeDriverCount(1);
+            analyze.setHasWeaponCount(1);
         });
         foreach (string e in new[] { "60钻石界面弹出次数, 界面弹出次数", "300钻石支付成功次数, 支付成功次数",
             "赛车100101强化3次数, ", "赛车100101的2星次数, ", "艾琳拥有人数, ", "小雪强化4次数, ", "机枪拥有人数, " })
