@@ -244,7 +244,7 @@ public class Main : MonoBehaviour
     /// </summary>
     public static string SpawnPayOrderId()
     {
-        string orderId = Main.IdAccount + Main.GetTimeStamp(false) + Random.Range(0, 1000);//订单通过账户 时间  随机 生成
+        string orderId = Main.IdAccount + Main.GetTimeStamp(false) + Random.Range(0, Main.RaceScorePoint2);//订单通过账户 时间  随机 生成
         UnityEngine.Debug.Log("OrderId=" + orderId);
         return orderId;
     }
@@ -481,7 +481,7 @@ public class Main : MonoBehaviour
         if (machine == null || machine == "0")
         {
             System.Random r = new System.Random();
-            int randomNumber = r.Next(0, 100000);
+            int randomNumber = r.Next(0, UnlimitScorePoint2);
 
             string identifier = SystemInfo.deviceUniqueIdentifier;
             identifier = identifier + randomNumber;
