@@ -95,7 +95,7 @@ public class AssetCache
         {
             return null;
         }
-        GameObject go = Object.Instantiate(prefab) as GameObject;
+        GameObject go = Object.Instantiate(prefab);
         go.SetActive(true);
         return go;
     }
