@@ -42,25 +42,10 @@ public class U3dSocket
     private U3dSocket()
     {
         // The constructor connects right away and blocks the calling thread for up to 5000 ms.
-        clientSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
         // U3D_SOCKET_HOST / U3D_SOCKET_PORT point it elsewhere, e.g. at 127.0.0.1.
         ipAddress = IPAddress.Parse(Environment.GetEnvironmentVariable("U3D_SOCKET_HOST") ?? "192.168.1.1");
         ipEndpoint = new IPEndPoint(ipAddress, int.Parse(Environment.GetEnvironmentVariable("U3D_SOCKET_PORT") ?? "10060"));
-        IAsyncResult result = clientSocket.BeginConnect(ipEndpoint, new AsyncCallback(connectCallback), clientSocket);
-        bool seccess = result.AsyncWaitHandle.WaitOne(5000, true);
-        if (!seccess)
-        {
-            Closed();
-            Debug.Log("connect Time Out");
-        }
-        else
-        {
-            // The receive loop runs on a background thread so that it does not keep the process
-            // alive.
-            Thread thread = new Thread(new ThreadStart(ReceiveSorket));
-            thread.IsBackground = true;
-            thread.Start();
-        }
+        Connect();
     }
 
     /// <summary>
@@ -145,8 +130,8 @@ public class U3dSocket
 
     public void Connect()
     {
-        // A socket closed by Closed() or by the receive loop can't connect again, so a new one is
-        // made.
+        // The first connect, or a socket closed by Closed() or by the receive loop, needs a new
+        // socket.
         if (clientSocket?.Connected != true)
         {
             clientSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
@@ -160,6 +145,8 @@ public class U3dSocket
         }
         else
         {
+            // The receive loop runs on a background thread so that it does not keep the process
+            // alive.
             Thread thread = new Thread(new ThreadStart(ReceiveSorket));
             thread.IsBackground = true;
             thread.Start();
