@@ -46,19 +46,17 @@ public class UpdateManager : MonoSingleton<UpdateManager>
         {
             // On error the server data is not loaded, so the comparison (和服务端比较, run once by
             // ToDo's finally) uses the versions from the bundled file.
+            currWWW = null;
             if (!string.IsNullOrEmpty(tmpWWW.error))
             {
                 UnityEngine.Debug.LogError(tmpWWW.error);
-                currWWW = null;
-                tmpWWW.Dispose();
             }
             else
             {
                 UnityEngine.Debug.Log(tmpWWW.text);
-                currWWW = null;
                 LoadServerInfo(tmpWWW.text);
-                tmpWWW.Dispose();
             }
+            tmpWWW.Dispose();
         });
 
     }
